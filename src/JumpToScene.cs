@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class JumpToScene : MonoBehaviour
+{
+	private void Awake()
+	{
+		SceneManager.LoadScene(SceneController.Get().jumpToSceneName);
+	}
+}

@@ -1,0 +1,24 @@
+using System.Collections;
+using UnityEngine;
+
+public class JumpTrigger : MonoBehaviour
+{
+	public bool isDD;
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		Character characterByID = ((!isDD) ? SceneController.Get().GetCharacterByID(1) : SceneController.Get().GetCharacterByID(2));
+		if (other.name == "Collider" && (bool)other.GetComponentInParent<SkeletonAnimation>() && other.GetComponentInParent<SkeletonAnimation>().globalID == characterByID.ani.globalID)
+		{
+			IOSMoveController.Get().SetMoving(false);
+			InputController.Get().jump = true;
+			StartCoroutine(SetJumpButtonState());
+		}
+	}
+
+	private IEnumerator SetJumpButtonState()
+	{
+		yield return new WaitForSeconds(0f);
+		InputController.Get().jump = false;
+	}
+}

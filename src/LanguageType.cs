@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LanguageType : MonoBehaviour
+{
+	public LanguageController.Language type;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LocalizationText : MonoBehaviour
+{
+	public int textID;
+
+	private void OnEnable()
+	{
+		GetComponent<UILabel>().text = GameController.Get().GetContentByID(textID);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PressureTouchTrigger : MonoBehaviour
+{
+    public int id;
+}

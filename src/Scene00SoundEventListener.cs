@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Scene00SoundEventListener : MonoBehaviour
+{
+    public void LampSound()
+    {
+        AudioController.Play("walllamp", transform);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UI_Chapter : MonoBehaviour
+{
+	public int chapter;
+}
