@@ -19,7 +19,7 @@ public class CameraOffsetYZController : MonoBehaviour
     private bool m_StartChange;
     public AnimationCurve curve;
     private bool m_ChangeComplete;
-    public void ChangeY(bool changeY, bool changeZ, float targetY, float targetZ, float speed)
+    public void ChangeY(bool changeY, bool changeZ, float targetY, float targetZ = 0f, float speed = 1f)
     {
         m_ChangeComplete = false;
         m_ChangeY = changeY;

@@ -373,7 +373,7 @@ public class Character : MonoBehaviour
         m_MoveFlip = moveFlip;
     }
 
-    public void MoveTo(Vector3 targetPos, Vector3 dirPos, float duration, bool checkMoveFlip, bool moveFlip, bool useSpeed, bool useGravity)
+    public void MoveTo(Vector3 targetPos, Vector3 dirPos, float duration = 0f, bool checkMoveFlip = false, bool moveFlip = false, bool useSpeed = true, bool useGravity = true)
     {
         IOSMoveController.Get().SetMoving(false);
 

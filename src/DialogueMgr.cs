@@ -48,7 +48,7 @@ public class DialogueMgr : MonoBehaviour {
     /// <param name="type"> 显示的位置</param>
     /// <param name="fromDialogueID"> 从什么动画变化而来</param>
     /// <param name="boneName"> 绑定的骨骼 ＝ 无</param>
-    public int AddDialogue(int objectID, int dialogueID, bool needClick, int fromDialogueID = 0, float changeTime = 0,
+    public int AddDialogue(int objectID, int dialogueID, bool needClick = false, int fromDialogueID = 0, float changeTime = 0,
             string boneName = "", bool canSimu = false, LocationType locType = LocationType.None, bool checkFlip = false) {
         SkeletonAnimation skeRence = SceneController.Get().GetSkeletonAnimationByID(objectID);
         if (skeRence != null) {
@@ -148,7 +148,7 @@ public class DialogueMgr : MonoBehaviour {
         return -1;
     }
 
-    public int AddDialogue(Vector3 viewPos, int dialogueID, bool needClick, int fromDialogueID = 0, float changeTime = 0, bool canSimu = false) {
+    public int AddDialogue(Vector3 viewPos, int dialogueID, bool needClick = false, int fromDialogueID = 0, float changeTime = 0, bool canSimu = false) {
         NGUITools.PlaySound(clip);
         if (m_CurDialogue != null && !Get().DialogueCompleteByGenID(m_CurDialogue.genID) && !canSimu) {
             m_CurDialogue.StopAllCoroutines();

@@ -40,6 +40,9 @@ public class ConfigData : ScriptableObject
         public bool fixNegative;
         public bool takeOff;
         public string bodyColor;
+        public string company;
+        public string type;
+        public string usage;
     }
 }
 

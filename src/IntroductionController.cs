@@ -29,6 +29,10 @@ public class IntroductionController : MonoBehaviour
         gameObject.SetActive(false);
     }
     
+    public void SetData(int id, int objectID, Transform followTrans)
+    {
+        SetData(id, objectID, followTrans, Quaternion.identity, Vector3.zero);
+    }
     public void SetData(int id, int objectID, Transform followTrans, Quaternion direction, Vector3 offset)
     {
         curID = id;

@@ -385,7 +385,7 @@ public class JamieFollowController : MonoBehaviour
         }
     }
 
-    public void MoveToPosition(Vector3 pos, bool useSpeed, bool checkFinalFlip, bool finalFlip, bool followWhenComplete, float speedMult, bool forceJamiePos = false, bool forceFollow = false)
+    public void MoveToPosition(Vector3 pos, bool useSpeed = true, bool checkFinalFlip = false, bool finalFlip = false, bool followWhenComplete = false, float speedMult = 5f, bool forceJamiePos = false, bool forceFollow = false)
     {
         m_IdleRandomTime = -1.0f;
         if (useSpeed)
@@ -435,7 +435,7 @@ public class JamieFollowController : MonoBehaviour
     {
         return m_CompleteMove;
     }
-    public void StayOnDD(int time)
+    public void StayOnDD(int time = int.MaxValue)
     {
         if (m_CurState == State.IdleOnHead)
         {

@@ -24,7 +24,7 @@ public class LoadAsynObject : MonoBehaviour
 		m_Instance = null;
 	}
 
-	public void LoadObject(int resourceID, Vector3 pos, bool flip, bool active)
+	public void LoadObject(int resourceID, Vector3 pos, bool flip, bool active = true)
 	{
 		LoadObject(resourceID, pos, flip, active, null, null);
 	}

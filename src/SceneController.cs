@@ -2,6 +2,27 @@ using UnityEngine;
 using System.Collections.Generic;
 public class SceneController
 {
+    public enum ActorType
+    {
+        ABI = 1,
+        DD = 2
+    }
+    public enum LanguageType
+    {
+        Chinese = 0,
+        Spain = 2,
+        Korean = 4,
+        English = 5,
+        TaiWan = 7,
+        Cantonese_China = 9,
+        Cantonese_Hongkong = 10,
+        Spain1 = 11,
+        Singapore = 12
+    }
+    public enum SkeletonType
+    {
+        FUNNY_LIFT = 14
+    }
     public int language
     {
         get
@@ -90,7 +111,7 @@ public class SceneController
 
         return m_Instance;
     }
-    public bool SetTaskComplete(int taskID, bool complete)
+    public bool SetTaskComplete(int taskID, bool complete = true)
     {
         if (complete)
         {
@@ -206,7 +227,7 @@ public class SceneController
         }
         return null;
     }
-    public void PlayAnimation(int objectID,string animationName,bool loop,bool forcePlay = true,float timeScale = 1,int trackIndex = 0)
+    public void PlayAnimation(int objectID,string animationName,bool loop = false,bool forcePlay = true,float timeScale = 1,int trackIndex = 0)
     {
         if (m_AnimationDic.ContainsKey(objectID))
         {

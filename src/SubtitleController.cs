@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections;
+
+// the subtitle line at the bottom of the screen: shows a dialogue's text for its time, then reports it complete
+public class SubtitleController : MonoBehaviour
+{
+    public int genID;
+    public UILabel contentLbl;
+    public int objectID;
+
+    public void SetContent(int objectID, int dialogueID)
+    {
+        this.objectID = objectID;
+        string content = GameController.Get().GetContentByID(dialogueID);
+        if (string.IsNullOrEmpty(content))
+        {
+            DialogueMgr.Get().SetDialogueComleteByGenID(genID, true);
+            return;
+        }
+        contentLbl.text = content;
+        gameObject.SetActive(true);
+        StopAllCoroutines();
+        StartCoroutine(Complete(genID, content.Length * (SceneController.Get().language == (int)SceneController.LanguageType.Chinese ? 0.08f : 0.03f) + 0.75f));
+    }
+
+    IEnumerator Complete(int id, float waitTime)
+    {
+        yield return new WaitForSeconds(waitTime);
+        contentLbl.text = string.Empty;
+        DialogueMgr.Get().SetDialogueComleteByGenID(id, true);
+    }
+}

@@ -1,0 +1,32 @@
+// Shared helpers: a fresh game (as a new start of the program) and the objects a scene holds.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class World
+{
+    // a new start: the engine empty, the game's static state as the program starts it
+    public static void Reset()
+    {
+        Engine.Reset();
+        typeof(SceneController).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        SceneController.Get().Clear();
+    }
+
+    public static GameObject Object(string name, Transform parent = null)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    public static Camera MainCamera(Vector3 position)
+    {
+        GameObject cam = Object("Main Camera");
+        cam.tag = "MainCamera";
+        cam.transform.position = position;
+        return cam.AddComponent<Camera>();
+    }
+}
