@@ -372,7 +372,7 @@ public class InteractiveFieldTest : MonoBehaviour
     }
 
 
-	public void SetCharacterCanInteractive(bool isABI, bool enable) {
+	public void SetCharacterCanInteractive(bool isABI, bool enable = false) {
         if (isABI)
         {
             ABICanInteractive = enable;
