@@ -20,7 +20,6 @@ namespace BehaviorDesigner.Runtime.Tasks
         internal BehaviorTree m_Owner;
         public GameObject gameObject { get { return m_Owner.gameObject; } }
         public Transform transform { get { return m_Owner.transform; } }
-        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Coroutine StartCoroutine(System.Collections.IEnumerator routine) { return m_Owner.StartCoroutine(routine); }
         public virtual void OnAwake() { }
         public virtual void OnStart() { }
@@ -70,6 +69,7 @@ namespace BehaviorDesigner.Runtime
             if (m_Running && m_TaskStarted && m_Index < tasks.Count) tasks[m_Index].OnEnd();
             m_Running = false;
             m_TaskStarted = false;
+            m_Awoken = false;
         }
 
         void Update()

@@ -53,13 +53,9 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public class Sprite : Object { }
-
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
 
     public enum LightType { Spot, Directional, Point }
@@ -141,19 +137,15 @@ namespace UnityEngine
         public float gravityModifier;
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
-        public bool isStopped { get { return !isPlaying; } }
         public MainModule main { get { return new MainModule { m_System = this }; } }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void Clear() { }
         internal override void OnEngineEnable() { if (playOnAwake) isPlaying = true; }
     }
 
     public class WindZone : Component
     {
         public float windMain;
-        public float windTurbulence;
     }
 }
 
@@ -171,7 +163,6 @@ namespace UnityEngine.Video
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; time = 0.0; }
         internal override void OnEngineEnable() { if (playOnAwake) isPlaying = true; }
 
         internal override void OnEngineUpdate()
