@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection;
-using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks.Custom;
 using UnityEngine;
 using UnityEngine.SceneManagement;

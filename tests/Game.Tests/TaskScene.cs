@@ -1,5 +1,6 @@
 // What a scene holds for its Behavior Designer trees: a tree given its tasks, and the part of Scene_02 where ABI walks
 // and climbs (input, tap-move, ABI and DD on the floor, a ladder with its trigger), with a drag on the left touch area.
+using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
@@ -37,8 +38,8 @@ public static class TaskScene
         T ch = go.AddComponent<T>();
         ch.interactivePoint = World.Object("InteractivePoint", go.transform).transform;
         ch.cameraTargetTrans = World.Object("target", go.transform).transform;
-        ch.idleState = new System.Collections.Generic.List<string> { name + "_stay1" };
-        ch.Weight = new System.Collections.Generic.List<int> { 1 };
+        ch.idleState = new List<string> { name + "_stay1" };
+        ch.Weight = new List<int> { 1 };
         ch.walkState = name + "_walk1";
         ch.jumpState1 = name + "_jump1_1";
         ch.jumpState2 = name + "_jump1_2";
