@@ -7,6 +7,7 @@ using DG.Tweening;
 using UnityEngine.SceneManagement;
 using Spine;
 using Spine.Unity;
+using Trigger = SceneTrigger;
 
 namespace BehaviorDesigner.Runtime.Tasks.Custom
 {

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+// a tile of chapter 08's sky bridge, moved by its legacy Animation
+public class AniSkyBridgeHorizontalTile : MonoBehaviour
+{
+    private Animation m_Ani;
+
+    void Awake()
+    {
+        m_Ani = GetComponent<Animation>();
+    }
+
+    public void PreMove()
+    {
+        m_Ani.Play("PreMove");
+    }
+
+    public void Move()
+    {
+        m_Ani.Play("Move");
+    }
+}

@@ -1,0 +1,11 @@
+// the switch (8312) beside the electric box of chapter 08
+public sealed class ElectricBoxSwitchAnimationStateListener : AnimationStateListener
+{
+    private bool m_On;
+
+    public void Switch()
+    {
+        m_On = !m_On;
+        ChangeToState(m_On ? "on" : "off", 0, false);
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using Spine;
+
+// NPC 8110 in the street of chapter 08; she counts as met once she has talked to the robots
+public sealed class FatWomanAnimationStateListener : AnimationStateListener
+{
+    [HideInInspector]
+    public bool hasInteracted;
+
+    protected override void HandleComplete(Spine.AnimationState state, int trackIndex, int loopCount)
+    {
+        base.HandleComplete(state, trackIndex, loopCount);
+        switch (state.GetCurrent(trackIndex).animation.Name)
+        {
+            case "fatwoman_talk":
+                hasInteracted = true;
+                ChangeToState("fatwoman_stay", trackIndex, true);
+                break;
+        }
+    }
+}

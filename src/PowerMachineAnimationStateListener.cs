@@ -1,0 +1,31 @@
+using UnityEngine;
+using Spine;
+
+// the power machine of the electricity room (chapter 08) with its two switches; both off is the machine at rest
+public sealed class PowerMachineAnimationStateListener : AnimationStateListener
+{
+    [HideInInspector]
+    public bool leftState;
+    [HideInInspector]
+    public bool rightState;
+
+    protected override void HandleComplete(Spine.AnimationState state, int trackIndex, int loopCount)
+    {
+        base.HandleComplete(state, trackIndex, loopCount);
+        switch (state.GetCurrent(trackIndex).animation.Name)
+        {
+            case "left_on":
+                leftState = true;
+                break;
+            case "left_off":
+                leftState = false;
+                break;
+            case "right_on":
+                rightState = true;
+                break;
+            case "right_off":
+                rightState = false;
+                break;
+        }
+    }
+}
