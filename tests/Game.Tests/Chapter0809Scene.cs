@@ -31,7 +31,8 @@ public static class Chapter0809Scene
     }
 
     // a robot standing on a floor: Spine skeleton, controller, listener, interaction point, hand and the "Collider" triggers see
-    public static T Robot<T, L>(int id, Vector3 position) where T : Character where L : AnimationStateListener
+    // with the scene's follow: it walks after its target once that is a metre away and stops half a metre before it
+    public static T Robot<T, L, F>(int id, Vector3 position) where T : Character where L : AnimationStateListener where F : FollowObject
     {
         GameObject go = World.Object(id == 1 ? "ABI" : "DD", Path("Instances").transform);
         go.SetActive(false);
@@ -39,6 +40,9 @@ public static class Chapter0809Scene
         go.AddComponent<SkeletonAnimation>().globalID = id;
         go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
         go.AddComponent<L>();
+        F follow = go.AddComponent<F>();
+        follow.followDistanceMin = follow.followDistanceMax = 1f;
+        follow.stopDistanceMin = follow.stopDistanceMax = 0.5f;
         T cha = go.AddComponent<T>();
         string prefix = id == 1 ? "ABI" : "DD";
         cha.interactivePoint = World.Object("InteractivePoint", go.transform).transform;
@@ -56,7 +60,7 @@ public static class Chapter0809Scene
         GameObject floor = World.Object("Floor");
         floor.layer = LayerMask.NameToLayer("Floor");
         floor.transform.position = position + new Vector3(0f, -0.5f, 0f);
-        floor.AddComponent<BoxCollider>().size = new Vector3(4f, 1f, 4f);
+        floor.AddComponent<BoxCollider>().size = new Vector3(40f, 1f, 4f);
         return cha;
     }
 

@@ -18,7 +18,7 @@ public class Chapter08Tests
     public void J24_08_TalkingToTheWaiterMovesHisTalkOnAndHeTalks()
     {
         InputController input = Chapter0809Scene.Input();
-        Chapter0809Scene.Robot<ABI_Character08, ABI_AnimationStateListener08>(1, Vector3.zero);
+        Chapter0809Scene.Robot<ABI_Character08, ABI_AnimationStateListener08, Scene08FollowObject>(1, Vector3.zero);
         Chapter0809Scene.Trigger(8205, Vector3.zero);
         WaiterAnimationStateListener waiter = Chapter0809Scene.Prop<WaiterAnimationStateListener>(8205, "Scene/Puzzles/Puzzle-3/Interactions/Waiter");
         Chapter0809Scene.Tree(Step08(C8.InteractWaiter), Step08(C8.CheckWaiterTalkState0), Chapter0809Scene.Play(8205, "waiter_talk", true));
@@ -40,7 +40,7 @@ public class Chapter08Tests
     public void TheElectricBoxLinksOnlyWhenBothCircuitsAreSwitched()
     {
         InputController input = Chapter0809Scene.Input();
-        ABI_Character08 abi = Chapter0809Scene.Robot<ABI_Character08, ABI_AnimationStateListener08>(1, Vector3.zero);
+        ABI_Character08 abi = Chapter0809Scene.Robot<ABI_Character08, ABI_AnimationStateListener08, Scene08FollowObject>(1, Vector3.zero);
         Chapter0809Scene.Trigger(8313, Vector3.zero);
         SceneTrigger socket2 = Chapter0809Scene.Trigger(8315, new Vector3(20f, 0f, 0f));
         ElectricBoxAnimationStateListener box = Chapter0809Scene.Prop<ElectricBoxAnimationStateListener>(8316, "Scene/Puzzles/Puzzle-4/Interactions/ElectricBox");
@@ -71,7 +71,7 @@ public class Chapter08Tests
     public void TheIceCreamInABIsHandMeltsAndHerFullHandsCannotTakeTheKitchenCard()
     {
         InputController input = Chapter0809Scene.Input();
-        ABI_Character08 abi = Chapter0809Scene.Robot<ABI_Character08, ABI_AnimationStateListener08>(1, Vector3.zero);
+        ABI_Character08 abi = Chapter0809Scene.Robot<ABI_Character08, ABI_AnimationStateListener08, Scene08FollowObject>(1, Vector3.zero);
         abi.canControl = true;
         abi.tinyObject = abi.transform.Find("tinyObject");
         Transform iceCream = Chapter0809Scene.Item(8102, Vector3.zero);
@@ -97,5 +97,24 @@ public class Chapter08Tests
         Assert.Equal(TaskStatus.Success, Step08(C8.ABIPickKitchenCard).OnUpdate());
         Assert.Equal(TaskStatus.Failure, Step08(C8.CheckABIPickKitchenCard).OnUpdate());
         Assert.Equal(8102, abi.pickUpItemTriggerID);
+    }
+
+    [Fact]
+    public void WithJudgeHeightDDFollowsABIOnlyInsideTheSameArea()
+    {
+        ABI_Character08 abi = Chapter0809Scene.Robot<ABI_Character08, ABI_AnimationStateListener08, Scene08FollowObject>(1, new Vector3(6f, 0f, 0f));
+        DD_Character08 dd = Chapter0809Scene.Robot<DD_Character08, AnimationStateListener, Scene08FollowObject>(2, Vector3.zero);
+        Engine.Step();
+        dd.follow.SetTarget(abi.ani);
+        dd.GetComponent<Scene08FollowObject>().judgeHeight = true;
+        abi.locationState = 1;
+        dd.locationState = 2;
+
+        Engine.Run(1f);
+        Assert.Equal(0f, dd.transform.position.x, 3);
+
+        dd.locationState = 1;
+        Engine.Run(2f);
+        Assert.InRange(dd.transform.position.x, 5f, 5.6f);
     }
 }
