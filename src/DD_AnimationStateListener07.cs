@@ -72,14 +72,14 @@ public sealed class DD_AnimationStateListener07 : AnimationStateListener
 			{
 				m_Cha.jump = true;
 				m_Cha.velocity.x = m_Cha.GetPrepareJumpSpeed();
-				m_Cha.SetFinishJumpState1(val: true);
+				m_Cha.SetFinishJumpState1(true);
 			}
 			ChangeToState(m_Cha.jumpState2, trackIndex);
 			break;
 		case "DD_jump1_1_body":
 			m_Cha.jump = true;
 			m_Cha.velocity.x = m_Cha.GetPrepareJumpSpeed();
-			m_Cha.SetFinishJumpState1(val: true);
+			m_Cha.SetFinishJumpState1(true);
 			ChangeToState("DD_jump1_2_body", trackIndex);
 			ChangeToState("DD_jump1_2_feet", 1);
 			break;
@@ -141,14 +141,14 @@ public sealed class DD_AnimationStateListener07 : AnimationStateListener
 		{
 		case "DD_jump1_3":
 		{
-			m_Cha.SetPrepareJump(val: false);
+			m_Cha.SetPrepareJump(false);
 			m_Cha.canMoveWhenPrepareJump = true;
 			string nextState = m_Cha.RandomIdleState();
 			ChangeToState(nextState, trackIndex);
 			break;
 		}
 		case "DD_jump1_3_body":
-			m_Cha.SetPrepareJump(val: false);
+			m_Cha.SetPrepareJump(false);
 			m_Cha.canMoveWhenPrepareJump = true;
 			ChangeToState("DD_stay_body", trackIndex);
 			break;

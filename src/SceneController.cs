@@ -227,27 +227,27 @@ public class SceneController
         }
         return null;
     }
-    public void PlayAnimation(int objectID,string animationName,bool loop = false,bool forcePlay = true,float timeScale = 1,int trackIndex = 0)
+    public void PlayAnimation(int objectID,string animationName,bool run = false,bool fixTime = true,float timeScale = 1,int trackIndex = 0)
     {
         if (m_AnimationDic.ContainsKey(objectID))
         {
             if (!m_AnimationDic[objectID].gameObject.activeSelf)
             {
-                m_AnimationDic[objectID].state.SetAnimation(trackIndex, animationName, loop);
+                m_AnimationDic[objectID].state.SetAnimation(trackIndex, animationName, run);
                 m_AnimationDic[objectID].Update(0);
                 m_AnimationDic[objectID].gameObject.SetActive(true);
             }
             m_AnimationDic[objectID].state.TimeScale = timeScale;
-            if (forcePlay)
+            if (fixTime)
             {
 
-                m_AnimationDic[objectID].state.SetAnimation(trackIndex, animationName, loop);
+                m_AnimationDic[objectID].state.SetAnimation(trackIndex, animationName, run);
             }
             else
             {
                 if (m_AnimationDic[objectID].state.GetCurrent(trackIndex) == null || (m_AnimationDic[objectID].state.GetCurrent(trackIndex) != null && m_AnimationDic[objectID].state.GetCurrent(trackIndex).Animation.Name != animationName))
                 {
-                    m_AnimationDic[objectID].state.SetAnimation(trackIndex, animationName, loop);
+                    m_AnimationDic[objectID].state.SetAnimation(trackIndex, animationName, run);
 
                 }
                 
@@ -324,11 +324,11 @@ public class SceneController
         }
         return null;
     }
-    public void SetInteractiveFieldByID(int id,bool open)
+    public void SetInteractiveFieldByID(int id,bool flag)
     {
         if (m_InteractiveFieldDic.ContainsKey(id))
         {
-             m_InteractiveFieldDic[id].gameObject.SetActive(open);
+             m_InteractiveFieldDic[id].gameObject.SetActive(flag);
         }
     }
     public Dictionary<int,InteractiveFieldTest> GetInteractiveFieldDic()

@@ -1,0 +1,22 @@
+using UnityEngine;
+using Spine;
+
+// the leaf over Jamie in the tent (spine 7301): blown away when ABI reaches Jamie
+public sealed class LeafAnimationStateListener : AnimationStateListener
+{
+	public void FlyAaway()
+	{
+		ChangeToState("flyaway", 0, false);
+	}
+
+	protected override void HandleComplete(Spine.AnimationState state, int trackIndex, int loopCount)
+	{
+		base.HandleComplete(state, trackIndex, loopCount);
+		switch (state.GetCurrent(trackIndex).animation.Name)
+		{
+		case "flyaway":
+			gameObject.SetActive(false);
+			break;
+		}
+	}
+}
