@@ -80,13 +80,18 @@ public static class Chapter0809Scene
         return trigger;
     }
 
-    // a pickable item lying at a position, with its trigger and its interaction field
-    public static Transform Item(int id, Vector3 position)
+    static void InteractivePool()
     {
         if (!PathologicalGames.PoolManager.Pools.ContainsKey("Interactive"))
         {
             World.Object("Interactive").AddComponent<PathologicalGames.SpawnPool>();
         }
+    }
+
+    // a pickable item lying at a position, with its trigger and its interaction field
+    public static Transform Item(int id, Vector3 position)
+    {
+        InteractivePool();
         GameObject item = World.Object("Item" + id, Path("Scene/DynamicObjects/Items").transform);
         item.transform.position = position;
         item.AddComponent<Rigidbody>().useGravity = false;
@@ -98,6 +103,20 @@ public static class Chapter0809Scene
         test.InitOpen = true;
         field.SetActive(true);
         return item.transform;
+    }
+
+    // the field where the two robots interact with each other (its hint is spawned from the "Interactive" pool)
+    public static InteractiveEachOtherField EachOtherField()
+    {
+        InteractivePool();
+        GameObject go = World.Object("EachOtherField");
+        go.SetActive(false);
+        go.transform.position = new Vector3(0f, 100f, 0f);
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        World.Object("Anchor", go.transform);
+        InteractiveEachOtherField field = go.AddComponent<InteractiveEachOtherField>();
+        go.SetActive(true);
+        return field;
     }
 
     // a Spine prop or NPC with its listener, found by id (and by path)
@@ -117,6 +136,17 @@ public static class Chapter0809Scene
         BehaviorTree tree = World.Object("SceneController").AddComponent<BehaviorTree>();
         tree.tasks.AddRange(tasks);
         return tree;
+    }
+
+    // the robot's control taken while the story plays its animation
+    public static BehaviorDesigner.Runtime.Tasks.Custom.LockControl Lock(int id)
+    {
+        BehaviorDesigner.Runtime.Tasks.Custom.LockControl task = new BehaviorDesigner.Runtime.Tasks.Custom.LockControl();
+        task.controlList = new List<BehaviorDesigner.Runtime.Tasks.Custom.LockControl.Data>
+        {
+            new BehaviorDesigner.Runtime.Tasks.Custom.LockControl.Data { objectID = id, canControl = false }
+        };
+        return task;
     }
 
     public static BehaviorDesigner.Runtime.Tasks.Custom.PlayAnimation Play(int id, string animation, bool waitComplete)

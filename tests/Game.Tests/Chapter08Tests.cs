@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime.Tasks.Custom;
 using UnityEngine;
@@ -78,15 +77,14 @@ public class Chapter08Tests
         Transform card = Chapter0809Scene.Item(8206, Vector3.zero);
         card.GetComponent<Rigidbody>().isKinematic = true;
         Engine.DefineAnimation(abi.ani, "ABI_pickup", 1f, (0.5f, "A_Abi_pickup"));
-        LockControl lockAbi = new LockControl { controlList = new List<LockControl.Data> { new LockControl.Data { objectID = 1, canControl = false } } };
-        Chapter0809Scene.Tree(Step08(C8.ABIPickUp), lockAbi, Chapter0809Scene.Play(1, "ABI_pickup", true));
+        Chapter0809Scene.Tree(Step08(C8.ABIPickUp), Chapter0809Scene.Lock(1), Chapter0809Scene.Play(1, "ABI_pickup", true));
         Engine.Step();
 
         input.Ebutton = true;
         Engine.Run(1f);
         input.Ebutton = false;
         Assert.True(abi.holdTinyObject);
-        Assert.Equal(abi.tinyObject, iceCream.parent);
+        Assert.Same(abi.tinyObject, iceCream.parent);
 
         Scene08Condition melted = Step08(C8.CheckIceCreamThaw);
         Assert.Equal(TaskStatus.Failure, melted.OnUpdate());

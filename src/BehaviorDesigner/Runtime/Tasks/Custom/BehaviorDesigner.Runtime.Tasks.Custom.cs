@@ -223,7 +223,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Custom
 
 		public override TaskStatus OnUpdate()
 		{
-			var bonFire = GameObject.Find("Scene/Section-1/Interactions/BonFire").GetComponent<BonFire>();
+			var bonFire = GameObject.Find("Scene/Puzzles/Puzzle-1/Interactions/BonFire").GetComponent<BonFire>();
 			if (stokeCount == bonFire.stokeCount)
 				return TaskStatus.Success;
 			return TaskStatus.Failure;
