@@ -1,0 +1,33 @@
+using UnityEngine;
+using Spine;
+
+// the robot arm in the laboratory of chapter 10 (10513): switched on, ready to carry, and its try to go back to the warehouse
+public sealed class RobotArmListener : AnimationStateListener
+{
+    [HideInInspector]
+    public bool on;
+    [HideInInspector]
+    public bool ready;
+    [HideInInspector]
+    public bool tryBackWarehouse;
+
+    protected override void HandleComplete(Spine.AnimationState state, int trackIndex, int loopCount)
+    {
+        base.HandleComplete(state, trackIndex, loopCount);
+        switch (state.GetCurrent(trackIndex).animation.Name)
+        {
+            case "robotarm_on":
+                on = true;
+                ChangeToState("robotarm_stay", trackIndex, true);
+                break;
+            case "robotarm_ready":
+                ready = true;
+                ChangeToState("robotarm_readystay", trackIndex, true);
+                break;
+            case "robotarm_backwarehouse":
+                tryBackWarehouse = true;
+                ChangeToState("robotarm_readystay", trackIndex, true);
+                break;
+        }
+    }
+}
