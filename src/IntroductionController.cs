@@ -35,6 +35,7 @@ public class IntroductionController : MonoBehaviour
     }
     public void SetData(int id, int objectID, Transform followTrans, Quaternion direction, Vector3 offset)
     {
+        gameObject.SetActive(true);
         curID = id;
         triggerObjectID = objectID;
         follow = followTrans;

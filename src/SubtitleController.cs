@@ -11,22 +11,19 @@ public class SubtitleController : MonoBehaviour
     public void SetContent(int objectID, int dialogueID)
     {
         this.objectID = objectID;
-        string content = GameController.Get().GetContentByID(dialogueID);
-        if (string.IsNullOrEmpty(content))
-        {
-            DialogueMgr.Get().SetDialogueComleteByGenID(genID, true);
-            return;
-        }
+        string content = GameController.Get().GetContentByID(dialogueID) ?? string.Empty;
         contentLbl.text = content;
         gameObject.SetActive(true);
-        StopAllCoroutines();
         StartCoroutine(Complete(genID, content.Length * (SceneController.Get().language == (int)SceneController.LanguageType.Chinese ? 0.08f : 0.03f) + 0.75f));
     }
 
     IEnumerator Complete(int id, float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        contentLbl.text = string.Empty;
+        if (id == genID)
+        {
+            contentLbl.text = string.Empty;
+        }
         DialogueMgr.Get().SetDialogueComleteByGenID(id, true);
     }
 }

@@ -64,6 +64,10 @@ public class UI_ChangeCharacter : MonoBehaviour
     public void ChangeCharacter(bool isABI)
     {
         ChangeCharacterImmediately(isABI);
+        if (UIController.Instance != null && UIController.Instance.throwCtrl != null)
+        {
+            UIController.Instance.throwCtrl.Visible(true);
+        }
         Character next = SceneController.Get().GetCharacterByID(isABI ? (int)CharacterID.ABI : (int)CharacterID.DD);
         if (next != null && next.aniStateListener != null)
         {

@@ -19,12 +19,27 @@ public class BetterList<T>
     public T[] ToArray() { T[] r = new T[size]; Array.Copy(buffer, r, size); return r; }
 }
 
+// what the inspector binds is a component's method by name, so a copied object calls its own copy
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
-    readonly Callback m_Callback;
-    public EventDelegate(Callback call) { m_Callback = call; }
-    public void Execute() { if (m_Callback != null) m_Callback(); }
+    public MonoBehaviour target;
+    public string methodName;
+    [NonSerialized] Callback m_Callback;
+    EventDelegate() { }
+    public EventDelegate(Callback call)
+    {
+        m_Callback = call;
+        target = call != null ? call.Target as MonoBehaviour : null;
+        methodName = call != null ? call.Method.Name : null;
+    }
+    public void Execute()
+    {
+        if (m_Callback != null) { m_Callback(); return; }
+        System.Reflection.MethodInfo m = target != null ? Engine.FindMethod(target.GetType(), methodName, 0) : null;
+        if (m != null) m.Invoke(target, null);
+    }
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
@@ -183,6 +198,7 @@ public class UIEventListener : MonoBehaviour
 public static class NGUITools
 {
     public static readonly List<string> soundsPlayed = new List<string>();
+    static NGUITools() { Engine.ResetHooks += () => soundsPlayed.Clear(); }
 
     public static Camera FindCameraForLayer(int layer)
     {

@@ -428,6 +428,7 @@ namespace UnityEngine
                 object y = top.Current;
                 IEnumerator nested = y as IEnumerator;
                 if (nested != null) { c.m_Stack.Push(nested); continue; }
+                c.m_Frame = Time.frameCount;
                 WaitForSeconds wfs = y as WaitForSeconds;
                 if (wfs != null) { c.m_Wait = new WaitUntilTime(Time.time + wfs.m_Seconds, false); return; }
                 WaitForSecondsRealtime wr = y as WaitForSecondsRealtime;
@@ -462,7 +463,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in mb.m_Coroutines.ToArray())
             {
-                if (c.m_Done || c.m_Wait is WaitForEndOfFrame) continue;
+                if (c.m_Done || c.m_Wait is WaitForEndOfFrame || c.m_Frame == Time.frameCount) continue;
                 if (Ready(c.m_Wait)) { c.m_Wait = null; Advance(c); }
             }
             mb.m_Coroutines.RemoveAll(c => c.m_Done);

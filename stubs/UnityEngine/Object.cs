@@ -110,7 +110,7 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Destroyed || m_IsAsset) return false;
+                if (m_Destroyed || IsAsset) return false;
                 for (Transform t = m_Transform; t != null; t = t.m_Parent)
                 {
                     if (!t.gameObject.m_ActiveSelf) return false;
@@ -297,6 +297,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal MonoBehaviour m_Owner;
+        internal int m_Frame;           // the frame it last yielded in: it goes on in a later frame, as in Unity
     }
 
     public class MonoBehaviour : Behaviour
