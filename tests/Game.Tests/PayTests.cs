@@ -13,7 +13,7 @@ public class PayTests
     }
 
     [Fact]
-    public void J37_TheGateStandsUntilTheStoreItselfAnswersPaid()
+    public void J37_TheGateStandsUntilAPaidAnswerComesThroughCallCSharp()
     {
         Android("xiaomi");
         HudScene.Build();
