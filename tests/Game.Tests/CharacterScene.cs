@@ -1,0 +1,196 @@
+// What a chapter scene holds for its characters: floors, the main camera, the HUD's touch areas and input, and ABI and DD
+// of Scene_00 with their Spine listeners; plus a player's finger on the screen.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class CharacterScene
+{
+    static GameObject Child(string name, Transform parent, Vector3 localPos)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = localPos;
+        return go;
+    }
+
+    // a solid box whose top is at y=top, on the given layer
+    public static BoxCollider Floor(float left, float right, float top = 0f, string layer = "Floor")
+    {
+        GameObject go = new GameObject(layer);
+        go.layer = LayerMask.NameToLayer(layer);
+        go.transform.position = new Vector3((left + right) * 0.5f, top - 0.5f, 0f);
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = new Vector3(right - left, 1f, 10f);
+        return box;
+    }
+
+    // a trigger box around a point of the level
+    public static T Zone<T>(string name, Vector3 center, Vector3 size) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = center;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = size;
+        return go.AddComponent<T>();
+    }
+
+    public static CameraController MainCamera(float x, Transform left, Transform right)
+    {
+        Camera cam = World.MainCamera(new Vector3(x, 1f, -10f));
+        CameraController cc = cam.gameObject.AddComponent<CameraController>();
+        cc.leftBorder = left;
+        cc.rightBorder = right;
+        return cc;
+    }
+
+    // UI Root with its camera (one UI unit a pixel) and the HUD
+    static Transform UIRoot()
+    {
+        GameObject root = new GameObject("UI Root");
+        GameObject cam = Child("Camera", root.transform, new Vector3(0f, 0f, -100f));
+        Camera uc = cam.AddComponent<Camera>();
+        uc.orthographic = true;
+        uc.orthographicSize = Screen.height * 0.5f;
+        uc.cullingMask = 1 << LayerMask.NameToLayer("UI");
+        cam.AddComponent<UICamera>();
+        new GameObject("UI").transform.SetParent(root.transform, false);
+        root.transform.Find("UI").gameObject.AddComponent<UIController>();
+        return root.transform;
+    }
+
+    // a touch area on the HUD: x from -1 (left edge) to 1 (right edge) of the screen
+    static GameObject Area(string name, Transform root, float from, float to)
+    {
+        GameObject go = Child(name, root, new Vector3((from + to) * 0.25f * Screen.width, 0f, 0f));
+        go.layer = LayerMask.NameToLayer("UI");
+        go.AddComponent<BoxCollider>().size = new Vector3((to - from) * 0.5f * Screen.width, Screen.height, 1f);
+        return go;
+    }
+
+    // the left (move, E) and right (jump, Q) halves of the screen, and the InputController
+    public static InputController Controls()
+    {
+        Transform root = UIRoot();
+        Area("LeftTouch", root, -1f, 0f).AddComponent<LeftTouchController>();
+        Area("RightTouch", root, 0f, 1f).AddComponent<RightTouchController>();
+        return new GameObject("InputController").AddComponent<InputController>();
+    }
+
+    // tap to move: the whole screen, the "Circle" pool of tap ripples, and the InputController
+    public static IOSMoveController TapControls()
+    {
+        Transform root = UIRoot();
+        GameObject pool = new GameObject("Circle");
+        pool.transform.SetParent(root, false);
+        pool.AddComponent<PathologicalGames.SpawnPool>();
+        IOSMoveController move = Area("Move", root, -1f, 1f).AddComponent<IOSMoveController>();
+        move.circlePrefab = Engine.Prefab("UI_Circle").transform;
+        move.circlePrefab.gameObject.AddComponent<UI_Circle>();
+        new GameObject("InputController").AddComponent<InputController>();
+        return move;
+    }
+
+    // the screen point a player touches to point at a world point on the characters' plane
+    public static Vector3 ScreenOf(Vector3 world)
+    {
+        return Camera.main.WorldToScreenPoint(world);
+    }
+
+    // a finger on the screen: down, moved, up; each a frame
+    public static void Press(float x, float y)
+    {
+        Engine.SetMousePosition(new Vector3(x, y, 0f));
+        Engine.PressKey(KeyCode.Mouse0);
+        Engine.Step();
+    }
+
+    public static void MoveTo(float x, float y)
+    {
+        Engine.SetMousePosition(new Vector3(x, y, 0f));
+        Engine.Step();
+    }
+
+    public static void Release()
+    {
+        Engine.ReleaseKey(KeyCode.Mouse0);
+        Engine.Step();
+    }
+
+    // a character's body as the chapter prefabs hold it: skeleton, controller, the "Collider" the triggers look for,
+    // the camera target, Offset, interactive point
+    static GameObject Body(string name, int id, Vector3 pos)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.position = pos;
+        go.AddComponent<SkeletonAnimation>().globalID = id;
+        go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
+        BoxCollider col = Child("Collider", go.transform, Vector3.zero).AddComponent<BoxCollider>();
+        col.isTrigger = true;
+        col.center = new Vector3(0f, 1f, 0f);
+        col.size = new Vector3(1f, 2f, 1f);
+        Child("target", go.transform, Vector3.zero);
+        Child("Offset", go.transform, Vector3.zero);
+        Child("InteractivePoint", go.transform, new Vector3(0.5f, 0f, 0f));
+        return go;
+    }
+
+    static void Setup(Character ch, string walk, string jump, params string[] idle)
+    {
+        ch.interactivePoint = ch.transform.Find("InteractivePoint");
+        ch.cameraTargetTrans = ch.transform.Find("target");
+        ch.idleState = new List<string>(idle);
+        ch.Weight = new List<int>();
+        foreach (string s in idle) ch.Weight.Add(1);
+        ch.walkState = walk;
+        ch.jumpState1 = jump + "1";
+        ch.jumpState2 = jump + "2";
+        ch.jumpState3 = jump + "3";
+        ch.jumpEffect = Engine.Prefab("JumpEffect");
+        FollowObject follow = ch.gameObject.AddComponent<FollowObject>();
+        follow.followDistanceMin = 3f;
+        follow.followDistanceMax = 4f;
+        follow.stopDistanceMin = 1f;
+        follow.stopDistanceMax = 2f;
+    }
+
+    public static ABI_Character00 Abi(Vector3 pos)
+    {
+        GameObject go = Body("ABI", 1, pos);
+        ABI_Character00 abi = go.AddComponent<ABI_Character00>();
+        go.AddComponent<ABI_AnimationStateListener00>();
+        Setup(abi, "ABI_walk1", "ABI_jump1_", "ABI_stay1", "ABI_stay2");
+        abi.unableWalk1 = "ABI_unablewalk1";
+        abi.unableWalk2 = "ABI_unablewalk2";
+        abi.bodyConstraint = Child("Body", go.transform, Vector3.zero).AddComponent<SkeletonUtilityBodyConstraint>();
+        // trigger 101 in front of ABI: what it touches there ("TooHigh") tells the game why ABI cannot walk on
+        GameObject front = Child("Front", go.transform, new Vector3(0.75f, 1f, 0f));
+        front.AddComponent<BoxCollider>().isTrigger = true;
+        SceneTrigger trigger = front.AddComponent<SceneTrigger>();
+        trigger.triggerID = 101;
+        trigger.initOpen = true;
+        go.SetActive(true);
+        return abi;
+    }
+
+    public static DD_Character00 DD(Vector3 pos)
+    {
+        if (IntroductionController.Get() == null || !IntroductionController.Get())
+        {
+            new GameObject("Introduction").AddComponent<IntroductionController>();
+        }
+        IntroductionController.Get().canChange = true;
+        GameObject go = Body("DD", 2, pos);
+        DD_Character00 dd = go.AddComponent<DD_Character00>();
+        go.AddComponent<DD_AnimationStateListener00>();
+        Setup(dd, "DD_walk", "DD_jump1_", "DD_stay");
+        GameObject head = Child("HeadPlatform", go.transform, new Vector3(0f, 2.1f, 0f));
+        head.layer = LayerMask.NameToLayer("Head");
+        head.AddComponent<BoxCollider>().size = new Vector3(1f, 0.2f, 1f);
+        dd.headPlatform = head.GetComponent<BoxCollider>();
+        dd.headAnchor = Child("HeadAnchor", go.transform, new Vector3(0f, 2.2f, 0f)).transform;
+        go.SetActive(true);
+        return dd;
+    }
+}

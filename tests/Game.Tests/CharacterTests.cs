@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class CharacterTests
+{
+    readonly List<string> m_Log = new List<string>();
+
+    public CharacterTests()
+    {
+        World.Reset();
+        Engine.onLog += s => m_Log.Add(s);
+    }
+
+    [Fact]
+    public void J10_LeftDragMovesATapPressesERightHoldPressesQ()
+    {
+        InputController input = CharacterScene.Controls();
+        Engine.Step();
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(340f, 360f);
+        Assert.Equal(1f, input.x);
+        CharacterScene.MoveTo(250f, 380f);
+        Assert.Equal(-1f, input.x);
+        Assert.Equal(1f, input.y);
+        CharacterScene.Release();
+        Assert.Equal(0f, input.x);
+        Assert.False(input.Ebutton);
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.Release();
+        Assert.True(input.Ebutton);
+        Engine.Run(0.1f);
+        Assert.False(input.Ebutton);
+
+        CharacterScene.Press(1000f, 360f);
+        float held = 0f;
+        while (!input.Qbutton && held < 1f)
+        {
+            Engine.Step();
+            held += Time.deltaTime;
+        }
+        Assert.InRange(held, 0.5f, 0.6f);
+        CharacterScene.Release();
+        Assert.False(input.jump);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J12_HeldInputWalksAbiAndAJumpLands()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Controls();
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Run(0.2f);
+        Assert.True(abi.isGrounded);
+        Assert.Contains(abi.aniStateListener.curState, abi.idleState);
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(200f, 360f);
+        Engine.Run(1f);
+        Assert.InRange(abi.transform.position.x, -3f, -2f);
+        Assert.Equal("ABI_walk1", abi.aniStateListener.curState);
+        Assert.True(abi.ani.Skeleton.FlipX);
+        CharacterScene.Release();
+        float x = abi.transform.position.x;
+
+        CharacterScene.Press(1000f, 360f);
+        CharacterScene.Release();
+        Assert.Equal("ABI_jump1_1", abi.aniStateListener.curState);
+        float top = 0f;
+        for (int i = 0; i < 60 && abi.aniStateListener.curState != "ABI_jump1_3"; i++)
+        {
+            Engine.Step();
+            top = Mathf.Max(top, abi.transform.position.y);
+        }
+        Assert.InRange(top, 0.8f, 1.2f);
+        Assert.Equal("ABI_jump1_3", abi.aniStateListener.curState);
+        Assert.True(abi.isGrounded);
+        Assert.Equal(0f, abi.transform.position.y, 3);
+        Assert.Equal(x, abi.transform.position.x, 3);
+        Engine.Run(1.2f);
+        Assert.Contains(abi.aniStateListener.curState, abi.idleState);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J11_ATapWalksAbiToThePointAndStops()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        World.MainCamera(new Vector3(0f, 1f, -10f));
+        IOSMoveController move = CharacterScene.TapControls();
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Run(0.2f);
+
+        Vector3 tap = CharacterScene.ScreenOf(new Vector3(3f, 0.5f, 0f));
+        CharacterScene.Press(tap.x, tap.y);
+        CharacterScene.Release();
+        Assert.True(move.IsMoving());
+        Assert.Equal(1f, InputController.Get().x);
+        Engine.Run(2f);
+        Assert.False(move.IsMoving());
+        Assert.Equal(0f, InputController.Get().x);
+        Assert.InRange(abi.transform.position.x, 2.8f, 3.2f);
+        Assert.Contains(abi.aniStateListener.curState, abi.idleState);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J11_AWallRightAtTheStartStopsTheWalkAndAbiShowsItCannotMove()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        GameObject wall = new GameObject("Wall");
+        wall.transform.position = new Vector3(1.5f, 1f, 0f);
+        wall.AddComponent<BoxCollider>();
+        World.MainCamera(new Vector3(0f, 1f, -10f));
+        IOSMoveController move = CharacterScene.TapControls();
+        ABI_Character00 abi = CharacterScene.Abi(new Vector3(0.5f, 0f, 0f));
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Run(0.2f);
+
+        Vector3 tap = CharacterScene.ScreenOf(new Vector3(5f, 0.5f, 0f));
+        CharacterScene.Press(tap.x, tap.y);
+        CharacterScene.Release();
+        Engine.Run(0.1f);
+        Assert.False(move.IsMoving());
+        Assert.Equal(0.5f, abi.transform.position.x, 3);
+        Assert.Equal("ABI_unabletomove", abi.aniStateListener.curState);
+        Assert.False(move.WhetherMove());
+        Engine.Run(1f);
+        Assert.True(move.WhetherMove());
+        Assert.Contains(abi.aniStateListener.curState, abi.idleState);
+        Assert.Empty(m_Log);
+    }
+}
