@@ -44,10 +44,11 @@ public static class CharacterScene
         return cc;
     }
 
-    // UI Root with its camera (one UI unit a pixel) and the HUD
+    // UI Root with its camera (one UI unit a pixel) and the HUD, away from the level
     static Transform UIRoot()
     {
         GameObject root = new GameObject("UI Root");
+        root.transform.position = new Vector3(0f, 10000f, 0f);
         GameObject cam = Child("Camera", root.transform, new Vector3(0f, 0f, -100f));
         Camera uc = cam.AddComponent<Camera>();
         uc.orthographic = true;
@@ -66,6 +67,20 @@ public static class CharacterScene
         go.layer = LayerMask.NameToLayer("UI");
         go.AddComponent<BoxCollider>().size = new Vector3((to - from) * 0.5f * Screen.width, Screen.height, 1f);
         return go;
+    }
+
+    // the head portrait that switches ABI and DD: "UI Root/UI/Head"
+    public static UI_ChangeCharacter Head()
+    {
+        Transform ui = GameObject.Find("UI Root/UI").transform;
+        GameObject head = Child("Head", ui, new Vector3(-560f, 280f, 0f));
+        head.layer = LayerMask.NameToLayer("UI");
+        head.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
+        UI_ChangeCharacter change = head.AddComponent<UI_ChangeCharacter>();
+        change.abiHead = Child("ABI", head.transform, Vector3.zero);
+        change.ddHead = Child("DD", head.transform, Vector3.zero);
+        ui.GetComponent<UIController>().changeCha = change;
+        return change;
     }
 
     // the left (move, E) and right (jump, Q) halves of the screen, and the InputController
@@ -172,6 +187,17 @@ public static class CharacterScene
         trigger.initOpen = true;
         go.SetActive(true);
         return abi;
+    }
+
+    // ABI under the player's control, DD following it, as a chapter starts
+    public static DD_Character00 Pair(ABI_Character00 abi, Vector3 ddPos)
+    {
+        DD_Character00 dd = DD(ddPos);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Step();
+        dd.follow.SetTarget(abi.ani);
+        return dd;
     }
 
     public static DD_Character00 DD(Vector3 pos)

@@ -137,4 +137,101 @@ public class CharacterTests
         Assert.Contains(abi.aniStateListener.curState, abi.idleState);
         Assert.Empty(m_Log);
     }
+
+    static void HoldRight()
+    {
+        CharacterScene.Press(1000f, 360f);
+        Engine.Run(0.6f);
+        CharacterScene.Release();
+    }
+
+    [Fact]
+    public void J15_HoldingTheRightSideSwitchesToDDWhichThenWalks()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Controls();
+        UI_ChangeCharacter head = CharacterScene.Head();
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        DD_Character00 dd = CharacterScene.Pair(abi, new Vector3(-2f, 0f, 0f));
+        SceneController.Get().canChangeCharacter = true;
+        Engine.Run(0.2f);
+
+        HoldRight();
+        Assert.Same(dd, SceneController.Get().curCharacter);
+        Assert.False(abi.canControl);
+        Assert.Equal("DD_switchcharacter", dd.aniStateListener.curState);
+        Assert.False(head.abiHead.activeSelf);
+        Engine.Run(1f);
+        Assert.True(dd.canControl);
+        Assert.True(dd.aniStateListener.changeComplete);
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(200f, 360f);
+        Engine.Run(1f);
+        Assert.InRange(dd.transform.position.x, -5f, -4f);
+        Assert.Same(dd.ani, abi.follow.GetTarget());
+        Assert.Equal("DD_walk", dd.aniStateListener.curState);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J15_InsideACantChangeZoneTheSwitchDoesNothing()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Controls();
+        CharacterScene.Head();
+        CantChangeCharacter zone = new GameObject("CantChange").AddComponent<CantChangeCharacter>();
+        CantChangeCharacterSubTrigger sub = CharacterScene.Zone<CantChangeCharacterSubTrigger>("Sub", new Vector3(5f, 1f, 0f), new Vector3(2f, 2f, 2f));
+        sub.mainTrigger = zone;
+        sub.objectID = 1;
+        SceneController.Get().canChangeCharacter = true;
+        ABI_Character00 abi = CharacterScene.Abi(new Vector3(5f, 0f, 0f));
+        DD_Character00 dd = CharacterScene.Pair(abi, new Vector3(3f, 0f, 0f));
+        Engine.Run(0.2f);
+        Assert.False(SceneController.Get().canChangeCharacter);
+
+        HoldRight();
+        Engine.Run(1f);
+        Assert.Same(abi, SceneController.Get().curCharacter);
+        Assert.True(abi.canControl);
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(400f, 360f);
+        Engine.Run(1f);
+        CharacterScene.Release();
+        Assert.True(SceneController.Get().canChangeCharacter);
+        HoldRight();
+        Assert.Same(dd, SceneController.Get().curCharacter);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J16_DDWalksAfterAbiAndStopsNearIt()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Controls();
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        DD_Character00 dd = CharacterScene.Pair(abi, new Vector3(-1.5f, 0f, 0f));
+        Engine.Run(0.5f);
+        Assert.Equal(-1.5f, dd.transform.position.x, 3);
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(400f, 360f);
+        bool walked = false;
+        for (int i = 0; i < 60; i++)
+        {
+            Engine.Step();
+            walked |= dd.follow.IsFollow() && dd.aniStateListener.curState == "DD_walk" && !dd.ani.Skeleton.FlipX;
+        }
+        Assert.True(walked);
+        CharacterScene.Release();
+        Engine.Run(2f);
+        Assert.False(dd.follow.IsFollow());
+        // it stopped within its stop distance (1..2) of ABI, and ABI's last steps stayed inside its follow distance (3..4)
+        Assert.InRange(abi.transform.position.x - dd.transform.position.x, 0.85f, 4f);
+        Assert.True(dd.transform.position.x > 1f);
+        Assert.Equal("DD_stay", dd.aniStateListener.curState);
+        Assert.True(dd.isGrounded);
+        Assert.Empty(m_Log);
+    }
 }
