@@ -107,6 +107,14 @@ namespace UnityEngine
             skeleton.skeleton.Data.Define(animation, duration, list);
         }
 
+        // the project's layer collision matrix: colliders on these two layers pass through each other
+        public static void IgnoreLayerCollision(string layerA, string layerB)
+        {
+            int a = LayerMask.NameToLayer(layerA), b = LayerMask.NameToLayer(layerB);
+            Physics.s_IgnoredLayers.Add(a * 32 + b);
+            Physics.s_IgnoredLayers.Add(b * 32 + a);
+        }
+
         // input a player would give
         public static void PressKey(KeyCode key) { Input.Press(key); }
         public static void HoldKey(KeyCode key, bool held) { Input.Hold(key, held); }

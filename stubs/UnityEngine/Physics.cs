@@ -158,6 +158,7 @@ namespace UnityEngine
             }
         }
 
+        // a disabled controller stays where it is (its object is moved by something else then)
         public CollisionFlags Move(Vector3 motion)
         {
             Vector3 start = transform.position;
@@ -178,10 +179,6 @@ namespace UnityEngine
                         else flags |= CollisionFlags.Sides;
                     }
                 }
-            }
-            else
-            {
-                transform.position = start + motion;
             }
             collisionFlags = flags;
             isGrounded = (flags & CollisionFlags.Below) != 0;
@@ -251,13 +248,21 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
         static readonly HashSet<long> s_Touching = new HashSet<long>();
+        // the project's layer collision matrix: the pairs of layers that do not touch (set by the host)
+        internal static readonly HashSet<int> s_IgnoredLayers = new HashSet<int>();
         static readonly Dictionary<long, KeyValuePair<Collider, Collider>> s_Pairs = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 
         internal static void Reset()
         {
             s_Touching.Clear();
             s_Pairs.Clear();
+            s_IgnoredLayers.Clear();
             gravity = new Vector3(0f, -9.81f, 0f);
+        }
+
+        internal static bool Ignored(Collider a, Collider b)
+        {
+            return s_IgnoredLayers.Contains(a.gameObject.layer * 32 + b.gameObject.layer);
         }
 
         static List<Collider> Colliders()
@@ -282,7 +287,7 @@ namespace UnityEngine
             float allowed = d;
             foreach (Collider other in Colliders())
             {
-                if (other == cc || other.isTrigger || other.transform.IsChildOf(cc.transform) || cc.transform.IsChildOf(other.transform)) continue;
+                if (other == cc || other.isTrigger || other.transform.IsChildOf(cc.transform) || cc.transform.IsChildOf(other.transform) || Ignored(cc, other)) continue;
                 Bounds o = other.bounds;
                 bool overlapOthers = true;
                 for (int k = 0; k < 3; k++)
@@ -344,7 +349,7 @@ namespace UnityEngine
                 {
                     Collider a = cols[i], b = cols[j];
                     if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (!a.bounds.Intersects(b.bounds)) continue;
+                    if (!a.bounds.Intersects(b.bounds) || Ignored(a, b)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (trigger && !(HasBody(a) || HasBody(b))) continue;
                     if (!trigger)

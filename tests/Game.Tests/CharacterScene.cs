@@ -138,6 +138,7 @@ public static class CharacterScene
     {
         GameObject go = new GameObject(name);
         go.SetActive(false);
+        go.layer = LayerMask.NameToLayer(name);
         go.transform.position = pos;
         go.AddComponent<SkeletonAnimation>().globalID = id;
         go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
@@ -218,5 +219,30 @@ public static class CharacterScene
         dd.headAnchor = Child("HeadAnchor", go.transform, new Vector3(0f, 2.2f, 0f)).transform;
         go.SetActive(true);
         return dd;
+    }
+
+    // Jamie, the drone (id 20): a floating rigidbody that flies after its target point "DynamicObjects/Points/JamieTarget"
+    public static JamieFollowController Jamie(Vector3 pos)
+    {
+        GameObject points = Child("Points", new GameObject("DynamicObjects").transform, Vector3.zero);
+        GameObject target = Child("JamieTarget", points.transform, pos);
+        target.AddComponent<JamieTargetTrigger>();
+        GameObject go = new GameObject("Jamie");
+        go.SetActive(false);
+        go.transform.position = pos;
+        go.AddComponent<SkeletonAnimation>().globalID = 20;
+        go.AddComponent<Rigidbody>().useGravity = false;
+        go.AddComponent<Jamie_AnimationStateListener>();
+        JamieFollowController jamie = go.AddComponent<JamieFollowController>();
+        jamie.velocity = 3f;
+        jamie.distance_1 = 1f;
+        jamie.distance_2 = 4f;
+        jamie.height = 2f;
+        jamie.heightFloat = 0.2f;
+        jamie.smoothTime = 0.3f;
+        jamie.idleMoveRadius = 1;
+        jamie.follow = true;
+        go.SetActive(true);
+        return jamie;
     }
 }

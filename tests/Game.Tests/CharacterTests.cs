@@ -234,4 +234,142 @@ public class CharacterTests
         Assert.True(dd.isGrounded);
         Assert.Empty(m_Log);
     }
+
+    [Fact]
+    public void J17_JamieFliesAfterTheCurrentCharacterAndHoversAboveTheFloor()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Controls();
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        JamieFollowController jamie = CharacterScene.Jamie(new Vector3(-3f, 2f, 0f));
+        Engine.Run(0.5f);
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(400f, 360f);
+        Engine.Run(0.5f);
+        Assert.Equal("jamie_flywalk", jamie.GetComponent<AnimationStateListener>().curState);
+        Engine.Run(1.5f);
+        CharacterScene.Release();
+        Engine.Run(2f);
+        Assert.InRange(jamie.transform.position.x, abi.transform.position.x - 2.5f, abi.transform.position.x + 1.5f);
+        Assert.Equal("jamie_flystay", jamie.GetComponent<AnimationStateListener>().curState);
+        Assert.InRange(jamie.transform.position.y, 1.5f, 2.5f);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J26_TheCameraFollowsAbiAndStopsAtTheRightBorder()
+    {
+        CharacterScene.Floor(-30f, 30f);
+        Transform left = new GameObject("LeftBorder").transform;
+        Transform right = new GameObject("RightBorder").transform;
+        left.position = new Vector3(-20f, 0f, 0f);
+        right.position = new Vector3(20f, 0f, 0f);
+        CameraController cam = CharacterScene.MainCamera(0f, left, right);
+        CharacterScene.Controls();
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Step();
+        cam.SetTarget(abi.transform.Find("target"));
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(400f, 360f);
+        Engine.Run(3f);
+        Assert.Equal(2f, abi.cameraTargetTrans.localPosition.x, 3);
+        Assert.InRange(cam.transform.position.x, 6f, abi.transform.position.x + 2f);
+        Assert.Equal(1f, cam.transform.position.y, 3);
+        Assert.Equal(-10f, cam.transform.position.z, 3);
+        Engine.Run(4f);
+        // the camera sees 10.26 to each side at the background (z 0): it stops where its view meets the border
+        float half = Mathf.Tan(30f * Mathf.Deg2Rad) * 10f * 16f / 9f;
+        Assert.True(abi.transform.position.x > 15f);
+        Assert.Equal(20f - half, cam.transform.position.x, 3);
+        Assert.Empty(m_Log);
+    }
+
+    static GameObject Crate(Vector3 pos)
+    {
+        GameObject crate = new GameObject("Crate");
+        crate.transform.position = pos;
+        crate.AddComponent<BoxCollider>();
+        crate.AddComponent<Rigidbody>();
+        return crate;
+    }
+
+    [Fact]
+    public void J30_ACrateInAZFieldTakesTheFieldsZUnlessItIsCarried()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        ChangePosZField field = CharacterScene.Zone<ChangePosZField>("Field", new Vector3(6f, 1f, 0f), new Vector3(4f, 2f, 10f));
+        field.id = 3;
+        ChangePosZTrigger item = Crate(new Vector3(6f, 4f, 0f)).AddComponent<ChangePosZTrigger>();
+        item.ids = new List<int> { 3 };
+        item.fromZ = 0f;
+        item.toZ = 1.5f;
+        item.excludeStayCondition = ChangePosZTrigger.ExcludeStayCondition.PICKUPED;
+        Engine.Run(2f);
+        Assert.Equal(0.5f, item.transform.position.y, 2);
+        Assert.Equal(1.5f, item.transform.position.z, 3);
+
+        item.gameObject.AddComponent<BoneFollower>();
+        Engine.Step();
+        Assert.Equal(0f, item.transform.position.z, 3);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J30_ABorderTriggerTellsAbiItIsNearTheBorder()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Zone<CheckCharacterBorder>("RightBorder", new Vector3(3f, 1f, 0f), new Vector3(1f, 2f, 2f)).type = CheckCharacterBorder.BorderType.Right;
+        CharacterScene.Controls();
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(400f, 360f);
+        Engine.Run(0.8f);
+        Assert.True(abi.nearRightBorder);
+        Engine.Run(1f);
+        Assert.False(abi.nearRightBorder);
+        Assert.False(abi.nearLeftBorder);
+    }
+
+    [Fact]
+    public void J30_AForceTriggerPushesWhatFallsThroughIt()
+    {
+        AddForceByTrigger push = CharacterScene.Zone<AddForceByTrigger>("Wind", new Vector3(0f, 2f, 0f), new Vector3(2f, 1f, 2f));
+        push.force = new Vector3(100f, 0f, 0f);
+        Rigidbody crate = Crate(new Vector3(0f, 4f, 0f)).GetComponent<Rigidbody>();
+        Engine.Run(1f);
+        Assert.Equal(100f * Time.fixedDeltaTime, crate.velocity.x, 3);
+        Assert.True(crate.transform.position.x > 1f);
+    }
+
+    [Fact]
+    public void J12_AbiStandsOnItsPlatformWhichDDWalksThrough()
+    {
+        Engine.IgnoreLayerCollision("ABI", "Platform2");
+        Engine.IgnoreLayerCollision("DD", "Platform");
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Floor(2f, 4f, 2f, "Platform");
+        CharacterScene.Controls();
+        ABI_Character00 abi = CharacterScene.Abi(new Vector3(3f, 2f, 0f));
+        DD_Character00 dd = CharacterScene.DD(Vector3.zero);
+        SceneController.Get().curCharacter = dd;
+        dd.canControl = true;
+        Engine.Run(0.5f);
+        Assert.True(abi.CheckIsGround());
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(400f, 360f);
+        Engine.Run(2f);
+        Assert.True(dd.transform.position.x > 4.5f);
+        Assert.True(dd.isGrounded);
+        Assert.Equal("DD_walk", dd.aniStateListener.curState);
+        Assert.Empty(m_Log);
+    }
 }
