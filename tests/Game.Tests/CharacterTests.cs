@@ -372,4 +372,58 @@ public class CharacterTests
         Assert.Equal("DD_walk", dd.aniStateListener.curState);
         Assert.Empty(m_Log);
     }
+
+    [Fact]
+    public void J12_WalkingIntoAJumpTriggerStopsTheTapMoveAndAbiJumps()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        World.MainCamera(new Vector3(0f, 1f, -10f));
+        IOSMoveController move = CharacterScene.TapControls();
+        CharacterScene.Zone<JumpTrigger>("JumpTrigger", new Vector3(2f, 1f, 0f), new Vector3(0.5f, 2f, 2f));
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Run(0.2f);
+
+        Vector3 tap = CharacterScene.ScreenOf(new Vector3(5f, 0.5f, 0f));
+        CharacterScene.Press(tap.x, tap.y);
+        CharacterScene.Release();
+        for (int i = 0; i < 30 && abi.aniStateListener.curState != abi.jumpState1; i++)
+        {
+            Engine.Step();
+        }
+        Assert.Equal("ABI_jump1_1", abi.aniStateListener.curState);
+        Assert.False(move.IsMoving());
+        Assert.False(InputController.Get().jump);
+        Engine.Run(1.2f);
+        Assert.True(abi.transform.position.y > 0.5f);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J26_ACameraTriggerRaisesTheCameraWhileItFollows()
+    {
+        CharacterScene.Floor(-30f, 30f);
+        CameraController cam = CharacterScene.MainCamera(0f, null, null);
+        cam.gameObject.AddComponent<CameraOffsetYZController>().curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        CameraTrigger trigger = CharacterScene.Zone<CameraTrigger>("CameraTrigger", new Vector3(2f, 1f, 0f), new Vector3(1f, 2f, 2f));
+        trigger.changeY = true;
+        trigger.targetY = 4f;
+        trigger.speed = 2f;
+        CharacterScene.Controls();
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Step();
+        cam.SetTarget(abi.transform.Find("target"));
+
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(400f, 360f);
+        Engine.Run(1f);
+        Assert.InRange(cam.transform.position.y, 1.1f, 3.9f);
+        Engine.Run(2f);
+        Assert.Equal(4f, cam.transform.position.y, 3);
+        Assert.True(cam.transform.position.x > 4f);
+        Assert.Empty(m_Log);
+    }
 }
