@@ -426,4 +426,61 @@ public class CharacterTests
         Assert.True(cam.transform.position.x > 4f);
         Assert.Empty(m_Log);
     }
+
+    [Fact]
+    public void J15_InScene00DDComingToAbiUnlocksTheSwitch()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Controls();
+        UI_ChangeCharacter head = CharacterScene.Head();
+        head.Visible(false);
+        UIController ui = UIController.Instance;
+        ui.changeCha = null;
+        ui.settingControl = new GameObject("Setting").AddComponent<UI_SettingController>();
+        ui.settingControl.enabled = false;
+        GameObject intro = new GameObject("Introductions");
+        intro.transform.SetParent(new GameObject("InDoor").transform, false);
+        intro.transform.parent.SetParent(new GameObject("Scene_00").transform, false);
+        new GameObject("PC").transform.SetParent(intro.transform, false);
+        intro.transform.Find("PC").gameObject.SetActive(false);
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        DD_Character00 dd = CharacterScene.Pair(abi, new Vector3(-9f, 0f, 0f));
+        IntroductionController.Get().canChange = false;
+        Engine.Run(0.5f);
+        Assert.False(SceneController.Get().canChangeCharacter);
+
+        Engine.Run(3f);
+        Assert.True(SceneController.Get().canChangeCharacter);
+        Assert.True(IntroductionController.Get().canChange);
+        Assert.Same(head, ui.changeCha);
+        Assert.True(head.gameObject.activeSelf);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J11_InADontMoveZoneAbiIsNotSentFurtherRight()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        World.MainCamera(new Vector3(0f, 1f, -10f));
+        IOSMoveController move = CharacterScene.TapControls();
+        CharacterScene.Zone<DontMove>("DontMove", new Vector3(0f, 1f, 0f), new Vector3(2f, 2f, 2f)).objectID = 1;
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Run(0.2f);
+        Assert.False(move.abiCanMoveRight);
+
+        Vector3 right = CharacterScene.ScreenOf(new Vector3(4f, 0.5f, 0f));
+        CharacterScene.Press(right.x, right.y);
+        CharacterScene.Release();
+        Engine.Run(0.5f);
+        Assert.Equal(0f, abi.transform.position.x, 3);
+        Vector3 left = CharacterScene.ScreenOf(new Vector3(-3f, 0.5f, 0f));
+        CharacterScene.Press(left.x, left.y);
+        CharacterScene.Release();
+        Engine.Run(2f);
+        Assert.InRange(abi.transform.position.x, -3.2f, -2.8f);
+        Assert.True(move.abiCanMoveRight);
+        Assert.Empty(m_Log);
+    }
 }
