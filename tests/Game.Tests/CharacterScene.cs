@@ -212,11 +212,12 @@ public static class CharacterScene
         DD_Character00 dd = go.AddComponent<DD_Character00>();
         go.AddComponent<DD_AnimationStateListener00>();
         Setup(dd, "DD_walk", "DD_jump1_", "DD_stay");
-        GameObject head = Child("HeadPlatform", go.transform, new Vector3(0f, 2.1f, 0f));
+        // the top of DD's head, where ABI can stand (3.09 above DD's feet, as ABI_interactwithdd climbs)
+        GameObject head = Child("HeadPlatform", go.transform, new Vector3(0f, 2.99f, 0f));
         head.layer = LayerMask.NameToLayer("Head");
-        head.AddComponent<BoxCollider>().size = new Vector3(1f, 0.2f, 1f);
+        head.AddComponent<BoxCollider>().size = new Vector3(1f, 0.2f, 4f);
         dd.headPlatform = head.GetComponent<BoxCollider>();
-        dd.headAnchor = Child("HeadAnchor", go.transform, new Vector3(0f, 2.2f, 0f)).transform;
+        dd.headAnchor = Child("HeadAnchor", go.transform, new Vector3(0f, 3.09f, 0f)).transform;
         go.SetActive(true);
         return dd;
     }

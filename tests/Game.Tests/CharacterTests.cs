@@ -483,4 +483,29 @@ public class CharacterTests
         Assert.True(move.abiCanMoveRight);
         Assert.Empty(m_Log);
     }
+
+    [Fact]
+    public void J12_AbiOnDDsHeadRidesAlongWhenDDWalks()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        CharacterScene.Controls();
+        CharacterScene.Head();
+        ABI_Character00 abi = CharacterScene.Abi(new Vector3(0f, 3.09f, 0f));
+        DD_Character00 dd = CharacterScene.Pair(abi, Vector3.zero);
+        SceneController.Get().canChangeCharacter = true;
+        Engine.Run(0.2f);
+        Assert.True(abi.isOnHead);
+
+        HoldRight();
+        Engine.Run(1f);
+        CharacterScene.Press(300f, 360f);
+        CharacterScene.MoveTo(200f, 360f);
+        Engine.Run(1f);
+        Assert.InRange(dd.transform.position.x, -3f, -2f);
+        Assert.Equal(dd.transform.position.x, abi.transform.position.x, 3);
+        Assert.Equal(3.09f, abi.transform.position.y, 2);
+        Assert.Equal(-1.29f, abi.transform.position.z, 3);
+        Assert.True(abi.isOnHead);
+        Assert.Empty(m_Log);
+    }
 }
