@@ -121,7 +121,9 @@ namespace UnityEngine
             }
             if (vt.IsDefined(typeof(SerializableAttribute), false) && vt.Assembly != typeof(object).Assembly)
             {
-                object r = Activator.CreateInstance(vt, true);
+                // a class without a parameterless constructor (AnimationCurve) is made empty, then filled
+                object r = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(vt, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
                 CopyFields(v, r, map);
                 return r;
             }

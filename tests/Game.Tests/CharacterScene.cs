@@ -92,10 +92,13 @@ public static class CharacterScene
         return new GameObject("InputController").AddComponent<InputController>();
     }
 
-    // tap to move: the whole screen, the "Circle" pool of tap ripples, and the InputController
+    // tap to move: the whole screen, the "Circle" pool of tap ripples, and the InputController; the touch halves stay
+    // (their colliders off), as they still let go of E and jump each frame
     public static IOSMoveController TapControls()
     {
         Transform root = UIRoot();
+        Area("LeftTouch", root, -1f, 0f).AddComponent<LeftTouchController>().GetComponent<Collider>().enabled = false;
+        Area("RightTouch", root, 0f, 1f).AddComponent<RightTouchController>().GetComponent<Collider>().enabled = false;
         GameObject pool = new GameObject("Circle");
         pool.transform.SetParent(root, false);
         pool.AddComponent<PathologicalGames.SpawnPool>();
@@ -104,6 +107,33 @@ public static class CharacterScene
         move.circlePrefab.gameObject.AddComponent<UI_Circle>();
         new GameObject("InputController").AddComponent<InputController>();
         return move;
+    }
+
+    // the "Interactive" pool of prompts above the tap area, and a jump controller on the character showing them
+    public static JumpController JumpPrompts(Character ch)
+    {
+        GameObject pool = Child("Interactive", GameObject.Find("UI Root").transform, new Vector3(0f, 0f, -1f));
+        pool.AddComponent<PathologicalGames.SpawnPool>();
+        GameObject prompt = Engine.Prefab("UI_Interactive");
+        prompt.layer = LayerMask.NameToLayer("UI");
+        prompt.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
+        prompt.AddComponent<TweenScale>().enabled = false;
+        prompt.AddComponent<TweenAlpha>().enabled = false;
+        UI_Interactive ui = prompt.AddComponent<UI_Interactive>();
+        ui.sprite = Child("Sprite", prompt.transform, Vector3.zero).AddComponent<UISprite>();
+        ui.curve_1 = ui.curve_2 = ui.curve_3 = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        JumpController jump = Child("JumpController", ch.transform, new Vector3(0f, 2f, 0f)).AddComponent<JumpController>();
+        jump.jumpPrefab = prompt.transform;
+        ch.jumpCtrl = jump;
+        return jump;
+    }
+
+    // a tap on a HUD object where the UI camera shows it
+    public static void Tap(GameObject ui)
+    {
+        Vector3 p = NGUITools.FindCameraForLayer(ui.layer).WorldToScreenPoint(ui.transform.position);
+        Press(p.x, p.y);
+        Release();
     }
 
     // the screen point a player touches to point at a world point on the characters' plane

@@ -2,14 +2,26 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class CharacterTests
+// ABI and DD of Scene_00 driven as a player drives them: touches, taps, the switch; the camera and level triggers around them
+public class CharacterTests : System.IDisposable
 {
+    // what the game logged (an exception caught in a frame shows here)
     readonly List<string> m_Log = new List<string>();
 
     public CharacterTests()
     {
         World.Reset();
-        Engine.onLog += s => m_Log.Add(s);
+        Engine.onLog += Log;
+    }
+
+    public void Dispose()
+    {
+        Engine.onLog -= Log;
+    }
+
+    void Log(string s)
+    {
+        m_Log.Add(s);
     }
 
     [Fact]
@@ -91,8 +103,8 @@ public class CharacterTests
     {
         CharacterScene.Floor(-20f, 20f);
         World.MainCamera(new Vector3(0f, 1f, -10f));
-        IOSMoveController move = CharacterScene.TapControls();
         ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        IOSMoveController move = CharacterScene.TapControls();
         SceneController.Get().curCharacter = abi;
         abi.canControl = true;
         Engine.Run(0.2f);
@@ -118,8 +130,8 @@ public class CharacterTests
         wall.transform.position = new Vector3(1.5f, 1f, 0f);
         wall.AddComponent<BoxCollider>();
         World.MainCamera(new Vector3(0f, 1f, -10f));
-        IOSMoveController move = CharacterScene.TapControls();
         ABI_Character00 abi = CharacterScene.Abi(new Vector3(0.5f, 0f, 0f));
+        IOSMoveController move = CharacterScene.TapControls();
         SceneController.Get().curCharacter = abi;
         abi.canControl = true;
         Engine.Run(0.2f);
@@ -136,6 +148,17 @@ public class CharacterTests
         Assert.True(move.WhetherMove());
         Assert.Contains(abi.aniStateListener.curState, abi.idleState);
         Assert.Empty(m_Log);
+    }
+
+    static float HighestY(Character ch, float seconds)
+    {
+        float top = ch.transform.position.y;
+        for (float t = 0f; t < seconds; t += Time.deltaTime)
+        {
+            Engine.Step();
+            top = Mathf.Max(top, ch.transform.position.y);
+        }
+        return top;
     }
 
     static void HoldRight()
@@ -378,9 +401,9 @@ public class CharacterTests
     {
         CharacterScene.Floor(-20f, 20f);
         World.MainCamera(new Vector3(0f, 1f, -10f));
-        IOSMoveController move = CharacterScene.TapControls();
         CharacterScene.Zone<JumpTrigger>("JumpTrigger", new Vector3(2f, 1f, 0f), new Vector3(0.5f, 2f, 2f));
         ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        IOSMoveController move = CharacterScene.TapControls();
         SceneController.Get().curCharacter = abi;
         abi.canControl = true;
         Engine.Run(0.2f);
@@ -395,8 +418,7 @@ public class CharacterTests
         Assert.Equal("ABI_jump1_1", abi.aniStateListener.curState);
         Assert.False(move.IsMoving());
         Assert.False(InputController.Get().jump);
-        Engine.Run(1.2f);
-        Assert.True(abi.transform.position.y > 0.5f);
+        Assert.InRange(HighestY(abi, 1.5f), 0.8f, 1.2f);
         Assert.Empty(m_Log);
     }
 
@@ -462,9 +484,9 @@ public class CharacterTests
     {
         CharacterScene.Floor(-20f, 20f);
         World.MainCamera(new Vector3(0f, 1f, -10f));
-        IOSMoveController move = CharacterScene.TapControls();
         CharacterScene.Zone<DontMove>("DontMove", new Vector3(0f, 1f, 0f), new Vector3(2f, 2f, 2f)).objectID = 1;
         ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        IOSMoveController move = CharacterScene.TapControls();
         SceneController.Get().curCharacter = abi;
         abi.canControl = true;
         Engine.Run(0.2f);
@@ -506,6 +528,42 @@ public class CharacterTests
         Assert.Equal(3.09f, abi.transform.position.y, 2);
         Assert.Equal(-1.29f, abi.transform.position.z, 3);
         Assert.True(abi.isOnHead);
+        Assert.Empty(m_Log);
+    }
+
+    [Fact]
+    public void J12_AtAJumpPlaceAJumpPromptShowsAndItsTapMakesAbiJump()
+    {
+        CharacterScene.Floor(-20f, 20f);
+        World.MainCamera(new Vector3(0f, 1f, -10f));
+        JumpFieldTest field = CharacterScene.Zone<JumpFieldTest>("JumpField", new Vector3(3.5f, 1f, 0f), new Vector3(1f, 2f, 2f));
+        field.ID = 1;
+        field.ABICanJump = true;
+        field.button = UI_Interactive.Button.Jump;
+        field.spriteName = "jump";
+        field.ignoreZ = true;
+        field.interactivePoint = field.transform;
+        ABI_Character00 abi = CharacterScene.Abi(Vector3.zero);
+        CharacterScene.TapControls();
+        CharacterScene.JumpPrompts(abi);
+        SceneController.Get().curCharacter = abi;
+        abi.canControl = true;
+        Engine.Run(0.2f);
+
+        Vector3 tap = CharacterScene.ScreenOf(new Vector3(3.5f, 0.5f, 0f));
+        CharacterScene.Press(tap.x, tap.y);
+        CharacterScene.Release();
+        Engine.Run(2f);
+        GameObject prompt = GameObject.Find("UI Root/Interactive/UI_Interactive");
+        Assert.NotNull(prompt);
+        Assert.Equal("jump", prompt.GetComponent<UI_Interactive>().sprite.spriteName);
+
+        CharacterScene.Tap(prompt);
+        Engine.Run(0.2f);
+        Assert.Equal("ABI_jump1_1", abi.aniStateListener.curState);
+        Assert.False(prompt.activeSelf);
+        Assert.False(InputController.Get().jump);
+        Assert.InRange(HighestY(abi, 1.5f), 0.8f, 1.2f);
         Assert.Empty(m_Log);
     }
 }
