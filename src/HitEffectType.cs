@@ -1,0 +1,4 @@
+public enum HitEffectType
+{
+    ABI_DISAPPERA = 40017
+}

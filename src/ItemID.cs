@@ -1,0 +1,4 @@
+public enum ItemID
+{
+    AWESOMENESS = 68
+}
