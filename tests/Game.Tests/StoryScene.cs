@@ -1,0 +1,141 @@
+// Builders for what the chapter 00-04 scenes hold: characters, floors, scene triggers, interactive fields, props with
+// their Spine listener, the scene's behaviour tree, hierarchy paths the story code finds, and the E button.
+using System.Collections.Generic;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using PathologicalGames;
+using UnityEngine;
+
+public static class StoryScene
+{
+    // the scene's objects the story reaches everywhere: input, camera with its fade and follow, the effect manager
+    public static Camera Basics()
+    {
+        World.Object("InputController").AddComponent<InputController>();
+        World.Object("EffectMgr").AddComponent<EffectMgr>();
+        Camera cam = World.MainCamera(new Vector3(0f, 1f, -10f));
+        SceneSplash splash = cam.gameObject.AddComponent<SceneSplash>();
+        splash._SceneStartCurve = splash._SceneStartCurve2 = splash._SceneStartCurve3 = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        splash._SceneEndCurve = splash._SceneEndCurve2 = splash._SceneEndCurve3 = AnimationCurve.Linear(0f, 1f, 1f, 0f);
+        splash.blackMask = World.Object("BlackMask").AddComponent<UISprite>();
+        cam.gameObject.AddComponent<CameraController>();
+        cam.gameObject.AddComponent<CameraOffsetYZController>().curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        return cam;
+    }
+
+    // "A/B/C": the path's objects, made where missing
+    public static GameObject Path(string path)
+    {
+        Transform parent = null;
+        foreach (string part in path.Split('/'))
+        {
+            Transform t = parent != null ? parent.Find(part) : (GameObject.Find("/" + part) != null ? GameObject.Find("/" + part).transform : null);
+            parent = t != null ? t : World.Object(part, parent).transform;
+        }
+        return parent.gameObject;
+    }
+
+    public static GameObject Floor(float x, float width)
+    {
+        GameObject go = World.Object("Floor");
+        go.layer = LayerMask.NameToLayer("Floor");
+        go.transform.position = new Vector3(x, -0.5f, 0f);
+        go.AddComponent<BoxCollider>().size = new Vector3(width, 1f, 20f);
+        return go;
+    }
+
+    // a character as its prefab holds it: controller, skeleton with its id, listener, the character, the "Collider" child
+    public static T Character<T, L>(string name, int id, Vector3 pos, System.Action<T> setup = null) where T : Character where L : AnimationStateListener
+    {
+        GameObject go = World.Object(name, Path("Instances").transform);
+        go.SetActive(false);
+        go.transform.position = pos;
+        CharacterController cc = go.AddComponent<CharacterController>();
+        cc.center = new Vector3(0f, 1f, 0f);
+        go.AddComponent<SkeletonAnimation>().globalID = id;
+        go.AddComponent<L>();
+        T cha = go.AddComponent<T>();
+        cha.interactivePoint = World.Object("InteractivePoint", go.transform).transform;
+        cha.cameraTargetTrans = World.Object("Offset", go.transform).transform;
+        cha.idleState = new List<string> { id == 1 ? "ABI_stay1" : "DD_stay" };
+        cha.Weight = new List<int> { 1 };
+        string prefix = id == 1 ? "ABI_" : "DD_";
+        cha.walkState = prefix + "walk1";
+        cha.jumpState1 = prefix + "jump1_1";
+        cha.jumpState2 = prefix + "jump1_2";
+        cha.jumpState3 = prefix + "jump1_3";
+        cha.canControl = true;
+        if (id == 1) World.Object("BodyConstraint", go.transform).AddComponent<SkeletonUtilityBodyConstraint>();
+        foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+        {
+            if (f.FieldType == typeof(SkeletonUtilityBodyConstraint)) f.SetValue(cha, go.GetComponentInChildren<SkeletonUtilityBodyConstraint>());
+            else if (f.Name == "tinyObject" || f.Name == "headAnchor") f.SetValue(cha, World.Object(f.Name, go.transform).transform);
+            else if (f.Name == "headPlatform") f.SetValue(cha, World.Object("Head", go.transform).AddComponent<BoxCollider>());
+        }
+        BoxCollider col = World.Object("Collider", go.transform).AddComponent<BoxCollider>();
+        col.isTrigger = true;
+        col.center = new Vector3(0f, 1f, 0f);
+        col.size = new Vector3(1f, 2f, 1f);
+        if (setup != null) setup(cha);
+        go.SetActive(true);
+        return cha;
+    }
+
+    public static SceneTrigger Trigger(int id, Vector3 pos, float width = 2f, Transform parent = null)
+    {
+        GameObject go = World.Object("Trigger" + id, parent);
+        go.SetActive(false);
+        go.transform.position = pos;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(width, 3f, 20f);
+        SceneTrigger t = go.AddComponent<SceneTrigger>();
+        t.triggerID = id;
+        t.initOpen = true;
+        go.SetActive(true);
+        return t;
+    }
+
+    // interactive fields spawn their "E" prompt from the scene's "Interactive" pool
+    public static InteractiveFieldTest Field(int id, bool open = true)
+    {
+        if (!PoolManager.Pools.ContainsKey("Interactive")) World.Object("Interactive").AddComponent<SpawnPool>();
+        GameObject go = World.Object("Field" + id);
+        go.SetActive(false);
+        InteractiveFieldTest field = go.AddComponent<InteractiveFieldTest>();
+        field.ID = id;
+        field.InitOpen = open;
+        field.ABICanInteractive = field.DDCanInteractive = true;
+        go.SetActive(true);
+        return field;
+    }
+
+    // a prop or NPC with its Spine skeleton id and a listener
+    public static L Prop<L>(int id, string name, Transform parent = null) where L : AnimationStateListener
+    {
+        GameObject go = World.Object(name, parent);
+        go.SetActive(false);
+        go.AddComponent<SkeletonAnimation>().globalID = id;
+        L listener = go.AddComponent<L>();
+        go.SetActive(true);
+        return listener;
+    }
+
+    public static BehaviorTree Tree(params Task[] tasks)
+    {
+        GameObject go = World.Object("SceneController");
+        go.SetActive(false);
+        BehaviorTree tree = go.AddComponent<BehaviorTree>();
+        tree.tasks.AddRange(tasks);
+        go.SetActive(true);
+        return tree;
+    }
+
+    // the E prompt's click gives the E button for one frame
+    public static void PressE()
+    {
+        InputController.Get().Ebutton = true;
+        Engine.Step();
+        InputController.Get().Ebutton = false;
+    }
+}

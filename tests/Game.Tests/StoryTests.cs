@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime.Tasks.Custom;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StoryTests
+{
+    public StoryTests() { World.Reset(); }
+
+    static PlayAnimation Play(int id, string name)
+    {
+        PlayAnimation task = new PlayAnimation();
+        task.animationDataList = new List<PlayAnimation.AnimationData> { new PlayAnimation.AnimationData { objectID = id, animationName = name } };
+        return task;
+    }
+
+    static LockControl Lock(int id)
+    {
+        LockControl task = new LockControl();
+        task.controlList = new List<LockControl.Data> { new LockControl.Data { objectID = id, canControl = false } };
+        return task;
+    }
+
+    [Fact]
+    public void J08_OpeningMovesAbiAndDDThenSplashLoadsScene02()
+    {
+        Engine.scenesInBuild.AddRange(new[] { "MainScene", "Scene_00", "Opening", "Scene_02" });
+        Camera cam = StoryScene.Basics();
+        cam.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "opening", length = 8f };
+        cam.gameObject.AddComponent<OpeningController>();
+        Transform abi = StoryScene.Prop<AnimationStateListener>(1, "ABI").transform;
+        Transform dd = StoryScene.Prop<AnimationStateListener>(2, "DD").transform;
+        Engine.Step();
+        Assert.True(cam.GetComponent<Animation>().isPlaying);
+        Assert.True(AudioController.IsPlaying("win_loop"));
+
+        // the camera clip's events, at the times the clip calls them
+        cam.gameObject.SendMessage("MovePerson");
+        Engine.Run(1.5f);
+        cam.gameObject.SendMessage("StopMovedd");
+        Engine.Run(0.5f);
+        cam.gameObject.SendMessage("StopMoveAbi");
+        Assert.InRange(abi.position.x, 2.1f, 2.25f);
+        Assert.InRange(dd.position.x, 0.54f, 0.6f);
+        Assert.Equal("ABI_inthesand_stay", abi.GetComponent<AnimationStateListener>().curState);
+        Assert.Equal("DD_stayBACK", dd.GetComponent<AnimationStateListener>().curState);
+
+        PlayerPrefs.SetInt("SavePoint", 4);
+        cam.gameObject.SendMessage("Splash");
+        Engine.Run(1.2f);
+        Assert.Equal("Scene_02", SceneManager.GetActiveScene().name);
+        Assert.Equal(2, PlayerPrefs.GetInt("SceneID"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SavePoint"));
+        Assert.Equal(1, PlayerPrefs.GetInt("CompleteScene"));
+    }
+
+    [Fact]
+    public void J24_00_DDOpensTheDoorWithEAndTheHouseFadesToTheOpening()
+    {
+        Engine.scenesInBuild.AddRange(new[] { "MainScene", "Scene_00", "Opening" });
+        StoryScene.Basics();
+        World.Object("Introduction").AddComponent<IntroductionController>().canChange = true;
+        World.Object("lights 3", StoryScene.Path("Scene_00/InDoor/Light").transform).SetActive(false);
+        StoryScene.Floor(0f, 40f);
+        StoryScene.Character<ABI_Character00, ABI_AnimationStateListener00>("ABI", 1, new Vector3(-6f, 0f, 0f));
+        DD_Character00 dd = StoryScene.Character<DD_Character00, DD_AnimationStateListener00>("DD", 2, new Vector3(5f, 0f, 0f));
+        Engine.DefineAnimation(dd.ani, "DD_opendoor", 1f, (0.5f, "DD_opendoor"));
+        StoryScene.Trigger((int)TriggerID.DDInteractiveDoor, new Vector3(5f, 1f, 0f));
+        StoryScene.Tree(new Scene00Condition { condition = Scene00Condition.Condition.DDOpenDoor }, Lock(2), Play(2, "DD_opendoor"));
+        SceneController.Get().curCharacter = dd;
+        Engine.Run(0.2f);
+        Assert.Equal("DD_stay", dd.aniStateListener.curState);
+
+        StoryScene.PressE();
+        Assert.Equal("DD_opendoor", dd.aniStateListener.curState);
+        Engine.Run(0.6f);
+        Assert.True(GameObject.Find("Scene_00/InDoor/Light/lights 3") != null);
+        Engine.Run(1.2f);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void J24_00_EOutsideTheTriggerOrOnAnotherPromptDoesNothing()
+    {
+        StoryScene.Basics();
+        StoryScene.Floor(0f, 40f);
+        ABI_Character00 abi = StoryScene.Character<ABI_Character00, ABI_AnimationStateListener00>("ABI", 1, new Vector3(0f, 0f, 0f));
+        StoryScene.Trigger((int)TriggerID.ABIOnStove, new Vector3(8f, 1f, 0f));
+        Scene00Condition stove = new Scene00Condition { condition = Scene00Condition.Condition.ABIInteractWithStove };
+        StoryScene.Tree(stove, Lock(1), Play(1, "ABI_playstove"));
+        Engine.Step();
+        StoryScene.PressE();
+        Assert.NotEqual("ABI_playstove", abi.aniStateListener.curState);
+
+        abi.transform.position = new Vector3(8f, 0f, 0f);
+        SceneController.Get().interactiveID = (int)InteractiveType.DDInteractiveDoor;
+        Engine.Step();
+        StoryScene.PressE();
+        Assert.NotEqual("ABI_playstove", abi.aniStateListener.curState);
+
+        SceneController.Get().interactiveID = (int)InteractiveType.ABIOnStove;
+        StoryScene.PressE();
+        Assert.Equal("ABI_playstove", abi.aniStateListener.curState);
+        Assert.True(AudioController.IsPlaying("ABI_playstove"));
+    }
+}
