@@ -111,12 +111,13 @@ public static class StoryScene
     }
 
     // a prop or NPC with its Spine skeleton id and a listener
-    public static L Prop<L>(int id, string name, Transform parent = null) where L : AnimationStateListener
+    public static L Prop<L>(int id, string name, Transform parent = null, System.Action<GameObject> more = null) where L : AnimationStateListener
     {
         GameObject go = World.Object(name, parent);
         go.SetActive(false);
         go.AddComponent<SkeletonAnimation>().globalID = id;
         L listener = go.AddComponent<L>();
+        if (more != null) more(go);
         go.SetActive(true);
         return listener;
     }

@@ -106,4 +106,61 @@ public class StoryTests
         Assert.Equal("ABI_playstove", abi.aniStateListener.curState);
         Assert.True(AudioController.IsPlaying("ABI_playstove"));
     }
+
+    static void Town()
+    {
+        StoryScene.Basics();
+        StoryScene.Path("Scene_02/Obstacles/Shop/Box").AddComponent<BoxCollider>().enabled = false;
+        StoryScene.Path("Scene_02/Obstacles/Shop/Shop2f");
+        StoryScene.Path("Scene_02/Obstacles/Restaurant/Chairs");
+        World.Object("LiftLeftPoint");
+        World.Object("LiftRightPoint");
+        StoryScene.Floor(0f, 60f);
+        StoryScene.Character<ABI_Character02, ABI_AnimationStateListener02>("ABI", 1, new Vector3(10f, 0f, 0f));
+        StoryScene.Character<DD_Character02, DD_AnimationStateListener02>("DD", 2, new Vector3(-10f, 0f, 0f));
+    }
+
+    [Fact]
+    public void J24_02_EnteringTheRestaurantStopsTheTruckAndMovesTheCamera()
+    {
+        Town();
+        GarbageTruckController truck = StoryScene.Prop<GarbageTruck_AnimationStateListener>(6, "GarbageTruck", null, go =>
+        {
+            go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
+            go.AddComponent<GarbageTruckController>();
+        }).GetComponent<GarbageTruckController>();
+        truck.transform.position = new Vector3(-20f, 0f, 0f);
+        StoryScene.Trigger(31, new Vector3(-25f, 1f, 0f), 1f, World.Object("Garbage").transform);
+        GameObject point = World.Object("CameraPoint", StoryScene.Path("Scene_02/DynamicObject/Points/RestaurantCameraPoint").transform);
+        point.AddComponent<CameraPointController>().enabled = false;
+        StoryScene.Trigger(42, new Vector3(10f, 1f, 0f));
+        StoryScene.Tree(new Scene02Condition { condition = Scene02Condition.Condition.EnterRestaurant });
+        truck.startUp = true;
+        Engine.Step();
+
+        SceneController.Get().interactiveID = 301;
+        StoryScene.PressE();
+        Assert.False(truck.startUp);
+        Assert.True(point.GetComponent<CameraPointController>().enabled);
+    }
+
+    [Fact]
+    public void J24_02_LeavingTheTownGoesThroughTheLoaderToScene03()
+    {
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name == "JumpToScene") World.Object("JumpToScene").AddComponent<JumpToScene>();
+        };
+        PlayerPrefs.SetInt("CompleteScene", 1);
+        PlayerPrefs.SetInt("SavePoint", 6);
+        StoryScene.Tree(new Scene02Condition { condition = Scene02Condition.Condition.JumpToScene_03 });
+        Engine.Step();
+        Assert.Equal("JumpToScene", SceneManager.GetActiveScene().name);
+        Assert.Equal("Scene_03", SceneController.Get().jumpToSceneName);
+        Engine.Step();
+        Assert.Equal("Scene_03", SceneManager.GetActiveScene().name);
+        Assert.Equal(3, PlayerPrefs.GetInt("SceneID"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SavePoint"));
+        Assert.Equal(2, PlayerPrefs.GetInt("CompleteScene"));
+    }
 }
