@@ -105,7 +105,6 @@ public static class StoryScene
         InteractiveFieldTest field = go.AddComponent<InteractiveFieldTest>();
         field.ID = id;
         field.InitOpen = open;
-        field.ABICanInteractive = field.DDCanInteractive = true;
         go.SetActive(true);
         return field;
     }
@@ -138,5 +137,52 @@ public static class StoryScene
         InputController.Get().Ebutton = true;
         Engine.Step();
         InputController.Get().Ebutton = false;
+    }
+
+    // Scene_03's second lab: ABI and DD following each other, the elevator with its door and button panel, the lab
+    // door (10), the props the retry puts back (triggers 28/29, skeletons 4/19), the fields, the timer and the retry
+    public static ABI_Character03 Lab()
+    {
+        Basics();
+        GameObject ui = Path("UI Root/UI");
+        UIController hud = ui.AddComponent<UIController>();
+        hud.retry = World.Object("Retry", ui.transform);
+        hud.retry.SetActive(false);
+        GameObject timer = World.Object("Timer", ui.transform);
+        timer.SetActive(false);
+        timer.AddComponent<TimerController>().curTime = World.Object("Label", timer.transform).AddComponent<UILabel>();
+        Floor(115f, 60f);
+        System.Action<Character> follow = c =>
+        {
+            Scene03FollowObject f = c.gameObject.AddComponent<Scene03FollowObject>();
+            f.followDistanceMin = 2f;
+            f.followDistanceMax = 3f;
+            f.stopDistanceMin = f.stopDistanceMax = 1f;
+        };
+        ABI_Character03 abi = Character<ABI_Character03, ABI_AnimationStateListener03>("ABI", 1, new Vector3(114f, 0f, -1.25f), follow);
+        DD_Character03 dd = Character<DD_Character03, DD_AnimationStateListener03>("DD", 2, new Vector3(108f, 0f, -1.2f), follow);
+        SceneController.Get().curCharacter = abi;
+
+        GameObject lift = Path("Scene_03/DynamicObjects/Part2/Lifter");
+        lift.SetActive(false);
+        lift.AddComponent<Animation>();
+        ElevatorController elevator = lift.AddComponent<ElevatorController>();
+        elevator.door = World.Object("Door", lift.transform).AddComponent<BoxCollider>();
+        World.Object("Obstacles", lift.transform);
+        World.Object("buttonPanel", lift.transform).AddComponent<TweenScale>().enabled = false;
+        lift.SetActive(true);
+        Prop<AnimationStateListener>(10, "LabDoor");
+        Prop<AnimationStateListener>(4, "superarmor", Path("Scene_03/DynamicObjects").transform);
+        Prop<AnimationStateListener>(19, "ddBox", Path("Scene_03/DynamicObjects").transform);
+        Prop<AnimationStateListener>(27, "Alarm");
+        Trigger(28, new Vector3(171.9f, 15f, -1.277f), 1f, World.Object("Camera", Path("Scene_03/DynamicObjects").transform).transform);
+        Trigger(29, new Vector3(111f, 12f, -1.275f), 1f, World.Object("Toy", Path("Scene_03/DynamicObjects").transform).transform);
+        foreach (int id in new[] { 203, 204, 205, 210, 212 }) Field(id);
+        World.Object("CameraPoint", Path("Scene_03/DynamicObjects/Points/lab02Point").transform).AddComponent<CameraPointController>();
+        World.Object("CameraTrigger", Path("Scene_03/Triggers").transform);
+        Path("Scene_03/Obstacles/lab02/LifterObstacle").AddComponent<BoxCollider>().enabled = false;
+        Path("Scene_03/Obstacles/lab02/DoorObstacle");
+        Path("Scene_03/StaticObjects/Part1/lab02/LiftMask").AddComponent<SpriteRenderer>();
+        return abi;
     }
 }

@@ -163,4 +163,20 @@ public class StoryTests
         Assert.Equal(0, PlayerPrefs.GetInt("SavePoint"));
         Assert.Equal(2, PlayerPrefs.GetInt("CompleteScene"));
     }
+
+    [Fact]
+    public void J24_03_EAtTheElevatorOpensTheLabDoorOnTheFirstFloor()
+    {
+        ABI_Character03 abi = StoryScene.Lab();
+        StoryScene.Trigger(38, new Vector3(114f, 1f, 0f));
+        StoryScene.Tree(new Scene03Condition { condition = Scene03Condition.Condition.PressElevatorOutside }, Lock(1));
+        Engine.Step();
+        Assert.Equal(1, ElevatorController.Instance.curFloor);
+
+        SceneController.Get().interactiveID = 212;
+        StoryScene.PressE();
+        Assert.Equal("open", SceneController.Get().GetSkeletonAnimationByID(10).stateListener.curState);
+        Assert.Null(GameObject.Find("Scene_03/Obstacles/lab02/DoorObstacle"));
+        Assert.False(abi.canControl);
+    }
 }
