@@ -40,4 +40,108 @@ public class MiniGameTests
         Assert.Equal("01:00", timer.curTime.text);
         Assert.True(AudioController.IsPlaying("Boom"));
     }
+
+    // the slide: ABI and DD glide right; ABI's slip collider meets the triggers of the track
+    static ABI_Character02_01 Slide()
+    {
+        StoryScene.Basics();
+        GameObject qte = World.Object("SlideQTE");
+        qte.SetActive(false);
+        Scene0201Controller ctrl = qte.AddComponent<Scene0201Controller>();
+        ctrl.tips = World.Object("Tips", qte.transform);
+        ctrl.border = World.Object("Border", qte.transform);
+        ctrl.shine = World.Object("Shine", qte.transform);
+        ctrl.curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        qte.SetActive(true);
+        StoryScene.Floor(0f, 80f);
+        ABI_Character02_01 abi = StoryScene.Character<ABI_Character02_01, ABI_AnimationStateLisener02_01>("ABI", 1, Vector3.zero, c =>
+        {
+            c.velocityCurve = AnimationCurve.Linear(0f, 5f, 1f, 0f);
+            World.Object("target", c.cameraTargetTrans);
+            c.transform.Find("Collider").gameObject.AddComponent<ABI_Slip_Trigger>();
+        });
+        StoryScene.Character<DD_Character02_01, DD_AnimationStateLisener02_01>("DD", 2, new Vector3(-3f, 0f, 0f), c => c.velocityCurve = AnimationCurve.Linear(0f, 5f, 1f, 0f));
+        StoryScene.Trigger(2, new Vector3(5f, 1f, 0f), 0.5f);
+        StoryScene.Trigger(11, new Vector3(9f, 1f, 0f), 0.5f);
+        StoryScene.Trigger(12, new Vector3(10f, 1f, 0f), 0.5f);
+        Engine.Run(1.1f);
+        return abi;
+    }
+
+    static void SlideToTheJudgeAndPress(ABI_Character02_01 abi, KeyCode key)
+    {
+        while (abi.transform.position.x < 6f) Engine.Step();
+        Engine.PressKey(key);
+        Engine.Step();
+        Engine.ReleaseKey(key);
+        while (abi.transform.position.x < 10.5f && abi.canControl) Engine.Step();
+    }
+
+    [Fact]
+    public void J32_TheRightKeyInTimeGivesTheSlideSuccess()
+    {
+        ABI_Character02_01 abi = Slide();
+        Assert.True(InputController.Get().lockInput);
+        SlideToTheJudgeAndPress(abi, KeyCode.UpArrow);
+        Assert.Equal("ABI_walk_event02_start", abi.aniStateListener.curState);
+    }
+
+    [Fact]
+    public void J32_AWrongKeyGivesTheSlideFail()
+    {
+        ABI_Character02_01 abi = Slide();
+        SlideToTheJudgeAndPress(abi, KeyCode.S);
+        Assert.Equal("ABI_walk_event02_fail", abi.aniStateListener.curState);
+        Assert.False(abi.canControl);
+    }
+
+    // the QTE of the scene-04 deadlock: a touch screen the player taps, started and closed by the story
+    static UI_TouchScreenController TouchScreen()
+    {
+        World.Object("InputController").AddComponent<InputController>();
+        GameObject screen = World.Object("TouchScreen", StoryScene.UI().transform);
+        screen.SetActive(false);
+        screen.layer = LayerMask.NameToLayer("UI");
+        screen.AddComponent<BoxCollider>().size = new Vector3(300f, 300f, 1f);
+        screen.AddComponent<TweenAlpha>().enabled = false;
+        screen.AddComponent<TweenScale>().enabled = false;
+        UI_TouchScreenController qte = screen.AddComponent<UI_TouchScreenController>();
+        qte.innerCircle = World.Object("Inner", screen.transform).transform;
+        qte.innerCircle.gameObject.AddComponent<TweenScale>().enabled = false;
+        qte.icon = World.Object("Icon", screen.transform);
+        PlayerPrefs.SetInt("SavePoint", 0);
+        StoryScene.Tree(new SavePointOnce { savePointID = 0 },
+            new Scene04Condition { condition = Scene04Condition.Condition.DeadlockQTE },
+            new Scene04Condition { condition = Scene04Condition.Condition.QTEComplete },
+            new CompleteTask { taskID = 1 });
+        Engine.Step();
+        return qte;
+    }
+
+    [Fact]
+    public void J32_TappingTheTouchScreenFillsTheQTEToSuccess()
+    {
+        UI_TouchScreenController qte = TouchScreen();
+        Assert.True(qte.gameObject.activeSelf);
+        Assert.True(qte.icon.activeSelf);
+        while (!qte.QTEComplete()) MainScene.Click("TouchScreen");
+        Assert.True(qte.QTESuccess());
+        Assert.True(qte.m_QTEEnergy >= 8f);
+        Engine.Run(0.6f);
+        Assert.False(qte.gameObject.activeSelf);
+        Assert.False(qte.icon.activeSelf);
+    }
+
+    [Fact]
+    public void J32_AnUntouchedQTEDrainsToFail()
+    {
+        UI_TouchScreenController qte = TouchScreen();
+        Engine.Run(3f);
+        Assert.False(qte.QTEComplete());
+        Engine.Run(0.5f);
+        Assert.True(qte.QTEComplete());
+        Assert.False(qte.QTESuccess());
+        Engine.Run(0.6f);
+        Assert.False(qte.gameObject.activeSelf);
+    }
 }

@@ -139,6 +139,21 @@ public static class StoryScene
         InputController.Get().Ebutton = false;
     }
 
+    // "UI Root/UI" with the NGUI camera that turns clicks into OnClick on its colliders
+    public static GameObject UI()
+    {
+        GameObject root = Path("UI Root");
+        root.layer = LayerMask.NameToLayer("UI");
+        GameObject cam = World.Object("Camera", root.transform);
+        cam.transform.localPosition = new Vector3(0f, 0f, -100f);
+        Camera c = cam.AddComponent<Camera>();
+        c.orthographic = true;
+        c.orthographicSize = 360f;
+        c.cullingMask = 1 << root.layer;
+        cam.AddComponent<UICamera>();
+        return Path("UI Root/UI");
+    }
+
     // Scene_03's second lab: ABI and DD following each other, the elevator with its door and button panel, the lab
     // door (10), the props the retry puts back (triggers 28/29, skeletons 4/19), the fields, the timer and the retry
     public static ABI_Character03 Lab()
