@@ -144,4 +144,69 @@ public class MiniGameTests
         Engine.Run(0.6f);
         Assert.False(qte.gameObject.activeSelf);
     }
+
+    // the collector (5) with its bullet and alarm pools, facing DD across the ruins
+    static Collector_Controller Collector(out DD_Character04 dd)
+    {
+        StoryScene.Basics();
+        World.Object("BulletPool").AddComponent<PathologicalGames.SpawnPool>();
+        World.Object("AlarmPool").AddComponent<PathologicalGames.SpawnPool>();
+        StoryScene.Floor(169f, 6f, 7.5f);
+        dd = StoryScene.Character<DD_Character04, DD_AnimationStateListener04>("DD_S04(Clone)", 2, new Vector3(169f, 7.5f, 0f));
+        GameObject bullet = Engine.Prefab("Bullet");
+        bullet.AddComponent<Rigidbody>().useGravity = false;
+        bullet.AddComponent<SpriteRenderer>();
+        bullet.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+        bullet.AddComponent<Bullet_Controller>();
+        GameObject alarm = Engine.Prefab("Alarm");
+        alarm.AddComponent<SpriteRenderer>();
+        alarm.AddComponent<Alarm_Controller>();
+        Collector_Controller cc = StoryScene.Prop<Collector_AnimationStateListener>(5, "Collector", null, go =>
+        {
+            Collector_Controller c = go.AddComponent<Collector_Controller>();
+            c.bulletPrefabList1 = new System.Collections.Generic.List<Transform> { bullet.transform };
+            c.alarmPrefab = alarm.transform;
+            c.bullet1Speed = 10f;
+            c.attackInterval = 0.5f;
+        }).GetComponent<Collector_Controller>();
+        cc.transform.position = new Vector3(164f, 8.06f, 0f);
+        Engine.DefineAnimation(cc.GetComponent<SkeletonAnimation>(), "collector_attack", 1f, (0.1f, "A_attackwait"), (0.3f, "A_attack"));
+        return cc;
+    }
+
+    [Fact]
+    public void J34_TheCollectorShootsFromItsPoolAndTheHitStopsDD()
+    {
+        DD_Character04 dd;
+        Collector_Controller cc = Collector(out dd);
+        StoryScene.Tree(new Scene04Condition { condition = Scene04Condition.Condition.HitCharacter }, StoryTests.Lock(2));
+        cc.attack = true;
+        Engine.Run(0.85f);
+        Assert.Equal("collector_attack", cc.GetComponent<AnimationStateListener>().curState);
+        PathologicalGames.SpawnPool bullets = PathologicalGames.PoolManager.Pools["BulletPool"];
+        Assert.Single(bullets.prefabPools["Bullet"].spawned);
+        Assert.Single(PathologicalGames.PoolManager.Pools["AlarmPool"].prefabPools["Alarm"].spawned);
+
+        Engine.Run(0.3f);
+        Assert.True(cc.hitCharacter);
+        Assert.True(AudioController.IsPlaying("collector_attack_hit"));
+        Assert.False(dd.canControl);
+        Engine.Run(0.2f);
+        Assert.Empty(bullets.prefabPools["Bullet"].spawned);
+    }
+
+    [Fact]
+    public void J34_DDHoldingTheShellShrugsTheHitOff()
+    {
+        DD_Character04 dd;
+        Collector_Controller cc = Collector(out dd);
+        StoryScene.Tree(new Scene04Condition { condition = Scene04Condition.Condition.HitCharacter }, StoryTests.Lock(2));
+        dd.canControl = true;
+        dd.holdTinyObject = true;
+        cc.attack = true;
+        Engine.Run(1.2f);
+        Assert.False(cc.hitCharacter);
+        Assert.True(AudioController.IsPlaying("collector_attack_hit"));
+        Assert.True(dd.canControl);
+    }
 }

@@ -35,11 +35,11 @@ public static class StoryScene
         return parent.gameObject;
     }
 
-    public static GameObject Floor(float x, float width)
+    public static GameObject Floor(float x, float width, float top = 0f)
     {
         GameObject go = World.Object("Floor");
         go.layer = LayerMask.NameToLayer("Floor");
-        go.transform.position = new Vector3(x, -0.5f, 0f);
+        go.transform.position = new Vector3(x, top - 0.5f, 0f);
         go.AddComponent<BoxCollider>().size = new Vector3(width, 1f, 20f);
         return go;
     }
@@ -70,7 +70,12 @@ public static class StoryScene
         {
             if (f.FieldType == typeof(SkeletonUtilityBodyConstraint)) f.SetValue(cha, go.GetComponentInChildren<SkeletonUtilityBodyConstraint>());
             else if (f.Name == "tinyObject" || f.Name == "headAnchor") f.SetValue(cha, World.Object(f.Name, go.transform).transform);
-            else if (f.Name == "headPlatform") f.SetValue(cha, World.Object("Head", go.transform).AddComponent<BoxCollider>());
+            else if (f.Name == "headPlatform")
+            {
+                GameObject head = World.Object("Head", go.transform);
+                head.transform.localPosition = new Vector3(0f, 2.5f, 0f);
+                f.SetValue(cha, head.AddComponent<BoxCollider>());
+            }
         }
         BoxCollider col = World.Object("Collider", go.transform).AddComponent<BoxCollider>();
         col.isTrigger = true;

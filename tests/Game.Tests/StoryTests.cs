@@ -17,7 +17,7 @@ public class StoryTests
         return task;
     }
 
-    static LockControl Lock(int id)
+    public static LockControl Lock(int id)
     {
         LockControl task = new LockControl();
         task.controlList = new List<LockControl.Data> { new LockControl.Data { objectID = id, canControl = false } };
