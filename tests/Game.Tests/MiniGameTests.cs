@@ -209,4 +209,84 @@ public class MiniGameTests
         Assert.True(AudioController.IsPlaying("collector_attack_hit"));
         Assert.True(dd.canControl);
     }
+
+    static string State(int id)
+    {
+        return SceneController.Get().GetSkeletonAnimationByID(id).state.GetCurrent(0).Animation.Name;
+    }
+
+    [Fact]
+    public void J35_TheShopBoardOpensWithTheHandleAndOverloadsAfterSevenSeconds()
+    {
+        foreach (int id in new[] { 86, 88, 89, 91, 92, 93 }) StoryScene.Prop<AnimationStateListener>(id, "Light" + id);
+        GameObject board = World.Object("Board");
+        board.SetActive(false);
+        ElectricButtonsController ctrl = board.AddComponent<ElectricButtonsController>();
+        ctrl.buttonList = new System.Collections.Generic.List<ElectricButtonState>();
+        for (int i = 0; i < 7; i++)
+        {
+            GameObject button = World.Object("Button" + i, board.transform);
+            if (i == 4) button.AddComponent<SkeletonAnimation>();
+            else button.AddComponent<SpriteRenderer>().enabled = false;
+            ctrl.buttonList.Add(button.AddComponent<ElectricButtonState>());
+        }
+        board.SetActive(true);
+        for (int i = 0; i < 5; i++) StoryScene.Prop<AnimationStateListener>(81 + i, "Switch" + i);
+
+        ctrl.StartScreen();
+        Assert.True(ctrl.open);
+        Assert.Equal("handle_on", State(93));
+        Assert.Equal("overdrive", State(91));
+        Assert.True(ctrl.buttonList[0].GetComponent<SpriteRenderer>().enabled);
+        Assert.True(ctrl.CanControlPaw());
+        Engine.Run(7.1f);
+        Assert.True(ctrl.overload);
+        Assert.False(ctrl.open);
+        Assert.Equal("red", ctrl.buttonList[4].GetComponent<SkeletonAnimation>().state.GetCurrent(0).Animation.Name);
+        Assert.False(ctrl.buttonList[0].GetComponent<SpriteRenderer>().enabled);
+        Engine.Run(2f);
+        Assert.False(ctrl.overload);
+        Assert.Equal("handle_off", State(93));
+
+        ctrl.StartScreen();
+        ctrl.PressSwitch(4);
+        Assert.Equal("onoff2", State(85));
+        Assert.Equal("off", State(91));
+        Engine.Run(7.1f);
+        Assert.True(ctrl.open);
+        Assert.False(ctrl.overload);
+    }
+
+    [Fact]
+    public void J35_ThePawFollowsTheStickBetweenItsPointsAndGrabsOnlyWhenStill()
+    {
+        World.Object("InputController").AddComponent<InputController>();
+        PawController paw = StoryScene.Prop<Paw_AnimationStateListener>(90, "Paw", null, go =>
+        {
+            PawController p = go.AddComponent<PawController>();
+            p.leftPoint = 0f;
+            p.rightPoint = 2f;
+        }).GetComponent<PawController>();
+        paw.canControl = true;
+        InputController.Get().x = 1f;
+        Engine.Run(1f);
+        Assert.InRange(paw.transform.position.x, 2f, 2.2f);
+        InputController.Get().jump = true;
+        Engine.Step();
+        Assert.NotEqual("2", paw.GetComponent<AnimationStateListener>().curState);
+        InputController.Get().x = -1f;
+        InputController.Get().jump = false;
+        Engine.Run(0.2f);
+        Assert.InRange(paw.transform.position.x, 0.9f, 1.3f);
+        InputController.Get().x = 0f;
+        Engine.Step();
+        InputController.Get().jump = true;
+        Engine.Step();
+        Assert.Equal("2", paw.GetComponent<AnimationStateListener>().curState);
+        InputController.Get().jump = false;
+        float x = paw.transform.position.x;
+        InputController.Get().x = 1f;
+        Engine.Run(0.5f);
+        Assert.Equal(x, paw.transform.position.x);
+    }
 }
