@@ -179,4 +179,51 @@ public class StoryTests
         Assert.Null(GameObject.Find("Scene_03/Obstacles/lab02/DoorObstacle"));
         Assert.False(abi.canControl);
     }
+
+    static GameObject ShareButton(string name, Transform parent, float y, UIEventListener.VoidDelegate onClick)
+    {
+        GameObject go = World.Object(name, parent);
+        go.layer = LayerMask.NameToLayer("UI");
+        go.transform.localPosition = new Vector3(0f, y, 0f);
+        go.AddComponent<BoxCollider>().size = new Vector3(200f, 60f, 1f);
+        UIEventListener.Get(go).onClick = onClick;
+        return go;
+    }
+
+    [Fact]
+    public void J36_AbiAndDDWalkToTheEndPointAndIdleThenTheShareButtonsOpenTheirPages()
+    {
+        StoryScene.Basics();
+        EndpointController end = StoryScene.Path("Scene_04/DynamicObjects/Points/EndingPoint").AddComponent<EndpointController>();
+        end.transform.position = new Vector3(794f, -60f, 0f);
+        ABI_Character04 abi = StoryScene.Character<ABI_Character04, ABI_AnimationStateListener04>("ABI", 1, new Vector3(700f, 0f, 0f), c => c.canControl = false);
+        DD_Character04 dd = StoryScene.Character<DD_Character04, DD_AnimationStateListener04>("DD", 2, new Vector3(690f, 0f, 0f), c => c.canControl = false);
+        StoryScene.Prop<AnimationStateListener>(20, "Jamie");
+        PlayerPrefs.SetInt("SavePoint", 0);
+        StoryScene.Tree(new SavePointOnce { savePointID = 0 }, new Scene04Condition { condition = Scene04Condition.Condition.EndingInit }, new CompleteTask { taskID = 1 });
+        Engine.Step();
+        Assert.Equal(end.transform, abi.transform.parent);
+        Assert.True(end.startMove);
+        Engine.Run(0.5f);
+        Assert.InRange(abi.transform.position.x, 794.4f, 794.6f);
+        Assert.Equal(3.11f, dd.transform.position.x - abi.transform.position.x, 3);
+
+        Engine.Run(1f);
+        Assert.True(end.stopMove);
+        Assert.Equal("ABI_stay1", abi.aniStateListener.curState);
+        Assert.Equal("DD_stay", dd.aniStateListener.curState);
+        float x = abi.transform.position.x;
+        Engine.Run(0.5f);
+        Assert.Equal(x, abi.transform.position.x);
+
+        GameObject ui = StoryScene.UI();
+        EndSceneController share = ui.AddComponent<EndSceneController>();
+        ShareButton("Facebook", ui.transform, 100f, go => share.Facebook());
+        ShareButton("Weibo", ui.transform, 0f, go => share.Weibo());
+        ShareButton("Zalrorix", ui.transform, -100f, go => share.Zalrorix());
+        MainScene.Click("Facebook");
+        MainScene.Click("Weibo");
+        MainScene.Click("Zalrorix");
+        Assert.Equal(new[] { "https://www.facebook.com/examplestudio/", "http://weibo.com/examplestudio ", "http://www.studio.example/" }, Application.openedURLs);
+    }
 }
