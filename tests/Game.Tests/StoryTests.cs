@@ -10,10 +10,10 @@ public class StoryTests
 {
     public StoryTests() { World.Reset(); }
 
-    static PlayAnimation Play(int id, string name)
+    static PlayAnimation Play(int id, string name, bool wait = false)
     {
         PlayAnimation task = new PlayAnimation();
-        task.animationDataList = new List<PlayAnimation.AnimationData> { new PlayAnimation.AnimationData { objectID = id, animationName = name } };
+        task.animationDataList = new List<PlayAnimation.AnimationData> { new PlayAnimation.AnimationData { objectID = id, animationName = name, waitComplete = wait } };
         return task;
     }
 
@@ -178,6 +178,44 @@ public class StoryTests
         Assert.Equal("open", SceneController.Get().GetSkeletonAnimationByID(10).stateListener.curState);
         Assert.Null(GameObject.Find("Scene_03/Obstacles/lab02/DoorObstacle"));
         Assert.False(abi.canControl);
+    }
+
+    [Fact]
+    public void J24_04_DDPutsTheWellCoverDownOnItsSpotAndTheGarbagePathOpens()
+    {
+        StoryScene.Basics();
+        StoryScene.Floor(0f, 40f);
+        StoryScene.Path("Scene_04/DynamicObjects/Part4");
+        StoryScene.Path("Scene_04/Obstacles/Part4/GarbageObstacle");
+        InteractiveFieldTest field = StoryScene.Field(208);
+        field.hasTaken = true;
+        DD_Character04 dd = StoryScene.Character<DD_Character04, DD_AnimationStateListener04>("DD", 2, Vector3.zero, c =>
+        {
+            c.holdTinyObject = true;
+            c.pickUpItemTriggerID = 29;
+        });
+        SceneController.Get().curCharacter = dd;
+        GameObject cover = World.Object("WellCover", dd.tinyObject);
+        cover.AddComponent<Animation>();
+        cover.AddComponent<BoneFollower>();
+        cover.AddComponent<Rigidbody>().isKinematic = true;
+        cover.AddComponent<BoxCollider>().enabled = false;
+        StoryScene.Trigger(29, new Vector3(0f, 1f, 0f), 1f, cover.transform).gameObject.AddComponent<Well_Controller>().canPutDownRight = true;
+        StoryScene.Trigger(28, new Vector3(0f, 1f, 0f));
+        Engine.DefineAnimation(dd.ani, "DD_putdown", 1f, (0.4f, "A_DD_putdown"));
+        StoryScene.Tree(new Scene04Condition { condition = Scene04Condition.Condition.JudgePutDownWellField2 },
+            new IdleDontChangeState { characterID = 2, dontChange = true }, Play(2, "DD_putdown", true));
+        Engine.Step();
+        Assert.Equal("DD_putdown", dd.aniStateListener.curState);
+
+        Engine.Run(0.5f);
+        Assert.False(dd.holdTinyObject);
+        Assert.Equal("Part4", cover.transform.parent.name);
+        Assert.True(cover.GetComponent<Animation>().IsPlaying("wellAnimation2"));
+        Assert.False(field.gameObject.activeSelf);
+        Assert.False(field.hasTaken);
+        Assert.Null(SceneController.Get().GetTriggerByID(29));
+        Assert.Null(GameObject.Find("Scene_04/Obstacles/Part4/GarbageObstacle"));
     }
 
     static GameObject ShareButton(string name, Transform parent, float y, UIEventListener.VoidDelegate onClick)
