@@ -65,10 +65,9 @@ public static class StoryScene
         cha.jumpState2 = prefix + "jump1_2";
         cha.jumpState3 = prefix + "jump1_3";
         cha.canControl = true;
-        if (id == 1) World.Object("BodyConstraint", go.transform).AddComponent<SkeletonUtilityBodyConstraint>();
         foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
         {
-            if (f.FieldType == typeof(SkeletonUtilityBodyConstraint)) f.SetValue(cha, go.GetComponentInChildren<SkeletonUtilityBodyConstraint>());
+            if (f.FieldType == typeof(SkeletonUtilityBodyConstraint)) f.SetValue(cha, World.Object("BodyConstraint", go.transform).AddComponent<SkeletonUtilityBodyConstraint>());
             else if (f.Name == "tinyObject" || f.Name == "headAnchor") f.SetValue(cha, World.Object(f.Name, go.transform).transform);
             else if (f.Name == "headPlatform")
             {
@@ -181,6 +180,7 @@ public static class StoryScene
         };
         ABI_Character03 abi = Character<ABI_Character03, ABI_AnimationStateListener03>("ABI", 1, new Vector3(114f, 0f, -1.25f), follow);
         DD_Character03 dd = Character<DD_Character03, DD_AnimationStateListener03>("DD", 2, new Vector3(108f, 0f, -1.2f), follow);
+        dd.canControl = false;
         SceneController.Get().curCharacter = abi;
 
         GameObject lift = Path("Scene_03/DynamicObjects/Part2/Lifter");

@@ -181,6 +181,78 @@ public class StoryTests
     }
 
     [Fact]
+    public void J24_03_InTheLabTheCameraRisesToAbisFloorAndTheDoorFieldFollowsIt()
+    {
+        ABI_Character03 abi = StoryScene.Lab();
+        InteractiveFieldTest door = StoryScene.Field(208, false);
+        PlayerPrefs.SetInt("SavePoint", 3);
+        foreach (float y in new[] { 16.12f, 13.5f })
+        {
+            GameObject zone = World.Object("CameraY" + y);
+            zone.transform.position = new Vector3(y > 14f ? 118f : 124f, 1f, 0f);
+            BoxCollider box = zone.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(2f, 3f, 20f);
+            zone.AddComponent<ABICameraYPosition>().yNum = y;
+        }
+        StoryScene.Tree(new Scene03Condition { condition = Scene03Condition.Condition.EnterLabFromCorrider_02 });
+        Camera.main.transform.position = new Vector3(117.5f, 14f, -10f);
+        Engine.Step();
+        Assert.True(abi.needChangeCameraY);
+        Assert.Equal(2, abi.labNum);
+
+        InputController.Get().x = 1f;
+        while (abi.transform.position.x < 118f) Engine.Step();
+        InputController.Get().x = 0f;
+        Assert.Equal(16.12f, abi.cameraYnum);
+        Assert.True(door.gameObject.activeSelf);
+        Engine.Run(2.5f);
+        Assert.Equal(16.12f, Camera.main.transform.position.y, 2);
+
+        InputController.Get().x = 1f;
+        while (abi.transform.position.x < 124f) Engine.Step();
+        Assert.Equal(13.5f, abi.cameraYnum);
+        Assert.False(door.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J24_03_TheFirstBlastStopsDDAndFixesTheCameraOnTheElevator()
+    {
+        ABI_Character03 abi = StoryScene.Lab();
+        DD_Character03 dd = SceneController.Get().GetCharacterByID(2) as DD_Character03;
+        GameObject blast = World.Object("CameraFixX");
+        blast.transform.position = new Vector3(118f, 1f, 0f);
+        BoxCollider box = blast.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(1f, 3f, 20f);
+        CameraFixXTrigger fix = blast.AddComponent<CameraFixXTrigger>();
+        fix.objectID = 1;
+        fix.Xpos = 128f;
+        SceneController.Get().canChangeCharacter = true;
+        Engine.Step();
+        GameObject.Find("UI Root/UI").transform.Find("Timer").GetComponent<TimerController>().Init(60f);
+
+        InputController.Get().x = 1f;
+        while (abi.transform.position.x < 117.6f) Engine.Step();
+        InputController.Get().x = 0f;
+        Engine.Step();
+        Assert.Equal("DD_explosion", dd.aniStateListener.curState);
+        Assert.False(SceneController.Get().canChangeCharacter);
+        Assert.False(abi.canFollow);
+        Assert.False(abi.needChangeCameraY);
+        Assert.Equal("Obstacles", abi.transform.parent.name);
+        CameraController cam = Camera.main.GetComponent<CameraController>();
+        Assert.True(cam.fixX);
+        Assert.Equal(128f, cam.fixXnum);
+        Assert.Null(GameObject.Find("Scene_03/Triggers/CameraTrigger"));
+        Assert.True(GameObject.Find("Scene_03/Obstacles/lab02/LifterObstacle").GetComponent<BoxCollider>().enabled);
+        Assert.True(AudioController.IsPlaying("firstboom"));
+        Engine.Run(1.1f);
+        Assert.Equal("DD_stay", dd.aniStateListener.curState);
+        Assert.True(SceneController.Get().canChangeCharacter);
+    }
+
+    [Fact]
     public void J24_04_DDPutsTheWellCoverDownOnItsSpotAndTheGarbagePathOpens()
     {
         StoryScene.Basics();
