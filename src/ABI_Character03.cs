@@ -39,7 +39,6 @@ public sealed class ABI_Character03 : Character
 		canFollow = true;
 		isOnHead = false;
 		m_NeedChangeZ = false;
-		completeCamAni = false;
 	}
 
 	void Start()

@@ -26,18 +26,35 @@ public sealed class DD_Character03 : Character
     {
         base.Update();
 
-        if (startFollow && !specialState && holdObject)
+        bool b = false;
+
+        if (enableTinyObject)
         {
-            holdObject = false;
+            b = true;
         }
 
+        if (startFollow)
+        {
+            if (specialState)
+            {
+
+            }
+            else
+            {
+                if (holdObject)
+                {
+                    holdObject = false;
+                }
+            }
+        }
+        
         if (startFollow == false && (canControl == false || startMove))
         {
-            if (canControl == false && tinyObject.gameObject.activeSelf != enableTinyObject)
+            if (canControl == false && tinyObject.gameObject.activeSelf != b)
             {
-                tinyObject.gameObject.SetActive(enableTinyObject);
+                tinyObject.gameObject.SetActive(b);
 
-                if (enableTinyObject == false)
+                if (b == false)
                 {
                     SceneTrigger[] triggers = tinyObject.GetComponentsInChildren<SceneTrigger>();
                     for (int i = 0, count = triggers.Length; i < count; ++i)
@@ -49,103 +66,175 @@ public sealed class DD_Character03 : Character
 
             if (startMove)
             {
-                aniStateListener.ChangeToState(walkState, 0, true);
-            }
-            return;
-        }
-
-        if (tinyObject.gameObject.activeSelf == false)
-        {
-            tinyObject.gameObject.SetActive(true);
-        }
-
-        if (lastGrounded == false && isGrounded == true)
-        {
-            jump = false;
-            velocity.x = 0;
-            aniStateListener.ChangeToState(jumpState3, 0, false);
-        }
-        else if (isGrounded == true)
-        {
-            if (aniStateListener.curState == jumpState3)
-            {
-                if (jumpButtonDown)
+                if (splitBody)
                 {
-                    prepareJump = true;
-                    finishJumpState1 = false;
-
-                    float x = InputController.Get().x;
-                    velocity.x = x != 0 ? walkSpeed * Mathf.Sign(x) : 0;
-                    if (x > 0)
+                    if (lockBody == false)
                     {
-                        ani.Skeleton.FlipX = false;
+                        aniStateListener.ChangeToState("DD_walk_body", 0, true);
                     }
-                    else if (x < 0)
-                    {
-                        ani.Skeleton.FlipX = true;
-                    }
-                    aniStateListener.ChangeToState(jumpState1, 0, false);
+                    aniStateListener.ChangeToState("DD_walk_feet", 1, true);
                 }
                 else
                 {
-                    aniStateListener.ChangeToState(idleState[0], 0, false);
-                    return;
+                    aniStateListener.ChangeToState(walkState, 0, true);
                 }
             }
-
-            if (dontChangeState == false)
+            return;
+        }
+        else
+        {
+            if (tinyObject.gameObject.activeSelf == false)
             {
-                if (aniStateListener.curState != jumpState1 && finishJumpState1 == false && prepareJump == true)
-                {
-                    prepareJump = false;
-                    canMoveWhenPrepareJump = true;
-                }
+                tinyObject.gameObject.SetActive(true);
+            }
 
-                if (prepareJump == false)
+            if (lastGrounded == false && isGrounded == true)
+            {
+                jump = false;
+                velocity.x = 0;
+                if (splitBody)
                 {
-                    if (jumpButtonDown && holdObject == false)
+                    if (lockBody == false)
                     {
-                        if (idleDontChangeState == true)
-                        {
-                            idleDontChangeState = false;
-                        }
-                        prepareJump = true;
-                        finishJumpState1 = false;
-                        m_PrepareJumpSpeed = velocity.x;
-                        velocity.x = 0;
-                        aniStateListener.ChangeToState(jumpState1, 0, false);
+                        aniStateListener.ChangeToState("DD_jump1_3_body", 0, false);
                     }
-                    else if (velocity.x == 0)
+                    aniStateListener.ChangeToState("DD_jump1_3_feet", 1, false);
+                }
+                else
+                {
+                    aniStateListener.ChangeToState(jumpState3, 0, false);
+                }
+            }
+            else if(isGrounded == true)
+            {
+                if (aniStateListener.curState == jumpState3 || aniStateListener.curState == "DD_jump1_3_body")
+                {
+                    if (jumpButtonDown && lockBody == false)
                     {
-                        if (idleDontChangeState == true)
+                        prepareJump = true;
+
+                        finishJumpState1 = false;
+
+                        var x = InputController.Get().x;
+
+                        velocity.x = x != 0 ? walkSpeed * Mathf.Sign(x) : 0;
+
+                        if (x > 0)
                         {
-                            return;
+                            ani.Skeleton.FlipX = false;
                         }
-                        if (holdTinyObject)
+                        else if (x < 0)
                         {
-                            aniStateListener.ChangeToState("DD_stay_withbear", 0, true);
+                            ani.Skeleton.FlipX = true;
                         }
-                        else if (idleState.Contains(aniStateListener.curState) == false)
+
+                        if (splitBody)
                         {
-                            aniStateListener.ChangeToState(RandomIdleState(), 0, false);
+                            if (lockBody == false)
+                            {
+                                aniStateListener.ChangeToState("DD_jump1_1_body", 0, false);
+                            }
+                            aniStateListener.ChangeToState("DD_jump1_1_feet", 1, false);
+                        }
+                        else
+                        {
+                            aniStateListener.ChangeToState(jumpState1, 0, false);
                         }
                     }
                     else
                     {
-                        if (specialState)
+                        aniStateListener.ChangeToState(idleState[0], 0, false);
+                        return;
+                    }
+                }
+
+                if (isGrounded == true && dontChangeState == false)
+                {
+                    if (aniStateListener.curState != jumpState1 && aniStateListener.curState != "DD_jump1_1_body" && finishJumpState1 == false)
+                    {
+                        if (prepareJump == true)
                         {
-                            return;
+                            prepareJump = false;
+                            canMoveWhenPrepareJump = true;
                         }
-                        if (idleDontChangeState == true)
+                    }
+
+                    if (prepareJump == false)
+                    {
+                        if (jumpButtonDown && lockBody == false && holdObject == false)
                         {
-                            idleDontChangeState = false;
+                            if (idleDontChangeState == true)
+                            {
+                                idleDontChangeState = false;
+                            }
+                            prepareJump = true;
+                            finishJumpState1 = false;
+                            m_PrepareJumpSpeed = velocity.x;
+                            velocity.x = 0;
+                            if (splitBody)
+                            {
+                                if (lockBody == false)
+                                {
+                                    aniStateListener.ChangeToState("DD_jump1_1_body", 0, false);
+                                }
+                                aniStateListener.ChangeToState("DD_jump1_1_feet", 1, false);
+                            }
+                            else
+                            {
+                                aniStateListener.ChangeToState(jumpState1, 0, false);
+                            }
                         }
-                        aniStateListener.ChangeToState(walkState, 0, true);
+                        else if (velocity.x == 0)
+                        {
+                            if (idleDontChangeState == true)
+                            {
+                                return;
+                            }
+                            if (holdTinyObject)
+                            {
+                                aniStateListener.ChangeToState("DD_stay_withbear", 0, true);
+                            }
+                            else if (splitBody)
+                            {
+                                if (lockBody == false)
+                                {
+                                    aniStateListener.ChangeToState("DD_stay_body", 0, true);
+                                }
+                                aniStateListener.ChangeToState("DD_stay_feet", 1, true);
+                            }
+                            else if (idleState.Contains(aniStateListener.curState) == false)
+                            {
+                                aniStateListener.ChangeToState(RandomIdleState(), 0, false);
+                            }
+                        }
+                        else
+                        {
+                            if (specialState)
+                            {
+                                return;
+                            }
+                            if (idleDontChangeState == true)
+                            {
+                                idleDontChangeState = false;
+                            }
+                            if (splitBody)
+                            {
+                                if (lockBody == false)
+                                {
+                                    aniStateListener.ChangeToState("DD_walk_body", 0, true);
+                                }
+                                aniStateListener.ChangeToState("DD_walk_feet", 1, true);
+                            }
+                            else
+                            {
+                                aniStateListener.ChangeToState(walkState, 0, true);
+                            }
+                        }
                     }
                 }
             }
         }
-
+        
         lastGrounded = isGrounded;
         lastVelocityY = controller.velocity.y;
     }
