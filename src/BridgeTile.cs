@@ -27,7 +27,7 @@ public class BridgeTile : MonoBehaviour
 		RaycastHit[] hits = Physics.RaycastAll(start, Vector3.down, controller.radius + 0.05f);
 		for (int i = 0; i < hits.Length; i++)
 		{
-			if (hits[i].transform.IsChildOf(transform))
+			if (!hits[i].collider.isTrigger && hits[i].transform.IsChildOf(transform))
 			{
 				ddGravity = dd.gravity;
 				return;

@@ -35,13 +35,15 @@ public class Chapter07Tests
         return abi;
     }
 
-    // the E hint of an interactive field pressed, as UI_Interactive gives it
-    static void PressE(InputController input, int field)
+    // the E hint of an interactive field pressed, as UI_Interactive gives it (0: the T button)
+    static void Press(InputController input, int field)
     {
-        input.Ebutton = true;
-        SceneController.Get().interactiveID = field;
+        input.Ebutton = field != 0;
+        input.Tbutton = field == 0;
+        SceneController.Get().interactiveID = field != 0 ? field : -1;
         Engine.Step();
         input.Ebutton = false;
+        input.Tbutton = false;
         SceneController.Get().interactiveID = -1;
         Engine.Run(1f);
     }
@@ -52,11 +54,11 @@ public class Chapter07Tests
         InputController input = C.Input();
         ABI_Character07 abi = CarriageHome();
 
-        PressE(input, 7108);
+        Press(input, 7108);
         Assert.True(abi.holdTinyObject);
         Assert.Equal(7108, abi.pickUpItemTriggerID);
 
-        PressE(input, 7109);
+        Press(input, 7109);
         Assert.Equal(CarriageHomePipeState.WaterState, abi.pipeState);
         Assert.False(abi.holdTinyObject);
         Assert.Same(GameObject.Find("Scene/DynamicObjects/Items").transform, SceneController.Get().GetTriggerByID(7108).transform.parent.parent);
@@ -71,19 +73,64 @@ public class Chapter07Tests
         ABI_Character07 abi = CarriageHome();
         Scene07Condition launched = Step(Scene07Condition.Condition.CheckWaterPipeLunched);
 
-        PressE(input, 7108);
-        PressE(input, 7111);
+        Press(input, 7108);
+        Press(input, 7111);
         Assert.Equal(TaskStatus.Failure, launched.OnUpdate());
 
-        PressE(input, 7109);
-        PressE(input, 7111);
+        Press(input, 7109);
+        Press(input, 7111);
         Assert.Equal(TaskStatus.Success, launched.OnUpdate());
 
-        PressE(input, 7108);
+        Press(input, 7108);
         Assert.True(abi.holdTinyObject);
         Assert.Equal(0, abi.pipeState);
         Assert.Equal(TaskStatus.Failure, launched.OnUpdate());
-        PressE(input, 7111);
+        Press(input, 7111);
         Assert.Equal(TaskStatus.Failure, launched.OnUpdate());
+    }
+
+    [Fact]
+    public void J24_07_ATileLaidFromTheBankTakesTheFirstSlotOfTheRiver()
+    {
+        InputController input = C.Input();
+        C.Floor("Floor", -10f, 0f);
+        Transform scene = World.Object("Scene").transform;
+        Transform items = World.Object("Items", World.Object("DynamicObjects", scene).transform).transform;
+        Transform points = World.Object("BridgePoints", World.Object("Points", World.Object("Puzzle-2", World.Object("Puzzles", scene).transform).transform).transform).transform;
+        World.Object("Point", points);
+        World.Object("Point-0", points).transform.position = new Vector3(1f, 0f, 0f);
+        World.Object("Point-N", points).transform.position = new Vector3(9f, 0f, 0f);
+        BridgeTile[] tiles = new BridgeTile[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Transform tile = C.Item("Bridge-" + (i + 1), 7201 + i, new Vector3(-0.5f - i, 0.1f, 0f), items);
+            tiles[i] = tile.gameObject.AddComponent<BridgeTile>();
+            tiles[i].intro = tile.Find("Field" + (7201 + i));
+        }
+        C.Trigger(7207, null, new Vector3(-1f, 1f, 0f), new Vector3(2f, 3f, 4f));
+        DD_Character07 dd = C.Character<DD_Character07, DD_AnimationStateListener07>(2, -1f);
+        Engine.DefineAnimation(dd.ani, "DD_pickupobject", 0.5f, (0.2f, "A_DD_pickup"));
+        Engine.DefineAnimation(dd.ani, "DD_putdown", 0.5f, (0.2f, "A_DD_putdown"));
+        C.Tree(Step(Scene07Condition.Condition.DDPickUp3), C.Control(2, false), C.Play(2, "DD_pickupobject"), C.Control(2, true));
+        C.Tree(Step(Scene07Condition.Condition.BuildBridge), C.Control(2, false), C.Play(2, "DD_putdown"), C.Control(2, true));
+        C.Tree(Step(Scene07Condition.Condition.DDPutDown2), C.Control(2, false), C.Play(2, "DD_putdown"), C.Control(2, true));
+        Engine.Step();
+
+        Press(input, 7201);
+        Assert.True(dd.holdTinyObject);
+        Press(input, 0);
+        Assert.False(dd.holdTinyObject);
+        Assert.Equal(1, tiles[0].index);
+        Assert.True(tiles[0].GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(3, tiles[0].intro.GetComponent<InteractiveFieldTest>().priority);
+        Assert.True(dd.HasBridgeOnWater());
+
+        Press(input, 7202);
+        Assert.False(dd.CheckBuildBridge());
+        Press(input, 0);
+        Assert.False(dd.holdTinyObject);
+        Assert.Equal(0, tiles[1].index);
+        Assert.False(tiles[1].GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(4, tiles[1].intro.GetComponent<InteractiveFieldTest>().priority);
     }
 }
