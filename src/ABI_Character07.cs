@@ -135,7 +135,11 @@ public sealed class ABI_Character07 : Character
 						{
 							idleDontChangeState = false;
 						}
-						if (holdTinyObject || controller.velocity.x != 0f)
+						if (holdTinyObject)
+						{
+							aniStateListener.ChangeToState("ABI_walk1_body4", 0, true);
+						}
+						else if (controller.velocity.x != 0f)
 						{
 							aniStateListener.ChangeToState(walkState, 0, true);
 						}

@@ -43,6 +43,7 @@ public static class Chapter0607Scene
         cha.jumpState1 = id == 1 ? "ABI_jump1_1" : "DD_jump1_1";
         cha.jumpState2 = id == 1 ? "ABI_jump1_2" : "DD_jump1_2";
         cha.jumpState3 = id == 1 ? "ABI_jump1_3" : "DD_jump1_3";
+        cha.jumpEffect = Engine.Prefab("JumpEffect");
         typeof(T).GetField("tinyObject").SetValue(cha, World.Object("tinyObject", go.transform).transform);
         go.SetActive(true);
         cha.canControl = true;
@@ -50,13 +51,20 @@ public static class Chapter0607Scene
         return cha;
     }
 
-    // a carried item (a body held still) with its pick-up trigger and interactive field of the same id
-    public static Transform Item(string name, int id, Vector3 position, Transform parent = null)
+    // a carried item (a body held still) with its pick-up trigger and interactive field of the same id; a Spine item
+    // (napkin) is also the SkeletonAnimation of that id
+    public static Transform Item(string name, int id, Vector3 position, Transform parent = null, bool spine = false)
     {
         GameObject item = World.Object(name, parent);
+        item.SetActive(false);
         item.transform.position = position;
         item.AddComponent<Rigidbody>().isKinematic = true;
-        Trigger(id, item.transform, Vector3.zero, new Vector3(2f, 3f, 4f));
+        if (spine)
+        {
+            item.AddComponent<SkeletonAnimation>().globalID = id;
+        }
+        item.SetActive(true);
+        Trigger(id, item.transform, position, new Vector3(2f, 3f, 4f));
         Field(id, item.transform);
         return item.transform;
     }
