@@ -21,8 +21,9 @@ public static class Chapter0607Scene
         floor.AddComponent<BoxCollider>().size = new Vector3(toX - fromX, 1f, 4f);
     }
 
-    // a playable character (ABI = 1, DD = 2) standing at x on a floor at y = 0, under control
-    public static T Character<T, L>(int id, float x) where T : Character where L : AnimationStateListener
+    // a playable character (ABI = 1, DD = 2) standing at x on a floor at y = 0, under control (with the scene's follow
+    // behaviour when given)
+    public static T Character<T, L>(int id, float x, System.Type follow = null) where T : Character where L : AnimationStateListener
     {
         GameObject go = World.Object(id == 1 ? "ABI" : "DD");
         go.SetActive(false);
@@ -33,6 +34,10 @@ public static class Chapter0607Scene
         GameObject body = World.Object("Collider", go.transform);
         body.transform.localPosition = new Vector3(0f, 1f, 0f);
         body.AddComponent<BoxCollider>().isTrigger = true;
+        if (follow != null)
+        {
+            go.AddComponent(follow);
+        }
         T cha = go.AddComponent<T>();
         go.AddComponent<L>();
         cha.interactivePoint = World.Object("InteractivePoint", go.transform).transform;

@@ -182,4 +182,41 @@ public class Chapter06Tests
         Assert.Equal(new Vector3(2f, -2f, 0f), pipeline.m_endPoint.localPosition);
         Assert.Equal(TaskStatus.Failure, Step(Scene06Condition.Condition.CheckPipelineComplete).OnUpdate());
     }
+
+    [Fact]
+    public void J24_06_TheMagnetBotLiftsABIOnlyOnceTheMemoryPipesAreJoined()
+    {
+        C.Input();
+        C.Floor("Floor", -10f, 10f);
+        ABI_Character06 abi = C.Character<ABI_Character06, ABI_AnimationStateListener06>(1, 0f, typeof(Scene06FollowObject));
+        DD_Character06 dd = C.Character<DD_Character06, DD_AnimationStateListener06>(2, -3f, typeof(Scene06FollowObject));
+        Transform bot = World.Object("MagnetBot", World.Object("Interactions", World.Object("Puzzle-3", World.Object("Puzzles", World.Object("Scene").transform).transform).transform).transform).transform;
+        foreach (string part in new string[] { "Left", "Right", "Rescuing" })
+        {
+            World.Object(part, bot);
+        }
+        GameObject magnet = World.Object("magnetbot", bot);
+        magnet.AddComponent<SkeletonAnimation>();
+        magnet.AddComponent<MagnetBot>();
+        Transform longPipe = C.Item("MemoryPipe", 6304, Vector3.zero, abi.tinyObject);
+        longPipe.gameObject.AddComponent<BoneFollower>();
+        Transform shortPipe = C.Item("ShortPipe", 6303, new Vector3(3f, 0f, 0f));
+        abi.pickUpItemTriggerID = 6304;
+        abi.holdTinyObject = true;
+        C.Tree(Step(Scene06Condition.Condition.ABIRescuedReady), Step(Scene06Condition.Condition.DDRescueABI));
+
+        Engine.Run(0.5f);
+        Assert.False(abi.HasPipeConnect);
+        Assert.True(bot.Find("Rescuing").gameObject.activeSelf);
+
+        // the short pipe joined to the long one, as ABI's throw joins them
+        shortPipe.SetParent(longPipe);
+        Engine.Step();
+        Assert.True(abi.HasPipeConnect);
+        Assert.False(bot.Find("Left").gameObject.activeSelf);
+        Assert.False(bot.Find("Rescuing").gameObject.activeSelf);
+        Assert.False(dd.beginRescuingABI);
+        Assert.False(abi.controller.enabled);
+        Assert.Equal("rescueABI1", magnet.GetComponent<SkeletonAnimation>().state.GetCurrent(0).Animation.Name);
+    }
 }
