@@ -158,10 +158,18 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components.ToArray())
                 {
                     MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb != null && !mb.m_Destroyed && mb.m_Awoken && (includeDisabled || mb.enabled)) list.Add(mb);
+                    if (mb != null && !mb.m_Destroyed && mb.m_Awoken && (includeDisabled || mb.enabled) && !Pending(mb)) list.Add(mb);
                 }
             }
             return list;
+        }
+
+        // Destroy()ed this frame: no more updates before it goes at the end of the frame
+        static bool Pending(Component c)
+        {
+            if (c.m_DestroyQueued) return true;
+            for (Transform t = c.transform; t != null; t = t.m_Parent) if (t.gameObject.m_DestroyQueued) return true;
+            return false;
         }
 
         static List<Component> EngineComponents()

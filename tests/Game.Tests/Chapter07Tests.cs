@@ -19,7 +19,7 @@ public class Chapter07Tests
         C.Floor("Floor", -10f, 10f);
         World.Object("Items", World.Object("DynamicObjects", World.Object("Scene").transform).transform);
         GameObject points = World.Object("Points", World.Object("Puzzle-1", World.Object("Puzzles", GameObject.Find("Scene").transform).transform).transform);
-        World.Object("LinkWaterPoint", points.transform).transform.position = new Vector3(3f, 1f, 0f);
+        World.Object("LinkWaterPoint", points.transform).transform.position = new Vector3(0.5f, 1f, 0f);
         ABI_Character07 abi = C.Character<ABI_Character07, ABI_AnimationStateListener07>(1, 0f);
         Transform pipe = C.Item("Pipe", 7108, new Vector3(0.5f, 0.5f, 0f), GameObject.Find("Scene/DynamicObjects/Items").transform);
         pipe.GetComponent<Rigidbody>().isKinematic = false;

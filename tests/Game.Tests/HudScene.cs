@@ -1,23 +1,13 @@
 // What a chapter scene holds for the HUD, built as the scene holds it: the main camera with its fade, "UI Root" (its
 // camera, pools and panels: in-game menu, hints, dialogue, prompts, throw button, robot card, pay dialog), the
 // InputController, the touch controls, and ABI/DD standing on a floor; and the taps and drags a player gives.
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using PathologicalGames;
 using UnityEngine;
 
 public static class HudScene
 {
     public static Transform uiRoot;
-
-    // a new start: also the game's config flags and the native callbacks, as a new program has them
-    public static void Reset()
-    {
-        World.Reset();
-        typeof(GameController).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        ((IDictionary)typeof(PlatformAsync).GetField("NativeCallbacks", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-    }
 
     public static void Build()
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 public class HudTests
 {
-    public HudTests() { HudScene.Reset(); }
+    public HudTests() { World.Reset(); }
 
     static GameObject Spawned(string name) { return GameObject.Find(name); }
 

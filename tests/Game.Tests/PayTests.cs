@@ -4,7 +4,7 @@ using Xunit;
 
 public class PayTests
 {
-    public PayTests() { HudScene.Reset(); }
+    public PayTests() { World.Reset(); }
 
     static void Android(string channel)
     {

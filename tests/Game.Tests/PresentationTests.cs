@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using BehaviorDesigner.Runtime.Tasks.Custom;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,11 +7,7 @@ using Xunit;
 
 public class PresentationTests
 {
-    public PresentationTests()
-    {
-        World.Reset();
-        typeof(WindMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
+    public PresentationTests() { World.Reset(); }
 
     static SkeletonAnimation Skeleton(string name, int id, Vector3 pos)
     {

@@ -1,4 +1,5 @@
 // Shared helpers: a fresh game (as a new start of the program) and the objects a scene holds.
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -12,6 +13,9 @@ public static class World
     {
         Engine.Reset();
         typeof(SceneController).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(GameController).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(WindMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ((IDictionary)typeof(PlatformAsync).GetField("NativeCallbacks", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         SceneController.Get().Clear();
     }
 
