@@ -45,8 +45,6 @@ public class EventDelegate
         if (list == null) return;
         foreach (EventDelegate d in list.ToArray()) d.Execute();
     }
-    public static void Add(List<EventDelegate> list, Callback call) { list.Add(new EventDelegate(call)); }
-    public static void Set(List<EventDelegate> list, Callback call) { list.Clear(); list.Add(new EventDelegate(call)); }
 }
 
 public abstract class UIRect : MonoBehaviour
@@ -73,7 +71,6 @@ public class UIWidget : UIRect
     public override float alpha { get { return color.a; } set { color.a = Mathf.Clamp01(value); } }
     public Vector2 localSize { get { return new Vector2(width, height); } }
     public virtual void MakePixelPerfect() { }
-    public void MarkAsChanged() { }
 }
 
 public class UISprite : UIWidget
@@ -88,9 +85,7 @@ public class UITexture : UIWidget
 
 public class UILabel : UIWidget
 {
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
     public int fontSize = 20;
-    public Overflow overflowMethod = Overflow.ResizeFreely;
     [SerializeField] string m_Text = "";
 
     public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
@@ -144,7 +139,6 @@ public class TypewriterEffect : MonoBehaviour
     float m_Shown;
     bool m_Active;
 
-    public bool isActive { get { return m_Active; } }
 
     public void OnEnable()
     {

@@ -15,7 +15,6 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;
     public float delay;
     public float duration = 1f;
-    public int tweenGroup;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     public GameObject eventReceiver;
     public string callWhenFinished;
@@ -38,7 +37,6 @@ public abstract class UITweener : MonoBehaviour
             return m_AmountPerDelta;
         }
     }
-    public float tweenFactor { get { return m_Factor; } set { m_Factor = Mathf.Clamp01(value); } }
 
     protected virtual void Start() { Update(); }
 
@@ -110,10 +108,7 @@ public abstract class UITweener : MonoBehaviour
         Sample(m_Factor, false);
     }
 
-    public void Toggle() { if (m_Factor > 0f) m_AmountPerDelta = -amountPerDelta; else m_AmountPerDelta = Mathf.Abs(amountPerDelta); enabled = true; }
 
-    public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
 

@@ -23,9 +23,6 @@ namespace Spine
     {
         public EventData Data { get; private set; }
         public float Time { get; private set; }
-        public int Int;
-        public float Float;
-        public string String;
         public Event(float time, EventData data) { Time = time; Data = data; }
         public override string ToString() { return Data.Name; }
     }
@@ -38,7 +35,6 @@ namespace Spine
         internal readonly List<Event> events = new List<Event>();
         public AnimationData(string name, float duration) { this.name = name; this.duration = duration; }
         public string Name { get { return name; } }
-        public float Duration { get { return duration; } set { duration = value; } }
 
         // events with lastTime < time <= event time, wrapping for loops
         internal void Fire(float lastTime, float time, bool loop, List<Event> fired)
@@ -124,9 +120,6 @@ namespace Spine
         internal Skeleton m_Skeleton;
         public BoneData Data { get; private set; }
         public float x, y, rotation;
-        public float X { get { return x; } set { x = value; } }
-        public float Y { get { return y; } set { y = value; } }
-        public float Rotation { get { return rotation; } set { rotation = value; } }
         public float worldX { get { return m_Skeleton.flipX ? -x : x; } }
         public float worldY { get { return m_Skeleton.flipY ? -y : y; } }
         public float WorldX { get { return worldX; } }
@@ -152,8 +145,6 @@ namespace Spine
         public Skeleton(SkeletonData data) { Data = data; }
 
         public bool FlipX { get { return flipX; } set { flipX = value; } }
-        public bool FlipY { get { return flipY; } set { flipY = value; } }
-        public ExposedList<Bone> Bones { get { return m_Bones; } }
         public ExposedList<Slot> Slots { get { return m_Slots; } }
 
         public Bone FindBone(string name)
@@ -170,7 +161,6 @@ namespace Spine
             m_Slots.Add(new Slot(new SlotData(name)));
             return m_Slots.Count - 1;
         }
-        public Slot FindSlot(string name) { return m_Slots[FindSlotIndex(name)]; }
 
         public void SetToSetupPose()
         {
@@ -179,7 +169,6 @@ namespace Spine
         }
         public void SetBonesToSetupPose() { }
         public void SetSlotsToSetupPose() { foreach (Slot s in m_Slots) s.Attachment = new Attachment(s.Data.Name); }
-        public void UpdateWorldTransform() { }
     }
 
     public class TrackEntry
@@ -190,10 +179,7 @@ namespace Spine
         public AnimationData animation;
         public AnimationData Animation { get { return animation; } }
         public float Time { get { return time; } set { time = value; } }
-        public float LastTime { get { return lastTime; } set { lastTime = value; } }
-        public float EndTime { get { return endTime; } set { endTime = value; } }
         public float TimeScale { get { return timeScale; } set { timeScale = value; } }
-        public float Delay { get { return delay; } set { delay = value; } }
         public bool Loop { get { return loop; } set { loop = value; } }
         public TrackEntry Next { get { return next; } }
 
@@ -210,9 +196,7 @@ namespace Spine
     public class AnimationStateData
     {
         public SkeletonData SkeletonData { get; private set; }
-        public float DefaultMix;
         public AnimationStateData(SkeletonData data) { SkeletonData = data; }
-        public void SetMix(string from, string to, float duration) { }
     }
 
     public class AnimationState

@@ -9,7 +9,6 @@ using UnityEngine;
 public class SkeletonDataAsset : ScriptableObject
 {
     [NonSerialized] SkeletonData m_Data;
-    public float defaultMix;
     public SkeletonData GetSkeletonData(bool quiet)
     {
         if (m_Data == null) m_Data = new SkeletonData { Name = name };
@@ -32,7 +31,6 @@ public class SkeletonRenderer : MonoBehaviour
 
     public Skeleton skeleton { get { Initialize(false); return m_Skeleton; } }
     public Skeleton Skeleton { get { return skeleton; } }
-    public bool valid { get { return m_Skeleton != null; } }
 
     public virtual void Initialize(bool overwrite)
     {
@@ -95,7 +93,6 @@ public class BoneFollower : MonoBehaviour
     public string boneName;
     public bool followZPosition = true;
     public bool followBoneRotation = true;
-    public bool resetOnAwake = true;
     // the game's additions: a local offset (mirrored with the skeleton), a starting rotation, and flipping with the skeleton
     public Vector3 offset;
     public Vector3 initRotation;

@@ -7,7 +7,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public float depth;
         public int cullingMask = -1;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
@@ -69,10 +68,6 @@ namespace UnityEngine
             return new Vector3((s.x - rect.x * Screen.width) / pixelWidth, (s.y - rect.y * Screen.height) / pixelHeight, s.z);
         }
 
-        public Vector3 ViewportToScreenPoint(Vector3 v)
-        {
-            return new Vector3(v.x * pixelWidth + rect.x * Screen.width, v.y * pixelHeight + rect.y * Screen.height, v.z);
-        }
 
         public Ray ScreenPointToRay(Vector3 s)
         {

@@ -35,7 +35,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Shader shader;
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
         public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
@@ -46,9 +45,7 @@ namespace UnityEngine
         bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         public Material material = new Material();
-        public Material sharedMaterial;
     }
 
     public class MeshRenderer : Renderer { }
@@ -58,13 +55,11 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public enum LightType { Spot, Directional, Point }
 
     public class Light : Behaviour
     {
         public float intensity = 1f;
         public Color color = Color.white;
-        public float range = 10f;
     }
 
     public class AudioClip : Object

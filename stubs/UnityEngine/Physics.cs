@@ -25,11 +25,6 @@ namespace UnityEngine
             }
             return l;
         }
-        public static string LayerToName(int layer)
-        {
-            foreach (KeyValuePair<string, int> p in s_Layers) if (p.Value == layer) return p.Key;
-            return "";
-        }
         public static int GetMask(params string[] names)
         {
             int m = 0;
@@ -38,7 +33,6 @@ namespace UnityEngine
         }
     }
 
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
     [Flags]
     public enum RigidbodyConstraints
@@ -141,10 +135,6 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2f;
-        public float slopeLimit = 45f;
-        public float stepOffset = 0.3f;
-        public float skinWidth = 0.08f;
-        public bool detectCollisions = true;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
@@ -187,11 +177,6 @@ namespace UnityEngine
             return flags;
         }
 
-        public bool SimpleMove(Vector3 speed)
-        {
-            Move(speed * Time.deltaTime + Physics.gravity * Time.deltaTime);
-            return isGrounded;
-        }
     }
 
     public class Rigidbody : Component
@@ -207,10 +192,6 @@ namespace UnityEngine
         public RigidbodyConstraints constraints;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion q) { transform.rotation = q; }
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
         public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
         public void AddForce(Vector3 f, ForceMode mode)
         {
@@ -246,7 +227,6 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
         public static bool queriesHitTriggers = true;
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
         static readonly HashSet<long> s_Touching = new HashSet<long>();
         // the project's layer collision matrix: the pairs of layers that do not touch (set by the host)
         internal static readonly HashSet<int> s_IgnoredLayers = new HashSet<int>();
@@ -494,10 +474,6 @@ namespace UnityEngine
             hit = all[0];
             return true;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask, QueryTriggerInteraction q)
-        {
-            return Raycast(origin, direction, out hit, maxDistance, layerMask);
-        }
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
@@ -544,15 +520,5 @@ namespace UnityEngine
             return true;
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-        {
-            List<Collider> list = new List<Collider>();
-            Bounds s = new Bounds(position, Vector3.one * radius * 2f);
-            foreach (Collider c in Colliders())
-            {
-                if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.Intersects(s)) list.Add(c);
-            }
-            return list.ToArray();
-        }
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_DeltaTime; } }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
@@ -44,16 +43,11 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1, Mouse2
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
-        public TouchPhase phase;
         public float pressure;
-        public int tapCount;
     }
 
     public static class Input
@@ -65,12 +59,9 @@ namespace UnityEngine
         internal static bool s_PressureSupported;
         public static Vector3 mousePosition;
 
-        public static bool GetKey(KeyCode k) { return s_Held.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return s_Down.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return s_Up.Contains(k); }
         public static bool GetMouseButton(int b) { return s_Held.Contains(KeyCode.Mouse0 + b); }
-        public static bool GetMouseButtonDown(int b) { return s_Down.Contains(KeyCode.Mouse0 + b); }
-        public static bool GetMouseButtonUp(int b) { return s_Up.Contains(KeyCode.Mouse0 + b); }
         public static int touchCount { get { return s_Touches.Length; } }
         public static Touch GetTouch(int i) { return s_Touches[i]; }
         public static Touch[] touches { get { return s_Touches; } }
@@ -95,10 +86,7 @@ namespace UnityEngine
         public static int GetInt(string key, int def) { object v; return s_Values.TryGetValue(key, out v) && v is int ? (int)v : def; }
         public static void SetFloat(string key, float value) { s_Values[key] = value; }
         public static float GetFloat(string key, float def = 0f) { object v; return s_Values.TryGetValue(key, out v) && v is float ? (float)v : def; }
-        public static void SetString(string key, string value) { s_Values[key] = value; }
-        public static string GetString(string key, string def = "") { object v; return s_Values.TryGetValue(key, out v) && v is string ? (string)v : def; }
         public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { s_Values.Remove(key); }
         public static void DeleteAll() { s_Values.Clear(); }
         public static void Save() { }
     }
@@ -127,7 +115,6 @@ namespace UnityEngine
             return RuntimePlatform.LinuxPlayer;
         }
         public static RuntimePlatform platform { get { return s_Platform; } }
-        public static bool isMobilePlatform { get { return s_Platform == RuntimePlatform.Android || s_Platform == RuntimePlatform.IPhonePlayer; } }
         public static SystemLanguage systemLanguage
         {
             get
@@ -182,17 +169,11 @@ namespace UnityEngine
         public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
         public static void LogError(object message) { Engine.Log("Error: " + message); }
         public static void LogException(Exception e) { Engine.Log("Exception: " + e); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
     }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 
     public class ResourceRequest : AsyncOperation

@@ -9,7 +9,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() { return name != null; }
     }
 
     public enum LoadSceneMode { Single, Additive }
@@ -21,7 +20,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() { return s_Active; }
-        public static int sceneCountInBuildSettings { get { return Engine.scenesInBuild.Count; } }
 
         public static void LoadScene(string sceneName) { Request(sceneName, -1); }
         public static void LoadScene(int sceneBuildIndex) { Request(null, sceneBuildIndex); }
