@@ -14,7 +14,7 @@ static class Program
         SceneManager.SetActiveScene("MainScene");
         MainUIController menu = MainScene.Build();
         Engine.Run(2f);
-        Console.WriteLine("Language: " + (PlayerPrefs.HasKey("Language") ? PlayerPrefs.GetInt("Language").ToString() : "not chosen yet") + ", music: " + (AudioController.IsPlaying("MainRhythm") ? "MainRhythm" : "none"));
+        Console.WriteLine("Language: " + Language() + ", music: " + (AudioController.IsPlaying("MainRhythm") ? "MainRhythm" : "none"));
         Console.WriteLine("Main page shown: " + menu.mainPage.activeSelf);
 
         string press = args.Length > 0 ? args[0] : "";
@@ -43,6 +43,11 @@ static class Program
         }
         Engine.Run(3f);
         Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name + ", SceneID: " + PlayerPrefs.GetInt("SceneID") +
-            ", SavePoint: " + PlayerPrefs.GetInt("SavePoint") + ", Language: " + PlayerPrefs.GetInt("Language"));
+            ", SavePoint: " + PlayerPrefs.GetInt("SavePoint") + ", Language: " + Language());
+    }
+
+    static string Language()
+    {
+        return PlayerPrefs.HasKey("Language") ? PlayerPrefs.GetInt("Language").ToString() : "not chosen yet";
     }
 }
