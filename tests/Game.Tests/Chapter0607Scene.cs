@@ -113,12 +113,6 @@ public static class Chapter0607Scene
     }
 
     // a story tree of the scene, running the given tasks
-    public static BehaviorTree Tree(params Task[] tasks)
-    {
-        BehaviorTree tree = World.Object("Behaviour").AddComponent<BehaviorTree>();
-        tree.tasks.AddRange(tasks);
-        return tree;
-    }
 
     public static PlayAnimation Play(int id, string animation)
     {

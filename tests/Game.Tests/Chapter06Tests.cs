@@ -59,8 +59,8 @@ public class Chapter06Tests
         SceneController.Get().GetSkeletonAnimationByID(6407)?.gameObject.AddComponent<NapkinListener>();
         C.Spine(6410, "CookBot", new Vector3(1f, 0f, 0f));
         C.Trigger(6410, null, new Vector3(1f, 1f, 0f), new Vector3(4f, 3f, 4f));
-        C.Tree(Step(Scene06Condition.Condition.ABIPickUp), C.Control(1, false), C.Play(1, "ABI_pickup"), C.Control(1, true));
-        C.Tree(Step(Scene06Condition.Condition.InteractChefRobot), Step(Scene06Condition.Condition.OpenHumburg));
+        World.Tree("Behaviour", Step(Scene06Condition.Condition.ABIPickUp), C.Control(1, false), C.Play(1, "ABI_pickup"), C.Control(1, true));
+        World.Tree("Behaviour", Step(Scene06Condition.Condition.InteractChefRobot), Step(Scene06Condition.Condition.OpenHumburg));
         Engine.Step();
         return hamburg;
     }
@@ -168,8 +168,8 @@ public class Chapter06Tests
         abi.transform.position = new Vector3(0.5f, 2.5f, 0f);
         C.Trigger(22, null, new Vector3(0.5f, 1f, 0f), new Vector3(2f, 3f, 4f));
         Engine.DefineAnimation(abi.ani, "ABI_electricroom_throwtube", 0.5f, (0.2f, "A_Abi_throwtube"));
-        C.Tree(Step(Scene06Condition.Condition.ABIPickUpPipeline));
-        C.Tree(Step(Scene06Condition.Condition.ABIInstallPipeline), C.Control(1, false), C.Play(1, "ABI_electricroom_throwtube"), C.Control(1, true));
+        World.Tree("Behaviour", Step(Scene06Condition.Condition.ABIPickUpPipeline));
+        World.Tree("Behaviour", Step(Scene06Condition.Condition.ABIInstallPipeline), C.Control(1, false), C.Play(1, "ABI_electricroom_throwtube"), C.Control(1, true));
 
         Engine.Run(1f);
         Assert.True(abi.holdTinyObject);
@@ -203,7 +203,7 @@ public class Chapter06Tests
         Transform shortPipe = C.Item("ShortPipe", 6303, new Vector3(3f, 0f, 0f));
         abi.pickUpItemTriggerID = 6304;
         abi.holdTinyObject = true;
-        C.Tree(Step(Scene06Condition.Condition.ABIRescuedReady), Step(Scene06Condition.Condition.DDRescueABI));
+        World.Tree("Behaviour", Step(Scene06Condition.Condition.ABIRescuedReady), Step(Scene06Condition.Condition.DDRescueABI));
 
         Engine.Run(0.5f);
         Assert.False(abi.HasPipeConnect);

@@ -27,10 +27,10 @@ public class Chapter07Tests
         C.Trigger(7109, null, new Vector3(0f, 1f, 0f), new Vector3(2f, 3f, 4f));
         C.Trigger(7111, null, new Vector3(0f, 1f, 0f), new Vector3(2f, 3f, 4f));
         Engine.DefineAnimation(abi.ani, "ABI_pickup5", 0.5f, (0.2f, "A_Abi_pickup"));
-        C.Tree(Step(Scene07Condition.Condition.ABIPickUp), C.Control(1, false), C.Play(1, "ABI_pickup5"), C.Control(1, true));
-        C.Tree(Step(Scene07Condition.Condition.ABIPickUp5), C.Control(1, false), C.Play(1, "ABI_pickup5"), C.Control(1, true));
-        C.Tree(Step(Scene07Condition.Condition.LinkWaterPipe), C.Control(1, false), C.Play(1, "ABI_pickup5"), C.Control(1, true));
-        C.Tree(Step(Scene07Condition.Condition.OperaterPipeMachine));
+        World.Tree("Behaviour", Step(Scene07Condition.Condition.ABIPickUp), C.Control(1, false), C.Play(1, "ABI_pickup5"), C.Control(1, true));
+        World.Tree("Behaviour", Step(Scene07Condition.Condition.ABIPickUp5), C.Control(1, false), C.Play(1, "ABI_pickup5"), C.Control(1, true));
+        World.Tree("Behaviour", Step(Scene07Condition.Condition.LinkWaterPipe), C.Control(1, false), C.Play(1, "ABI_pickup5"), C.Control(1, true));
+        World.Tree("Behaviour", Step(Scene07Condition.Condition.OperaterPipeMachine));
         Engine.Step();
         return abi;
     }
@@ -111,9 +111,9 @@ public class Chapter07Tests
         DD_Character07 dd = C.Character<DD_Character07, DD_AnimationStateListener07>(2, -1f);
         Engine.DefineAnimation(dd.ani, "DD_pickupobject", 0.5f, (0.2f, "A_DD_pickup"));
         Engine.DefineAnimation(dd.ani, "DD_putdown", 0.5f, (0.2f, "A_DD_putdown"));
-        C.Tree(Step(Scene07Condition.Condition.DDPickUp3), C.Control(2, false), C.Play(2, "DD_pickupobject"), C.Control(2, true));
-        C.Tree(Step(Scene07Condition.Condition.BuildBridge), C.Control(2, false), C.Play(2, "DD_putdown"), C.Control(2, true));
-        C.Tree(Step(Scene07Condition.Condition.DDPutDown2), C.Control(2, false), C.Play(2, "DD_putdown"), C.Control(2, true));
+        World.Tree("Behaviour", Step(Scene07Condition.Condition.DDPickUp3), C.Control(2, false), C.Play(2, "DD_pickupobject"), C.Control(2, true));
+        World.Tree("Behaviour", Step(Scene07Condition.Condition.BuildBridge), C.Control(2, false), C.Play(2, "DD_putdown"), C.Control(2, true));
+        World.Tree("Behaviour", Step(Scene07Condition.Condition.DDPutDown2), C.Control(2, false), C.Play(2, "DD_putdown"), C.Control(2, true));
         Engine.Step();
 
         Press(input, 7201);

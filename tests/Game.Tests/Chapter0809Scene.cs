@@ -131,12 +131,6 @@ public static class Chapter0809Scene
     }
 
     // the scene's behaviour tree, running the given tasks in sequence
-    public static BehaviorTree Tree(params Task[] tasks)
-    {
-        BehaviorTree tree = World.Object("SceneController").AddComponent<BehaviorTree>();
-        tree.tasks.AddRange(tasks);
-        return tree;
-    }
 
     // the robot's control taken while the story plays its animation
     public static BehaviorDesigner.Runtime.Tasks.Custom.LockControl Lock(int id)

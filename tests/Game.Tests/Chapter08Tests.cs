@@ -20,7 +20,7 @@ public class Chapter08Tests
         Chapter0809Scene.Robot<ABI_Character08, ABI_AnimationStateListener08, Scene08FollowObject>(1, Vector3.zero);
         Chapter0809Scene.Trigger(8205, Vector3.zero);
         WaiterAnimationStateListener waiter = Chapter0809Scene.Prop<WaiterAnimationStateListener>(8205, "Scene/Puzzles/Puzzle-3/Interactions/Waiter");
-        Chapter0809Scene.Tree(Step08(C8.InteractWaiter), Step08(C8.CheckWaiterTalkState0), Chapter0809Scene.Play(8205, "waiter_talk", true));
+        World.Tree("SceneController", Step08(C8.InteractWaiter), Step08(C8.CheckWaiterTalkState0), Chapter0809Scene.Play(8205, "waiter_talk", true));
         Engine.Step();
 
         input.Ebutton = true;
@@ -43,7 +43,7 @@ public class Chapter08Tests
         Chapter0809Scene.Trigger(8313, Vector3.zero);
         SceneTrigger socket2 = Chapter0809Scene.Trigger(8315, new Vector3(20f, 0f, 0f));
         ElectricBoxAnimationStateListener box = Chapter0809Scene.Prop<ElectricBoxAnimationStateListener>(8316, "Scene/Puzzles/Puzzle-4/Interactions/ElectricBox");
-        Chapter0809Scene.Tree(Step08(C8.InteractElectricBoxCircuit), Step08(C8.SwitchElectricBoxCircuit), Step08(C8.SwitchElectricBoxCircuitComplete));
+        World.Tree("SceneController", Step08(C8.InteractElectricBoxCircuit), Step08(C8.SwitchElectricBoxCircuit), Step08(C8.SwitchElectricBoxCircuitComplete));
         Engine.Step();
 
         input.Ebutton = true;
@@ -77,7 +77,7 @@ public class Chapter08Tests
         Transform card = Chapter0809Scene.Item(8206, Vector3.zero);
         card.GetComponent<Rigidbody>().isKinematic = true;
         Engine.DefineAnimation(abi.ani, "ABI_pickup", 1f, (0.5f, "A_Abi_pickup"));
-        Chapter0809Scene.Tree(Step08(C8.ABIPickUp), Chapter0809Scene.Lock(1), Chapter0809Scene.Play(1, "ABI_pickup", true));
+        World.Tree("SceneController", Step08(C8.ABIPickUp), Chapter0809Scene.Lock(1), Chapter0809Scene.Play(1, "ABI_pickup", true));
         Engine.Step();
 
         input.Ebutton = true;

@@ -19,7 +19,7 @@ public class Chapter09Tests
         ABI_Character09 abi = Chapter0809Scene.Robot<ABI_Character09, ABI_AnimationStateListener09, FollowObject>(1, Vector3.zero);
         Chapter0809Scene.Trigger(9109, Vector3.zero);
         BonFire fire = Chapter0809Scene.Path("Scene/Puzzles/Puzzle-1/Interactions/BonFire").AddComponent<BonFire>();
-        Chapter0809Scene.Tree(Step09(C9.InteractBonFire), Step09(C9.FireStoke), new Scene09CheckBonFireCount { stokeCount = 3 },
+        World.Tree("SceneController", Step09(C9.InteractBonFire), Step09(C9.FireStoke), new Scene09CheckBonFireCount { stokeCount = 3 },
             Chapter0809Scene.Play(1, "ABI_campfire_fire", true), Step09(C9.CheckFired));
         Engine.Step();
 
@@ -58,7 +58,7 @@ public class Chapter09Tests
         GameObject ski = World.Object("SkiingController", Chapter0809Scene.Path("UI Root/UI").transform);
         ski.SetActive(false);
         ski.AddComponent<UISkiingJumpController>();
-        BehaviorDesigner.Runtime.BehaviorTree tree = Chapter0809Scene.Tree(Step09(C9.SleighInit));
+        BehaviorDesigner.Runtime.BehaviorTree tree = World.Tree("SceneController", Step09(C9.SleighInit));
         Engine.Step();
         tree.DisableBehavior();
 
@@ -92,7 +92,7 @@ public class Chapter09Tests
         Chapter0809Scene.Trigger(9110, Vector3.zero);
         Chapter0809Scene.EachOtherField();
         Engine.DefineAnimation(abi.ani, "ABI_pickup", 1f, (0.5f, "A_Abi_pickup"));
-        Chapter0809Scene.Tree(Step09(C9.ABIRescueJamie), Chapter0809Scene.Lock(1), Chapter0809Scene.Play(1, "ABI_pickup", true));
+        World.Tree("SceneController", Step09(C9.ABIRescueJamie), Chapter0809Scene.Lock(1), Chapter0809Scene.Play(1, "ABI_pickup", true));
         Scene09Condition protect = Step09(C9.DDProtectABI);
         Engine.Step();
         Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Failure, protect.OnUpdate());

@@ -7,13 +7,6 @@ using UnityEngine;
 
 public static class Chapter10Scene
 {
-    public static GameObject Child(string name, Transform parent, Vector3 localPos)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = localPos;
-        return go;
-    }
 
     public static BoxCollider Floor(float left, float right)
     {
@@ -42,36 +35,29 @@ public static class Chapter10Scene
     }
 
     // a behaviour tree of the scene running the given tasks in order
-    public static BehaviorTree Tree(string name, params Task[] tasks)
-    {
-        GameObject go = new GameObject(name);
-        BehaviorTree tree = go.AddComponent<BehaviorTree>();
-        tree.tasks = new List<Task>(tasks);
-        return tree;
-    }
 
     // UI Root with its camera and the HUD's "UI"
     public static Transform UI()
     {
         GameObject root = new GameObject("UI Root");
         root.layer = LayerMask.NameToLayer("UI");
-        GameObject cam = Child("Camera", root.transform, new Vector3(0f, 0f, -100f));
+        GameObject cam = World.Child("Camera", root.transform, new Vector3(0f, 0f, -100f));
         Camera uc = cam.AddComponent<Camera>();
         uc.orthographic = true;
         uc.orthographicSize = 360f;
         uc.cullingMask = 1 << LayerMask.NameToLayer("UI");
         cam.AddComponent<UICamera>();
-        return Child("UI", root.transform, Vector3.zero).transform;
+        return World.Child("UI", root.transform, Vector3.zero).transform;
     }
 
     // a panel of buttons under "UI Root/UI", its component added once the buttons are there
     public static T Panel<T>(Transform parent, string name, params string[] buttons) where T : Component
     {
-        GameObject go = Child(name, parent, Vector3.zero);
+        GameObject go = World.Child(name, parent, Vector3.zero);
         go.SetActive(false);
         for (int i = 0; i < buttons.Length; i++)
         {
-            GameObject b = Child(buttons[i], go.transform, new Vector3(-200f + 200f * i, 0f, 0f));
+            GameObject b = World.Child(buttons[i], go.transform, new Vector3(-200f + 200f * i, 0f, 0f));
             b.layer = LayerMask.NameToLayer("UI");
             b.AddComponent<BoxCollider>().size = new Vector3(150f, 60f, 1f);
         }
@@ -88,12 +74,12 @@ public static class Chapter10Scene
         go.transform.position = pos;
         go.AddComponent<SkeletonAnimation>().globalID = id;
         go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
-        BoxCollider col = Child("Collider", go.transform, Vector3.zero).AddComponent<BoxCollider>();
+        BoxCollider col = World.Child("Collider", go.transform, Vector3.zero).AddComponent<BoxCollider>();
         col.isTrigger = true;
         col.center = new Vector3(0f, 1f, 0f);
         col.size = new Vector3(1f, 2f, 1f);
-        Child("target", go.transform, Vector3.zero);
-        Child("InteractivePoint", go.transform, new Vector3(0.5f, 0f, 0f));
+        World.Child("target", go.transform, Vector3.zero);
+        World.Child("InteractivePoint", go.transform, new Vector3(0.5f, 0f, 0f));
         return go;
     }
 
@@ -116,8 +102,8 @@ public static class Chapter10Scene
         go.AddComponent<ABI_AnimationStateListener10>();
         go.AddComponent<FollowObject>();
         Setup(abi, "ABI_walk1", "ABI_jump1_", "ABI_stay1");
-        abi.bodyConstraint = Child("Body", go.transform, Vector3.zero).AddComponent<SkeletonUtilityBodyConstraint>();
-        abi.tinyObject = Child("TinyObject", go.transform, new Vector3(0f, 1f, 0f)).transform;
+        abi.bodyConstraint = World.Child("Body", go.transform, Vector3.zero).AddComponent<SkeletonUtilityBodyConstraint>();
+        abi.tinyObject = World.Child("TinyObject", go.transform, new Vector3(0f, 1f, 0f)).transform;
         go.SetActive(true);
         return abi;
     }
@@ -129,10 +115,10 @@ public static class Chapter10Scene
         go.AddComponent<AnimationStateListener>();
         go.AddComponent<FollowObject>();
         Setup(dd, "DD_walk", "DD_jump1_", "DD_stay");
-        GameObject head = Child("HeadPlatform", go.transform, new Vector3(0f, 2.1f, 0f));
+        GameObject head = World.Child("HeadPlatform", go.transform, new Vector3(0f, 2.1f, 0f));
         head.layer = LayerMask.NameToLayer("Head");
         dd.headPlatform = head.AddComponent<BoxCollider>();
-        dd.headAnchor = Child("HeadAnchor", go.transform, new Vector3(0f, 2.2f, 0f)).transform;
+        dd.headAnchor = World.Child("HeadAnchor", go.transform, new Vector3(0f, 2.2f, 0f)).transform;
         go.SetActive(true);
         return dd;
     }
@@ -145,7 +131,7 @@ public static class Chapter10Scene
         go.AddComponent<Jamie_AnimationStateListener>();
         Setup(jamie, "jamie_flywalk", "jamie_jump", "jamie_flystay");
         jamie.jamieTarget = new GameObject("JamieTarget").transform;
-        GameObject field = Child("ABIJamieEachOther", go.transform, new Vector3(0f, -1f, 0f));
+        GameObject field = World.Child("ABIJamieEachOther", go.transform, new Vector3(0f, -1f, 0f));
         BoxCollider box = field.AddComponent<BoxCollider>();
         box.isTrigger = true;
         box.size = new Vector3(3f, 4f, 2f);

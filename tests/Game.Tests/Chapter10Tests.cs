@@ -25,10 +25,10 @@ public class Chapter10Tests
     public void J24_10_TommyDrawsOnceTheOrangePencilIsPicked()
     {
         Transform ui = Chapter10Scene.UI();
-        Transform panel = Chapter10Scene.Child("PencilPanel", ui, Vector3.zero).transform;
+        Transform panel = World.Child("PencilPanel", ui, Vector3.zero).transform;
         Chapter10Scene.Panel<PencilBoxUI>(panel, "PencilBox", "Yellow", "Orange", "Blue");
         TommyAnimationStateListener tommy = Chapter10Scene.Prop<TommyAnimationStateListener>(10304, "Tommy");
-        Chapter10Scene.Tree("DrawWithOrange", Condition2(Scene10Condition2.Condition.SelectOrangePecil), Play(10304, "draw"));
+        World.Tree("DrawWithOrange", Condition2(Scene10Condition2.Condition.SelectOrangePecil), Play(10304, "draw"));
         Engine.Run(0.5f);
         Assert.Null(tommy.curState);
 
@@ -51,7 +51,7 @@ public class Chapter10Tests
         SceneController.Get().curCharacter = jamie;
         jamie.canControl = true;
         jamie.canFollow = true;
-        Chapter10Scene.Tree("JamieTakeABI", Condition(Scene10Condition.Condition.JamieInteractABI));
+        World.Tree("JamieTakeABI", Condition(Scene10Condition.Condition.JamieInteractABI));
         Engine.Step();
 
         InputController.Get().Cbutton = true;
@@ -79,7 +79,7 @@ public class Chapter10Tests
         Transform ui = Chapter10Scene.UI();
         Chapter10Scene.Panel<JamieSelect>(ui, "JamieSelect", "Jamie", "Human");
         AnimationStateListener human = Chapter10Scene.Prop<AnimationStateListener>(30, "hanabi");
-        Chapter10Scene.Tree("AfterChoice", Condition2(Scene10Condition2.Condition.CheckJamieHasSelected),
+        World.Tree("AfterChoice", Condition2(Scene10Condition2.Condition.CheckJamieHasSelected),
             Condition(Scene10Condition.Condition.CheckSelectHuman), Play(30, "walk"));
         Engine.Run(0.5f);
         Assert.Null(human.curState);
@@ -98,8 +98,8 @@ public class Chapter10Tests
     public void J24_10_Jamie10MoveToRunsUntilJamieArrives()
     {
         Jamie_Character10 jamie = Chapter10Scene.Trio(new Vector3(-5f, 0f, 0f), new Vector3(0f, 2f, 0f));
-        GameObject point = Chapter10Scene.Child("JamiePoint", null, new Vector3(4f, 3f, 0f));
-        Chapter10Scene.Tree("JamieToPoint", new Jamie10MoveTo { positionName = "JamiePoint", checkFinalFlip = true, finalFlip = true },
+        GameObject point = World.Child("JamiePoint", null, new Vector3(4f, 3f, 0f));
+        World.Tree("JamieToPoint", new Jamie10MoveTo { positionName = "JamiePoint", checkFinalFlip = true, finalFlip = true },
             Play(20, "jamie_talk1"));
         Engine.Run(0.5f);
         Assert.Equal(Jamie_Character10.State.Move, jamie.curState);

@@ -5,13 +5,6 @@ using UnityEngine;
 
 public static class CharacterScene
 {
-    static GameObject Child(string name, Transform parent, Vector3 localPos)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = localPos;
-        return go;
-    }
 
     // a solid box whose top is at y=top, on the given layer
     public static BoxCollider Floor(float left, float right, float top = 0f, string layer = "Floor")
@@ -49,7 +42,7 @@ public static class CharacterScene
     {
         GameObject root = new GameObject("UI Root");
         root.transform.position = new Vector3(0f, 10000f, 0f);
-        GameObject cam = Child("Camera", root.transform, new Vector3(0f, 0f, -100f));
+        GameObject cam = World.Child("Camera", root.transform, new Vector3(0f, 0f, -100f));
         Camera uc = cam.AddComponent<Camera>();
         uc.orthographic = true;
         uc.orthographicSize = Screen.height * 0.5f;
@@ -63,7 +56,7 @@ public static class CharacterScene
     // a touch area on the HUD: x from -1 (left edge) to 1 (right edge) of the screen
     static GameObject Area(string name, Transform root, float from, float to)
     {
-        GameObject go = Child(name, root, new Vector3((from + to) * 0.25f * Screen.width, 0f, 0f));
+        GameObject go = World.Child(name, root, new Vector3((from + to) * 0.25f * Screen.width, 0f, 0f));
         go.layer = LayerMask.NameToLayer("UI");
         go.AddComponent<BoxCollider>().size = new Vector3((to - from) * 0.5f * Screen.width, Screen.height, 1f);
         return go;
@@ -73,12 +66,12 @@ public static class CharacterScene
     public static UI_ChangeCharacter Head()
     {
         Transform ui = GameObject.Find("UI Root/UI").transform;
-        GameObject head = Child("Head", ui, new Vector3(-560f, 280f, 0f));
+        GameObject head = World.Child("Head", ui, new Vector3(-560f, 280f, 0f));
         head.layer = LayerMask.NameToLayer("UI");
         head.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
         UI_ChangeCharacter change = head.AddComponent<UI_ChangeCharacter>();
-        change.abiHead = Child("ABI", head.transform, Vector3.zero);
-        change.ddHead = Child("DD", head.transform, Vector3.zero);
+        change.abiHead = World.Child("ABI", head.transform, Vector3.zero);
+        change.ddHead = World.Child("DD", head.transform, Vector3.zero);
         ui.GetComponent<UIController>().changeCha = change;
         return change;
     }
@@ -112,7 +105,7 @@ public static class CharacterScene
     // the "Interactive" pool of prompts above the tap area, and a jump controller on the character showing them
     public static JumpController JumpPrompts(Character ch)
     {
-        GameObject pool = Child("Interactive", GameObject.Find("UI Root").transform, new Vector3(0f, 0f, -1f));
+        GameObject pool = World.Child("Interactive", GameObject.Find("UI Root").transform, new Vector3(0f, 0f, -1f));
         pool.AddComponent<PathologicalGames.SpawnPool>();
         GameObject prompt = Engine.Prefab("UI_Interactive");
         prompt.layer = LayerMask.NameToLayer("UI");
@@ -120,9 +113,9 @@ public static class CharacterScene
         prompt.AddComponent<TweenScale>().enabled = false;
         prompt.AddComponent<TweenAlpha>().enabled = false;
         UI_Interactive ui = prompt.AddComponent<UI_Interactive>();
-        ui.sprite = Child("Sprite", prompt.transform, Vector3.zero).AddComponent<UISprite>();
+        ui.sprite = World.Child("Sprite", prompt.transform, Vector3.zero).AddComponent<UISprite>();
         ui.curve_1 = ui.curve_2 = ui.curve_3 = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-        JumpController jump = Child("JumpController", ch.transform, new Vector3(0f, 2f, 0f)).AddComponent<JumpController>();
+        JumpController jump = World.Child("JumpController", ch.transform, new Vector3(0f, 2f, 0f)).AddComponent<JumpController>();
         jump.jumpPrefab = prompt.transform;
         ch.jumpCtrl = jump;
         return jump;
@@ -172,13 +165,13 @@ public static class CharacterScene
         go.transform.position = pos;
         go.AddComponent<SkeletonAnimation>().globalID = id;
         go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
-        BoxCollider col = Child("Collider", go.transform, Vector3.zero).AddComponent<BoxCollider>();
+        BoxCollider col = World.Child("Collider", go.transform, Vector3.zero).AddComponent<BoxCollider>();
         col.isTrigger = true;
         col.center = new Vector3(0f, 1f, 0f);
         col.size = new Vector3(1f, 2f, 1f);
-        Child("target", go.transform, Vector3.zero);
-        Child("Offset", go.transform, Vector3.zero);
-        Child("InteractivePoint", go.transform, new Vector3(0.5f, 0f, 0f));
+        World.Child("target", go.transform, Vector3.zero);
+        World.Child("Offset", go.transform, Vector3.zero);
+        World.Child("InteractivePoint", go.transform, new Vector3(0.5f, 0f, 0f));
         return go;
     }
 
@@ -209,9 +202,9 @@ public static class CharacterScene
         Setup(abi, "ABI_walk1", "ABI_jump1_", "ABI_stay1", "ABI_stay2");
         abi.unableWalk1 = "ABI_unablewalk1";
         abi.unableWalk2 = "ABI_unablewalk2";
-        abi.bodyConstraint = Child("Body", go.transform, Vector3.zero).AddComponent<SkeletonUtilityBodyConstraint>();
+        abi.bodyConstraint = World.Child("Body", go.transform, Vector3.zero).AddComponent<SkeletonUtilityBodyConstraint>();
         // trigger 101 in front of ABI: what it touches there ("TooHigh") tells the game why ABI cannot walk on
-        GameObject front = Child("Front", go.transform, new Vector3(0.75f, 1f, 0f));
+        GameObject front = World.Child("Front", go.transform, new Vector3(0.75f, 1f, 0f));
         front.AddComponent<BoxCollider>().isTrigger = true;
         SceneTrigger trigger = front.AddComponent<SceneTrigger>();
         trigger.triggerID = 101;
@@ -243,11 +236,11 @@ public static class CharacterScene
         go.AddComponent<DD_AnimationStateListener00>();
         Setup(dd, "DD_walk", "DD_jump1_", "DD_stay");
         // the top of DD's head, where ABI can stand (3.09 above DD's feet, as ABI_interactwithdd climbs)
-        GameObject head = Child("HeadPlatform", go.transform, new Vector3(0f, 2.99f, 0f));
+        GameObject head = World.Child("HeadPlatform", go.transform, new Vector3(0f, 2.99f, 0f));
         head.layer = LayerMask.NameToLayer("Head");
         head.AddComponent<BoxCollider>().size = new Vector3(1f, 0.2f, 4f);
         dd.headPlatform = head.GetComponent<BoxCollider>();
-        dd.headAnchor = Child("HeadAnchor", go.transform, new Vector3(0f, 3.09f, 0f)).transform;
+        dd.headAnchor = World.Child("HeadAnchor", go.transform, new Vector3(0f, 3.09f, 0f)).transform;
         go.SetActive(true);
         return dd;
     }
@@ -255,8 +248,8 @@ public static class CharacterScene
     // Jamie, the drone (id 20): a floating rigidbody that flies after its target point "DynamicObjects/Points/JamieTarget"
     public static JamieFollowController Jamie(Vector3 pos)
     {
-        GameObject points = Child("Points", new GameObject("DynamicObjects").transform, Vector3.zero);
-        GameObject target = Child("JamieTarget", points.transform, pos);
+        GameObject points = World.Child("Points", new GameObject("DynamicObjects").transform, Vector3.zero);
+        GameObject target = World.Child("JamieTarget", points.transform, pos);
         target.AddComponent<JamieTargetTrigger>();
         GameObject go = new GameObject("Jamie");
         go.SetActive(false);

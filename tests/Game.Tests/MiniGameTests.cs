@@ -11,7 +11,7 @@ public class MiniGameTests
     public void J33_TheLabTimerRunsOutStopsTheStoryAndTheRetryPutsTheLabBack()
     {
         ABI_Character03 abi = StoryScene.Lab();
-        BehaviorTree tree = StoryScene.Tree(new Scene03Condition { condition = Scene03Condition.Condition.JudgeMachineStart });
+        BehaviorTree tree = World.Tree("SceneController", new Scene03Condition { condition = Scene03Condition.Condition.JudgeMachineStart });
         Engine.Step();
         TimerController timer = GameObject.Find("UI Root/UI").transform.Find("Timer").GetComponent<TimerController>();
         AudioController.PlayMusic("Boom");
@@ -110,7 +110,7 @@ public class MiniGameTests
         qte.innerCircle.gameObject.AddComponent<TweenScale>().enabled = false;
         qte.icon = World.Object("Icon", screen.transform);
         PlayerPrefs.SetInt("SavePoint", 0);
-        StoryScene.Tree(new SavePointOnce { savePointID = 0 },
+        World.Tree("SceneController", new SavePointOnce { savePointID = 0 },
             new Scene04Condition { condition = Scene04Condition.Condition.DeadlockQTE },
             new Scene04Condition { condition = Scene04Condition.Condition.QTEComplete },
             new CompleteTask { taskID = 1 });
@@ -179,7 +179,7 @@ public class MiniGameTests
     {
         DD_Character04 dd;
         Collector_Controller cc = Collector(out dd);
-        StoryScene.Tree(new Scene04Condition { condition = Scene04Condition.Condition.HitCharacter }, StoryTests.Lock(2));
+        World.Tree("SceneController", new Scene04Condition { condition = Scene04Condition.Condition.HitCharacter }, StoryTests.Lock(2));
         cc.attack = true;
         Engine.Run(0.85f);
         Assert.Equal("collector_attack", cc.GetComponent<AnimationStateListener>().curState);
@@ -200,7 +200,7 @@ public class MiniGameTests
     {
         DD_Character04 dd;
         Collector_Controller cc = Collector(out dd);
-        StoryScene.Tree(new Scene04Condition { condition = Scene04Condition.Condition.HitCharacter }, StoryTests.Lock(2));
+        World.Tree("SceneController", new Scene04Condition { condition = Scene04Condition.Condition.HitCharacter }, StoryTests.Lock(2));
         dd.canControl = true;
         dd.holdTinyObject = true;
         cc.attack = true;

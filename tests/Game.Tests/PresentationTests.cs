@@ -241,7 +241,7 @@ public class PresentationTests
         splash._SceneStartCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
         splash._SceneEndCurve = AnimationCurve.Linear(0f, 1f, 1f, 0f);
         splash.blackMask = World.Object("BlackMask").AddComponent<UISprite>();
-        TaskScene.Tree("Behaviours", new CompleteTask { taskID = 4 });
+        World.Tree("Behaviours", new CompleteTask { taskID = 4 });
         GameObject panel = World.Object("DebugPanel");
         Engine.Step();
         Assert.True(SceneController.Get().GetTaskComplete(4));

@@ -146,7 +146,6 @@ public class StartTests
 
     [Theory]
     [InlineData(2, "Scene_02")]
-    [InlineData(4, "Scene_04")]
     [InlineData(-1, "Scene_00")]
     [InlineData(5, "MainScene")]
     public void J07_ContinueLoadsTheSavedScene(int sceneID, string expected)

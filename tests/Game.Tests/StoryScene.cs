@@ -125,15 +125,6 @@ public static class StoryScene
         return listener;
     }
 
-    public static BehaviorTree Tree(params Task[] tasks)
-    {
-        GameObject go = World.Object("SceneController");
-        go.SetActive(false);
-        BehaviorTree tree = go.AddComponent<BehaviorTree>();
-        tree.tasks.AddRange(tasks);
-        go.SetActive(true);
-        return tree;
-    }
 
     // the E prompt's click gives the E button for one frame
     public static void PressE()

@@ -69,7 +69,7 @@ public class StoryTests
         DD_Character00 dd = StoryScene.Character<DD_Character00, DD_AnimationStateListener00>("DD", 2, new Vector3(5f, 0f, 0f));
         Engine.DefineAnimation(dd.ani, "DD_opendoor", 1f, (0.5f, "DD_opendoor"));
         StoryScene.Trigger((int)TriggerID.DDInteractiveDoor, new Vector3(5f, 1f, 0f));
-        StoryScene.Tree(new Scene00Condition { condition = Scene00Condition.Condition.DDOpenDoor }, Lock(2), Play(2, "DD_opendoor"));
+        World.Tree("SceneController", new Scene00Condition { condition = Scene00Condition.Condition.DDOpenDoor }, Lock(2), Play(2, "DD_opendoor"));
         SceneController.Get().curCharacter = dd;
         Engine.Run(0.2f);
         Assert.Equal("DD_stay", dd.aniStateListener.curState);
@@ -90,7 +90,7 @@ public class StoryTests
         ABI_Character00 abi = StoryScene.Character<ABI_Character00, ABI_AnimationStateListener00>("ABI", 1, new Vector3(0f, 0f, 0f));
         StoryScene.Trigger((int)TriggerID.ABIOnStove, new Vector3(8f, 1f, 0f));
         Scene00Condition stove = new Scene00Condition { condition = Scene00Condition.Condition.ABIInteractWithStove };
-        StoryScene.Tree(stove, Lock(1), Play(1, "ABI_playstove"));
+        World.Tree("SceneController", stove, Lock(1), Play(1, "ABI_playstove"));
         Engine.Step();
         StoryScene.PressE();
         Assert.NotEqual("ABI_playstove", abi.aniStateListener.curState);
@@ -134,7 +134,7 @@ public class StoryTests
         GameObject point = World.Object("CameraPoint", StoryScene.Path("Scene_02/DynamicObject/Points/RestaurantCameraPoint").transform);
         point.AddComponent<CameraPointController>().enabled = false;
         StoryScene.Trigger(42, new Vector3(10f, 1f, 0f));
-        StoryScene.Tree(new Scene02Condition { condition = Scene02Condition.Condition.EnterRestaurant });
+        World.Tree("SceneController", new Scene02Condition { condition = Scene02Condition.Condition.EnterRestaurant });
         truck.startUp = true;
         Engine.Step();
 
@@ -153,7 +153,7 @@ public class StoryTests
         };
         PlayerPrefs.SetInt("CompleteScene", 1);
         PlayerPrefs.SetInt("SavePoint", 6);
-        StoryScene.Tree(new Scene02Condition { condition = Scene02Condition.Condition.JumpToScene_03 });
+        World.Tree("SceneController", new Scene02Condition { condition = Scene02Condition.Condition.JumpToScene_03 });
         Engine.Step();
         Assert.Equal("JumpToScene", SceneManager.GetActiveScene().name);
         Assert.Equal("Scene_03", SceneController.Get().jumpToSceneName);
@@ -169,7 +169,7 @@ public class StoryTests
     {
         ABI_Character03 abi = StoryScene.Lab();
         StoryScene.Trigger(38, new Vector3(114f, 1f, 0f));
-        StoryScene.Tree(new Scene03Condition { condition = Scene03Condition.Condition.PressElevatorOutside }, Lock(1));
+        World.Tree("SceneController", new Scene03Condition { condition = Scene03Condition.Condition.PressElevatorOutside }, Lock(1));
         Engine.Step();
         Assert.Equal(1, ElevatorController.Instance.curFloor);
 
@@ -195,7 +195,7 @@ public class StoryTests
             box.size = new Vector3(2f, 3f, 20f);
             zone.AddComponent<ABICameraYPosition>().yNum = y;
         }
-        StoryScene.Tree(new Scene03Condition { condition = Scene03Condition.Condition.EnterLabFromCorrider_02 });
+        World.Tree("SceneController", new Scene03Condition { condition = Scene03Condition.Condition.EnterLabFromCorrider_02 });
         Camera.main.transform.position = new Vector3(117.5f, 14f, -10f);
         Engine.Step();
         Assert.True(abi.needChangeCameraY);
@@ -275,7 +275,7 @@ public class StoryTests
         StoryScene.Trigger(29, new Vector3(0f, 1f, 0f), 1f, cover.transform).gameObject.AddComponent<Well_Controller>().canPutDownRight = true;
         StoryScene.Trigger(28, new Vector3(0f, 1f, 0f));
         Engine.DefineAnimation(dd.ani, "DD_putdown", 1f, (0.4f, "A_DD_putdown"));
-        StoryScene.Tree(new Scene04Condition { condition = Scene04Condition.Condition.JudgePutDownWellField2 },
+        World.Tree("SceneController", new Scene04Condition { condition = Scene04Condition.Condition.JudgePutDownWellField2 },
             new IdleDontChangeState { characterID = 2, dontChange = true }, Play(2, "DD_putdown", true));
         Engine.Step();
         Assert.Equal("DD_putdown", dd.aniStateListener.curState);
@@ -310,7 +310,7 @@ public class StoryTests
         DD_Character04 dd = StoryScene.Character<DD_Character04, DD_AnimationStateListener04>("DD", 2, new Vector3(690f, 0f, 0f), c => c.canControl = false);
         StoryScene.Prop<AnimationStateListener>(20, "Jamie");
         PlayerPrefs.SetInt("SavePoint", 0);
-        StoryScene.Tree(new SavePointOnce { savePointID = 0 }, new Scene04Condition { condition = Scene04Condition.Condition.EndingInit }, new CompleteTask { taskID = 1 });
+        World.Tree("SceneController", new SavePointOnce { savePointID = 0 }, new Scene04Condition { condition = Scene04Condition.Condition.EndingInit }, new CompleteTask { taskID = 1 });
         Engine.Step();
         Assert.Equal(end.transform, abi.transform.parent);
         Assert.True(end.startMove);

@@ -7,12 +7,6 @@ using UnityEngine;
 
 public static class TaskScene
 {
-    public static BehaviorTree Tree(string name, params Task[] tasks)
-    {
-        BehaviorTree tree = World.Object(name).AddComponent<BehaviorTree>();
-        tree.tasks.AddRange(tasks);
-        return tree;
-    }
 
     public static GameObject Box(string name, Transform parent, Vector3 pos, Vector3 size, string layer = null, bool trigger = false)
     {

@@ -12,8 +12,8 @@ public class TaskTests
     public void J04_ASavedPointMarksTheEarlierTasksAndRunsItsBranchOnce()
     {
         PlayerPrefs.SetInt("SavePoint", 3);
-        TaskScene.Tree("SceneController", new JudgeSavePoint { sceneID = 2 });
-        TaskScene.Tree("SavePoint3", new SavePointOnce { savePointID = 3 }, new CompleteTask { taskID = 3 });
+        World.Tree("SceneController", new JudgeSavePoint { sceneID = 2 });
+        World.Tree("SavePoint3", new SavePointOnce { savePointID = 3 }, new CompleteTask { taskID = 3 });
         Engine.Step();
         Assert.Equal(2, PlayerPrefs.GetInt("SceneID"));
         Assert.Equal(2, SceneController.Get().sceneID);
@@ -29,7 +29,7 @@ public class TaskTests
     [Fact]
     public void J04_ANewGameStartsAtSavePointZero()
     {
-        TaskScene.Tree("SceneController", new JudgeSavePoint { sceneID = 1 }, new SavePointOnce { savePointID = 0 }, new CompleteTask { taskID = 1 });
+        World.Tree("SceneController", new JudgeSavePoint { sceneID = 1 }, new SavePointOnce { savePointID = 0 }, new CompleteTask { taskID = 1 });
         Engine.Step();
         Assert.Equal(0, PlayerPrefs.GetInt("SavePoint", -1));
         Assert.Equal(1, PlayerPrefs.GetInt("SceneID"));
@@ -40,7 +40,7 @@ public class TaskTests
     [Fact]
     public void J04_CompleteTaskFailsWhenTheTaskIsNewAndSucceedsAfter()
     {
-        TaskScene.Tree("SceneController", new CompleteTask { taskID = 5 }, new CompleteTask { taskID = 6 });
+        World.Tree("SceneController", new CompleteTask { taskID = 5 }, new CompleteTask { taskID = 6 });
         Engine.Step();
         Assert.True(Done(5));
         Assert.False(Done(6));
@@ -60,7 +60,7 @@ public class TaskTests
         hidden.data = new LoadObject.Data { resourceID = 413, pos = new Vector3(3f, 1f, 0f), flip = true, active = false, rename = "Bg" };
         LoadObject shown = new LoadObject();
         shown.data = new LoadObject.Data { resourceID = 413, pos = new Vector3(-2f, 0f, 0f), active = true, parent = "Scene_02/Points" };
-        TaskScene.Tree("SceneController", hidden, shown, new CompleteTask { taskID = 1 });
+        World.Tree("SceneController", hidden, shown, new CompleteTask { taskID = 1 });
         Engine.Step();
 
         Transform bg = GameObject.Find("Instances").transform.Find("Bg");
@@ -82,7 +82,7 @@ public class TaskTests
         listener.climbUpCurve = AnimationCurve.Linear(0f, 0f, 0.5f, 1f);
         Engine.DefineAnimation(abi.GetComponent<SkeletonAnimation>(), "ABI_climbUp1_3", 1f, (0.1f, "A_Abi_climbup"));
         TaskScene.LeftTouchArea();
-        TaskScene.Tree("SceneController",
+        World.Tree("SceneController",
             new Scene02Condition { condition = Scene02Condition.Condition.ClimbLadder },
             new ClimbLadder2 { objectID = 1, climbType = ClimbLadder2.Type.Up, climbUp_1 = "ABI_climbUp1_1", climbUp_2 = "ABI_climbUp1_2", climbUp_3 = "ABI_climbUp1_3" },
             new CompleteTask { taskID = 7 });
@@ -113,7 +113,7 @@ public class TaskTests
         World.Object("Door", World.Object("Points").transform).transform.position = new Vector3(5f, 0f, 0f);
         MoveToPosition move = new MoveToPosition();
         move.data = new MoveToPosition.Data { objectID = 1, positionName = "Points/Door", useSpeed = true };
-        TaskScene.Tree("SceneController", move, new CompleteTask { taskID = 8 });
+        World.Tree("SceneController", move, new CompleteTask { taskID = 8 });
         Engine.Run(1f);
         Assert.InRange(abi.transform.position.x, 2f, 3f);
         Assert.Equal("ABI_walk1", abi.aniStateListener.curState);
@@ -133,7 +133,7 @@ public class TaskTests
         World.Object("Lamp").transform.position = new Vector3(4f, 2f, 0f);
         MoveToPosition move = new MoveToPosition();
         move.data = new MoveToPosition.Data { objectID = 8, positionName = "Lamp", time = 3f };
-        TaskScene.Tree("SceneController", move, new CompleteTask { taskID = 9 });
+        World.Tree("SceneController", move, new CompleteTask { taskID = 9 });
         Engine.Step();
         Assert.Equal(new Vector3(4f, 2f, 0f), bulb.transform.position);
         Assert.True(Done(9));

@@ -1,6 +1,8 @@
 // Shared helpers: a fresh game (as a new start of the program) and the objects a scene holds.
 using System.Collections;
 using System.Reflection;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +26,21 @@ public static class World
         GameObject go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent, false);
         return go;
+    }
+
+    public static GameObject Child(string name, Transform parent, Vector3 localPos)
+    {
+        GameObject go = Object(name, parent);
+        go.transform.localPosition = localPos;
+        return go;
+    }
+
+    // a scene's behaviour tree: the host gives it its tasks, as the editor asset did
+    public static BehaviorTree Tree(string name, params Task[] tasks)
+    {
+        BehaviorTree tree = Object(name).AddComponent<BehaviorTree>();
+        tree.tasks.AddRange(tasks);
+        return tree;
     }
 
     public static Camera MainCamera(Vector3 position)
