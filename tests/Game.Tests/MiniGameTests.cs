@@ -258,6 +258,20 @@ public class MiniGameTests
     }
 
     [Fact]
+    public void J35_TheCollectorTauntsDDFromTheShippedConfigWhileTheMoveTriggerRuns()
+    {
+        HudScene.Build();
+        DialogueMgr mgr = HudScene.Dialogue();
+        StoryScene.Character<DD_Character04, DD_AnimationStateListener04>("DD", 2, Vector3.zero);
+        DDMoveTrigger trigger = World.Object("DDMoveTrigger").AddComponent<DDMoveTrigger>();
+        trigger.SetStartUp(true);
+        Engine.Run(9f);
+        Assert.Equal("#40079", mgr.GetCurDialogue().contentLbl.text);
+        Engine.Run(8f);
+        Assert.Equal("#40080", mgr.GetCurDialogue().contentLbl.text);
+    }
+
+    [Fact]
     public void J35_ThePawFollowsTheStickBetweenItsPointsAndGrabsOnlyWhenStill()
     {
         World.Object("InputController").AddComponent<InputController>();
