@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the field around Jamie in chapter 10: with ABI inside, the player flying Jamie presses C to take ABI
 public class ABIJamieEachOther : MonoBehaviour
 {
     private static ABIJamieEachOther m_Instance;

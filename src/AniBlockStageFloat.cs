@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// a floating block stage of chapter 08's maglev block; it floats by its legacy Animation
 public class AniBlockStageFloat : MonoBehaviour
 {
     private Animation m_Ani;

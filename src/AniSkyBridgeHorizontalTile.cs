@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// a tile of chapter 08's sky bridge, moved by its legacy Animation
 public class AniSkyBridgeHorizontalTile : MonoBehaviour
 {
     private Animation m_Ani;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Spine;
 
-// base of every object's Spine listener: hooks the SkeletonAnimation's state and keeps the state each track is in
 public class AnimationStateListener : MonoBehaviour
 {
     [HideInInspector]

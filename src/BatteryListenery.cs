@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the battery of chapter 10 (10410): shows whether its switch plate is on
 public sealed class BatteryListenery : AnimationStateListener
 {
     public BatteryTrigger batteryTrigger;

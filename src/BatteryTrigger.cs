@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the battery's switch plate in the factory of chapter 10: on while a character stands on it; once locked it stays as it is
 public class BatteryTrigger : MonoBehaviour
 {
     public enum BatteryState

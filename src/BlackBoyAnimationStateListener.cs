@@ -1,6 +1,5 @@
 using Spine;
 
-// NPC 8220 of chapter 08, chatting with 8221 until the robots come to talk
 public sealed class BlackBoyAnimationStateListener : AnimationStateListener
 {
     public void ChangeIdle()

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// NPC 8109 in the street of chapter 08; she counts as met once she has talked to the robots
 public sealed class BlackGirlAnimationStateListener : AnimationStateListener
 {
     [HideInInspector]

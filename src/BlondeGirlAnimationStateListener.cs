@@ -1,6 +1,5 @@
 using Spine;
 
-// NPC 8221 of chapter 08, chatting with 8220 until the robots come to talk
 public sealed class BlondeGirlAnimationStateListener : AnimationStateListener
 {
     public void ChangeIdle()

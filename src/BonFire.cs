@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the bonfire of chapter 09
 public class BonFire : MonoBehaviour
 {
     // times the fire was stoked

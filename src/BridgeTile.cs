@@ -1,7 +1,5 @@
 using UnityEngine;
 
-// a tile DD carries and lays on the river (Items/Bridge-1, Bridge-2): index = its slot on the water (1..5, 0 = not laid),
-// ddGravity > 0 while DD stands on it
 public class BridgeTile : MonoBehaviour
 {
 	public int index;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the collector in the factory of chapter 10 (10401): cleans DD's part, then says goodbye to DD
 public sealed class CollectorListener : AnimationStateListener
 {
     [HideInInspector]

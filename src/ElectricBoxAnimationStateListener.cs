@@ -1,4 +1,3 @@
-// the electric box (8316) of chapter 08: two circuits, at the sockets 8313 and 8315, both linked close the box's line
 public sealed class ElectricBoxAnimationStateListener : AnimationStateListener
 {
     private bool m_Circuit8313;

@@ -1,4 +1,3 @@
-// the switch (8312) beside the electric box of chapter 08
 public sealed class ElectricBoxSwitchAnimationStateListener : AnimationStateListener
 {
     private bool m_On;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the engineer outside Tommy's house (10319): has guided the robots once his walk ahead has played
 public sealed class EngineerListener : AnimationStateListener
 {
     [HideInInspector]

@@ -1,4 +1,3 @@
-// ids of scene 08's actors and props, by the names the chapter's listeners use
 public static class Enums
 {
     public enum ID

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the filmset by the corridor of chapter 10 (10501): while startShake, the ground shakes now and then
 public sealed class FilmsetListener : AnimationStateListener
 {
     public bool startShake;

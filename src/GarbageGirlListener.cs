@@ -1,6 +1,5 @@
 using Spine;
 
-// the girl by the garbage in the memory city (10216): after a talk she idles a while, then sorts garbage again
 public sealed class GarbageGirlListener : AnimationStateListener
 {
     private int m_IdleLoopCount;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the garbage robot of the memory city (10215): goes after the one holding the item it wants, and sucks the item in once thrown
 public sealed class GarbageListener : AnimationStateListener
 {
     public bool suckItem;

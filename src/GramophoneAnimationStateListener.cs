@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the gramophone in Tommy's house (10305): playing while its record turns
 public sealed class GramophoneAnimationStateListener : AnimationStateListener
 {
     [HideInInspector]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the strongbox in Tommy's house (10313): opened once its opening has played
 public sealed class HouseLockerListener : AnimationStateListener
 {
     [HideInInspector]

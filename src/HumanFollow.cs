@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the human of chapter 10 (30): walks after its target while canFollow, stops when close
 public class HumanFollow : MonoBehaviour
 {
     public bool canFollow;

@@ -1,4 +1,3 @@
-// chapter 10's ids the characters and objects are looked up by
 public static class ID
 {
     public const int globalID_ABI10 = 1;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the inspector of the restaurant (spine 6416): holds the hamburger once he has taken it
 public sealed class Inspector_AnimationStateListener06 : AnimationStateListener
 {
 	public bool holdHamburg;

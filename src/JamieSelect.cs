@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the choice in the corridor of chapter 10: go on with Jamie or with the human; Born until the player has chosen
 public class JamieSelect : MonoBehaviour
 {
     public enum State

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Jamie of chapter 10: flies where the player steers it, and otherwise follows the current character through jamieTarget
 public sealed class Jamie_Character10 : Character
 {
     public enum State

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the leaf over Jamie in the tent (spine 7301): blown away when ABI reaches Jamie
 public sealed class LeafAnimationStateListener : AnimationStateListener
 {
 	public void FlyAaway()

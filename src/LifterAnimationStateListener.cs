@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the lifter DD raises in the farm (spine 7104): rised once its "up" has played through, until it goes "down"
 public sealed class LifterAnimationStateListener : AnimationStateListener
 {
 	public bool rised;

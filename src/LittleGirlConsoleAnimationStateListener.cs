@@ -1,6 +1,5 @@
 using Spine;
 
-// the little girl playing her game console in the street of chapter 08
 public sealed class LittleGirlConsoleAnimationStateListener : AnimationStateListener
 {
     private int m_IdleLoopCount;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the magnet bot under the steel bridge of the theater (Puzzle-3/Interactions/MagnetBot/magnetbot)
 public class MagnetBot : MonoBehaviour
 {
 	private SkeletonAnimation m_Ani;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the mopping bot (8308) of chapter 08: mops on its own once it has its mop, unless a talk keeps it still
 public sealed class MoppingBotAnimationStateListener : AnimationStateListener
 {
     [HideInInspector]

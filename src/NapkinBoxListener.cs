@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the napkin box of the restaurant (spine 6406) holding the napkins 6407-6409
 public sealed class NapkinBoxListener : AnimationStateListener
 {
 	// empty when no napkin is left in it: a napkin still in the box is there, held still (kinematic) and not taken

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// a napkin of the restaurant (spine 6407/6408/6409): grabbed and thrown by ABI or DD
 public sealed class NapkinListener : AnimationStateListener
 {
 	public void GrabByABI()

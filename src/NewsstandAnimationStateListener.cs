@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-// the newsstand of chapter 08: each interaction shows its next animation
 public sealed class NewsstandAnimationStateListener : AnimationStateListener
 {
     [SpineAnimation]

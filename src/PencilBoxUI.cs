@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the pencil box for Tommy's drawing board in chapter 10: each child is a pencil named by its colour
 public class PencilBoxUI : MonoBehaviour
 {
     private string m_Pencil;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the power machine of the electricity room (chapter 08) with its two switches; both off is the machine at rest
 public sealed class PowerMachineAnimationStateListener : AnimationStateListener
 {
     [HideInInspector]

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the reminder at chapter 09's bonfire, played by its legacy Animation when a robot comes by
 public class RemindFire : MonoBehaviour
 {
     private Animation m_Ani;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the robot arm in the laboratory of chapter 10 (10513): switched on, ready to carry, and its try to go back to the warehouse
 public sealed class RobotArmListener : AnimationStateListener
 {
     [HideInInspector]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the wreck of DD in the ruins of chapter 10 (10414): falling while its fall plays
 public sealed class RuinsDD : AnimationStateListener
 {
     [HideInInspector]

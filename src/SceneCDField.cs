@@ -1,4 +1,3 @@
-// the ids of chapter 10's objects by kind: interactive fields, scene triggers and Spine objects (each is its number)
 public static class SceneCDField
 {
     public const int INTERACTIVE_10214 = 10214;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// the subtitle line at the bottom of the screen: shows a dialogue's text for its time, then reports it complete
 public class SubtitleController : MonoBehaviour
 {
     public int genID;

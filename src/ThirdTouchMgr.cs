@@ -1,7 +1,6 @@
 using UnityEngine;
 using PathologicalGames;
 
-// shows a robot's info card when the player presses hard on it
 public class ThirdTouchMgr : MonoBehaviour
 {
     static ThirdTouchMgr m_Instance;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// Tommy in his house (10304): walks after his target, and remembers what he has played with
 public sealed class TommyAnimationStateListener : AnimationStateListener
 {
     [HideInInspector]

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the in-game HUD root: keeps the switch head, the throw button, the settings and hint panel, and the retry button
 public class UIController : MonoBehaviour
 {
     public static class EHintType

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the jump button of chapter 09's sleigh ride: a click makes the gliding DD jump
 public class UISkiingJumpController : MonoBehaviour
 {
     private bool m_CanJump;

@@ -1,12 +1,10 @@
 using UnityEngine;
 
-// the head portrait that switches between ABI and DD (a click on it, or the right-side hold that presses Q)
 public class UI_ChangeCharacter : MonoBehaviour
 {
     public GameObject abiHead;
     public GameObject ddHead;
 
-    private bool m_IsABI = true;
     private bool m_Switching;
     private AnimationStateListener m_Switched;
 
@@ -16,7 +14,7 @@ public class UI_ChangeCharacter : MonoBehaviour
         {
             m_Switching = false;
         }
-        if (InputController.Get() != null && InputController.Get().Qbutton)
+        if (InputController.Get().Qbutton)
         {
             Switch();
         }
@@ -51,10 +49,9 @@ public class UI_ChangeCharacter : MonoBehaviour
         cur.velocity.x = 0;
         next.follow.SetTarget(null);
         cur.follow.SetTarget(next.ani);
-        Transform target = next.transform.Find("target");
-        if (target != null && Camera.main != null && Camera.main.GetComponent<CameraController>() != null)
+        if (Camera.main != null && Camera.main.GetComponent<CameraController>() != null)
         {
-            Camera.main.GetComponent<CameraController>().SetTarget(target);
+            Camera.main.GetComponent<CameraController>().SetTarget(next.transform.Find("target"));
         }
         sc.curCharacter = next;
         ChangeCharacter(toABI);
@@ -64,12 +61,12 @@ public class UI_ChangeCharacter : MonoBehaviour
     public void ChangeCharacter(bool isABI)
     {
         ChangeCharacterImmediately(isABI);
-        if (UIController.Instance != null && UIController.Instance.throwCtrl != null)
+        if (UIController.Instance.throwCtrl != null)
         {
             UIController.Instance.throwCtrl.Visible(true);
         }
         Character next = SceneController.Get().GetCharacterByID(isABI ? (int)CharacterID.ABI : (int)CharacterID.DD);
-        if (next != null && next.aniStateListener != null)
+        if (next.aniStateListener != null)
         {
             m_Switching = true;
             m_Switched = next.aniStateListener;
@@ -81,15 +78,8 @@ public class UI_ChangeCharacter : MonoBehaviour
     // the head shows ABI (true) or DD at once
     public void ChangeCharacterImmediately(bool isABI)
     {
-        m_IsABI = isABI;
-        if (abiHead != null)
-        {
-            abiHead.SetActive(isABI);
-        }
-        if (ddHead != null)
-        {
-            ddHead.SetActive(!isABI);
-        }
+        abiHead.SetActive(isABI);
+        ddHead.SetActive(!isABI);
     }
 
     public void ResetState(bool isABI, bool switching)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// the ripple where the player tapped: grows and fades, then goes back to its pool
 public class UI_Circle : MonoBehaviour
 {
     public float duration = 0.5f;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// the waiter robot of the kitchen in chapter 08
 public sealed class WaiterAnimationStateListener : AnimationStateListener
 {
     // stage of the talk with the robots: 0 before the first talk, then 1 and 2 in turn

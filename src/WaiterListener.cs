@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Spine;
 
-// the waiter of the memory city (10217): changes idles on his own until locked by a talk
 public sealed class WaiterListener : AnimationStateListener
 {
     [SpineAnimation]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 
-// Zacker (8222) of chapter 08: plays on his own unless a talk keeps him still
 public sealed class ZackerAnimationStateListener : AnimationStateListener
 {
     [HideInInspector]

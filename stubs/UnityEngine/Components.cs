@@ -37,7 +37,6 @@ namespace UnityEngine
         public Color color = Color.white;
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
     }
 
     public class Renderer : Component
@@ -84,17 +83,15 @@ namespace UnityEngine
 
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
-    // Unity's legacy Animation: plays a named clip for its length (clip lengths a test may give with AddClip); clip events
+    // Unity's legacy Animation: plays a named clip for its length; clip events
     // are the host's part.
     public class Animation : Behaviour
     {
         public AnimationClip clip;
         public WrapMode wrapMode;
-        readonly Dictionary<string, float> m_Lengths = new Dictionary<string, float>();
         string m_Playing;
         float m_Time;
 
-        public void AddClip(AnimationClip c, string name) { m_Lengths[name] = c.length; if (clip == null) clip = c; }
         public bool Play() { return Play(clip != null ? clip.name : ""); }
         public bool Play(string name)
         {
@@ -109,8 +106,7 @@ namespace UnityEngine
         internal override void OnEngineUpdate()
         {
             if (m_Playing == null) return;
-            float length;
-            if (!m_Lengths.TryGetValue(m_Playing, out length)) length = clip != null && clip.name == m_Playing ? clip.length : 1f;
+            float length = clip != null && clip.name == m_Playing ? clip.length : 1f;
             m_Time += Time.deltaTime;
             if (m_Time >= length && wrapMode != WrapMode.Loop) m_Playing = null;
         }
@@ -153,7 +149,6 @@ namespace UnityEngine.Video
         public event EventHandler loopPointReached;
         public double length = 1.0;
         public double time;
-        public bool isLooping;
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
@@ -166,8 +161,8 @@ namespace UnityEngine.Video
             time += Time.deltaTime;
             if (time >= length)
             {
-                if (isLooping) time -= length;
-                else { time = length; isPlaying = false; }
+                time = length;
+                isPlaying = false;
                 if (loopPointReached != null) loopPointReached(this);
             }
         }

@@ -415,7 +415,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in Roots())
             {
-                if (!go.m_DontDestroy) DestroyNow(go);
+                DestroyNow(go);
             }
         }
 

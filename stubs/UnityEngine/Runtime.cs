@@ -84,8 +84,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { s_Values[key] = value; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int def) { object v; return s_Values.TryGetValue(key, out v) && v is int ? (int)v : def; }
-        public static void SetFloat(string key, float value) { s_Values[key] = value; }
-        public static float GetFloat(string key, float def = 0f) { object v; return s_Values.TryGetValue(key, out v) && v is float ? (float)v : def; }
         public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
         public static void DeleteAll() { s_Values.Clear(); }
         public static void Save() { }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.SceneManagement: loading a scene drops the objects not kept by DontDestroyOnLoad at the end of
-// the frame, makes the scene active and raises sceneLoaded; the host builds what the scene holds.
+// Stand-in for UnityEngine.SceneManagement: loading a scene drops every object at the end of the frame, makes the scene
+// active and raises sceneLoaded; the host builds what the scene holds.
 using System;
 using UnityEngine.Events;
 
@@ -16,21 +16,17 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static Scene s_Active = new Scene { name = "", buildIndex = -1 };
-        static AsyncOperation s_Operation;
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() { return s_Active; }
 
         public static void LoadScene(string sceneName) { Request(sceneName, -1); }
         public static void LoadScene(int sceneBuildIndex) { Request(null, sceneBuildIndex); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { Request(sceneName, -1); return s_Operation; }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { Request(null, sceneBuildIndex); return s_Operation; }
 
         static void Request(string name, int index)
         {
             Engine.s_PendingSceneName = name;
             Engine.s_PendingScene = name == null ? index : -1;
-            s_Operation = new AsyncOperation();
         }
 
         // the first scene the host starts in
@@ -56,7 +52,6 @@ namespace UnityEngine.SceneManagement
             Engine.UnloadScene();
             s_Active = new Scene { name = name, buildIndex = index };
             Engine.Log("Scene loaded: " + name);
-            if (s_Operation != null) s_Operation.isDone = true;
             if (sceneLoaded != null) sceneLoaded(s_Active, LoadSceneMode.Single);
         }
 
@@ -64,7 +59,6 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             s_Active = new Scene { name = "", buildIndex = -1 };
-            s_Operation = null;
             sceneLoaded = null;
         }
     }
