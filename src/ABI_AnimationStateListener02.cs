@@ -675,7 +675,7 @@ public sealed class ABI_AnimationStateListener02 : AnimationStateListener
 				m_Cha.ClimbLadder(false);
 				ChangeToState("ABI_stay1",0, false);
 				curFloor = 0;
-				if (m_Cha.holdTinyObject) {
+				if (m_Cha.holdTinyObject && SceneController.Get().GetSkeletonAnimationByID(8)) {
 					Transform light = SceneController.Get().GetSkeletonAnimationByID(8).transform;
 					if (light.parent == m_Cha.tinyObject) {
 						light.localPosition = new Vector3(light.localPosition.x, light.localPosition.y, 0.01f);
@@ -698,8 +698,10 @@ public sealed class ABI_AnimationStateListener02 : AnimationStateListener
 		if (m_RaycastTime > 0.1f) {
 			m_RaycastTime -= 0.1f;
 			if (curState == "ABI_walk1" && Physics.Raycast(transform.position, Vector3.down,0.5f, LayerMask.GetMask("Sound2"))) {
-				AudioController.Stop( "ABI_move", 0.1f);
-				AudioController.Play( "ABI_move_metal", this.transform );
+				if (!AudioController.IsPlaying("ABI_move_metal")) {
+					AudioController.Stop( "ABI_move", 0.1f);
+					AudioController.Play( "ABI_move_metal", this.transform );
+				}
 			} else if (curState == "ABI_walk1" && AudioController.IsPlaying("ABI_move_metal")) {
 				AudioController.Stop( "ABI_move_metal", 0.1f);
 				AudioController.Play( "ABI_move", this.transform );
