@@ -741,8 +741,11 @@ public sealed class ABI_AnimationStateListener07 : AnimationStateListener
 			if(curState == "ABI_walk1" &&
 			   Physics.Raycast(base.transform.position, Vector3.down, 0.5f, LayerMask.GetMask("Sound2")))
 			{
-				AudioController.Stop("ABI_move", 0.1f);
-				AudioController.Play("ABI_move_metal", base.transform);
+				if(!AudioController.IsPlaying("ABI_move_metal"))
+				{
+					AudioController.Stop("ABI_move", 0.1f);
+					AudioController.Play("ABI_move_metal", base.transform);
+				}
 			}
 			else if(curState == "ABI_walk1" && AudioController.IsPlaying("ABI_move_metal"))
 			{
