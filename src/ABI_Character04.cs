@@ -90,7 +90,7 @@ public sealed class ABI_Character04 : Character
 				tinyObject.gameObject.SetActive(enable);
 				if (!enable)
 				{
-					var triggers = tinyObject.GetComponentsInChildren<SceneTrigger>();
+					var triggers = tinyObject.GetComponentsInChildren<SceneTrigger>(true);
 					for (int i = 0, max = triggers.Length; i < max; ++i)
 					{
 						triggers[i].RemoveConnetObjectAll();
