@@ -111,4 +111,19 @@ public class Chapter10Tests
         Assert.True(jamie.ani.Skeleton.FlipX);
         Assert.Equal("jamie_talk1", jamie.aniStateListener.curState);
     }
+
+    [Fact]
+    public void J24_10_Jamie10MoveOffsetRunsUntilJamieStops()
+    {
+        Jamie_Character10 jamie = Chapter10Scene.Trio(new Vector3(-5f, 0f, 0f), new Vector3(0f, 2f, 0f));
+        World.Tree("JamieAside", new Jamie10MoveOffset { offset = new Vector3(3f, 0f, 0f), toABI = true },
+            Play(20, "jamie_talk1"));
+        Engine.Run(0.5f);
+        Assert.Equal(Jamie_Character10.State.Move, jamie.curState);
+        Assert.NotEqual("jamie_talk1", jamie.aniStateListener.curState);
+
+        Engine.Run(1f);
+        Assert.Equal(new Vector3(-3f, 2f, 0f), jamie.transform.position);
+        Assert.Equal("jamie_talk1", jamie.aniStateListener.curState);
+    }
 }

@@ -40,7 +40,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Custom
                 }
             }
 
-            if (jamie && jamie.curState != Jamie_Character10.State.Stop)
+            if (jamie && jamie.curState == Jamie_Character10.State.Stop)
             {
                 m_Execute = false;
                 return TaskStatus.Success;
