@@ -49,6 +49,22 @@ public class Chapter07Tests
     }
 
     [Fact]
+    public void J13_07_DownAtTheTopOfTheThirdLadderClimbsIt()
+    {
+        InputController input = C.Input();
+        C.Floor("Floor", -10f, 10f);
+        ABI_Character07 abi = C.Character<ABI_Character07, ABI_AnimationStateListener07>(1, 0f);
+        C.Trigger(16, null, new Vector3(0f, 1f, 0f), new Vector3(2f, 3f, 4f));
+        GameObject ladder = Chapter0809Scene.Path("StaticObject/Section-7/Points/Ladder2");
+        World.Tree("Behaviour", Step(Scene07Condition.Condition.OnTheDownField), Step(Scene07Condition.Condition.ClimbLadder),
+            new CompleteTask { taskID = 9 });
+        input.y = -1f;
+        Engine.Run(0.2f);
+        Assert.Equal(ladder, abi.curInteractive);
+        Assert.True(SceneController.Get().GetTaskComplete(9));
+    }
+
+    [Fact]
     public void J24_07_LinkingTheWaterPipeSetsThePipeStateTheConditionReads()
     {
         InputController input = C.Input();

@@ -144,7 +144,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Custom
                                     (SceneController.Get().GetTriggerByID(12) && SceneController.Get().GetTriggerByID(12).GetConnetObjectByID(1)) ||
                                     (SceneController.Get().GetTriggerByID(13) && SceneController.Get().GetTriggerByID(13).GetConnetObjectByID(1)) ||
                                     (SceneController.Get().GetTriggerByID(14) && SceneController.Get().GetTriggerByID(14).GetConnetObjectByID(1)) ||
-                                    (SceneController.Get().GetTriggerByID(15) && SceneController.Get().GetTriggerByID(15).GetConnetObjectByID(1)))
+                                    (SceneController.Get().GetTriggerByID(15) && SceneController.Get().GetTriggerByID(15).GetConnetObjectByID(1)) ||
+                                    (SceneController.Get().GetTriggerByID(16) && SceneController.Get().GetTriggerByID(16).GetConnetObjectByID(1)))
                             {
                                 judge = true;
                             }
