@@ -13,6 +13,18 @@ public class Chapter09Tests
     }
 
     [Fact]
+    public void J13_09_DownAtTheTopOfTheThirdLadderClimbsIt()
+    {
+        InputController input = Chapter0809Scene.Input();
+        Chapter0809Scene.Robot<ABI_Character09, ABI_AnimationStateListener09, FollowObject>(1, Vector3.zero).canControl = true;
+        Chapter0809Scene.Trigger(16, Vector3.zero);
+        World.Tree("SceneController", Step09(C9.ClimbLadder), new CompleteTask { taskID = 9 });
+        input.y = -1f;
+        Engine.Run(0.2f);
+        Assert.True(SceneController.Get().GetTaskComplete(9));
+    }
+
+    [Fact]
     public void J24_09_StokingTheBonfireCountsUpAndAtItsCountABILightsTheFire()
     {
         InputController input = Chapter0809Scene.Input();

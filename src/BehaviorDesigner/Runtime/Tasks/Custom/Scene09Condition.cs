@@ -123,7 +123,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Custom
 							SceneController.Get ().GetTriggerByID (12) && SceneController.Get ().GetTriggerByID (12).GetConnetObjectByID (1) ||
 							SceneController.Get ().GetTriggerByID (13) && SceneController.Get ().GetTriggerByID (13).GetConnetObjectByID (1) ||
 							SceneController.Get ().GetTriggerByID (14) && SceneController.Get ().GetTriggerByID (14).GetConnetObjectByID (1) ||
-							SceneController.Get ().GetTriggerByID (15) && SceneController.Get ().GetTriggerByID (15).GetConnetObjectByID (1)) {	//在触发器中
+							SceneController.Get ().GetTriggerByID (15) && SceneController.Get ().GetTriggerByID (15).GetConnetObjectByID (1) ||
+							SceneController.Get ().GetTriggerByID (16) && SceneController.Get ().GetTriggerByID (16).GetConnetObjectByID (1)) {	//在触发器中
 							res = true;
 						}
 					}
@@ -464,6 +465,10 @@ namespace BehaviorDesigner.Runtime.Tasks.Custom
 			case Condition.EnterRoomInit:
 				DD_Character09 dd5 = SceneController.Get ().GetCharacterByID (2) as DD_Character09;
 				dd5.transform.Find ("Sleigh").gameObject.SetActive (false);
+				ConstantForce cf0 = dd5.GetComponent<ConstantForce> ();
+				if (cf0) {
+					GameObject.DestroyImmediate (cf0);
+				}
 				Rigidbody rig0 = dd5.GetComponent<Rigidbody> ();
 				if (rig0) {
 					GameObject.Destroy (rig0);
