@@ -27,17 +27,20 @@ public class CameraOffsetYZController : MonoBehaviour
 
         if (changeY)
         {
-            if (targetY != m_TargetY)
+            if (targetY != m_TargetY && targetY != transform.position.y)
             {
-                if (targetY != transform.position.y)
-                {
-                    m_TargetY = targetY;
-                    m_SourceY = transform.position.y;
-                    m_DistanceY = targetY - transform.position.y;
-                    m_Duration = Mathf.Abs(m_DistanceY) / speed;
-                    m_CurTime = 0;
-                    m_StartChange = true;
-                }
+                m_TargetY = targetY;
+                m_SourceY = transform.position.y;
+                m_DistanceY = targetY - transform.position.y;
+                m_Duration = Mathf.Abs(m_DistanceY) / speed;
+                m_CurTime = 0;
+                m_StartChange = true;
+            }
+            else if (!m_StartChange)
+            {
+                m_TargetY = targetY;
+                m_SourceY = targetY;
+                m_DistanceY = 0;
             }
         }
 
@@ -48,7 +51,7 @@ public class CameraOffsetYZController : MonoBehaviour
                 m_TargetZ = targetZ;
                 m_SourceZ = transform.position.z;
                 m_DistanceZ = targetZ - transform.position.z;
-                if (!changeY)
+                if (!changeY || m_DistanceY == 0)
                 {
                     m_Duration = Mathf.Abs(m_DistanceZ) / speed;
                 }
