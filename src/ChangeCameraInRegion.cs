@@ -31,7 +31,7 @@ public class ChangeCameraInRegion : MonoBehaviour
     {
         m_CameraStep = (cameraRight - cameraLeft) / (rightTf.position.x - leftTf.position.x);
         m_CameraStep.x = 0;
-        if (!m_Cha)
+        if (!m_Cha || m_Cha != SceneController.Get().curCharacter)
         {
             m_Cha = SceneController.Get().curCharacter;
         }
