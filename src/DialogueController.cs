@@ -42,6 +42,7 @@ public class DialogueController : MonoBehaviour {
     private Vector3 targetWorldPosition;
     private float m_CurTime;
     private Vector3 m_OriginPosition;
+    private float m_ChangeElapsed;
 
     public enum Type {
         LeftTop,
@@ -106,6 +107,7 @@ public class DialogueController : MonoBehaviour {
                     border.height = (int)tSize1.y + 28;
                     m_BorderFrom = border.localSize;
                     m_ChangeVectorPS = (m_BorderFrom - m_BorderTo) / changeTime;    
+                    m_ChangeElapsed = 0f;
                     m_Change = true;                    
                 }
             }
@@ -161,8 +163,9 @@ public class DialogueController : MonoBehaviour {
 
     void Update() {
         if (m_Change) {
-            border.width -= (int)(m_ChangeVectorPS.x * Time.deltaTime);
-            border.height -= (int)(m_ChangeVectorPS.y * Time.deltaTime);
+            m_ChangeElapsed += Time.deltaTime;
+            border.width = (int)(m_BorderFrom.x - m_ChangeVectorPS.x * m_ChangeElapsed);
+            border.height = (int)(m_BorderFrom.y - m_ChangeVectorPS.y * m_ChangeElapsed);
             if (border.width - m_BorderTo.x < 1f) {
                 border.width = (int)m_BorderTo.x;
                 border.height = (int)m_BorderTo.y;
@@ -264,6 +267,6 @@ public class DialogueController : MonoBehaviour {
             nextAngle.gameObject.SetActive(false);
         }
         
-        canClick = enabled;
+        canClick = enable;
     }
 }
