@@ -242,7 +242,7 @@ public class GameController
     /// <returns></returns>
     public ConfigData.Robot GetRobotByID(int robotID)
     {
-        robotID = robotID * 100 + SceneController.Get().language;
+        robotID = robotID * 100 + (SceneController.Get().language == -1 ? 0 : SceneController.Get().language);
         if (m_RobotDic.ContainsKey(robotID))
         {
             return m_RobotDic[robotID];
