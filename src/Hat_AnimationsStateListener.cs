@@ -1,5 +1,6 @@
 using UnityEngine;
 using Spine;
+using AnimationState = Spine.AnimationState;
 public sealed class Hat_AnimationsStateListener : AnimationStateListener {
     public bool onABI;
     protected override void HandleComplete(AnimationState state, int trackIndex, int loopCount) {
