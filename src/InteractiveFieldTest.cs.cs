@@ -78,7 +78,30 @@ public class InteractiveFieldTest : MonoBehaviour
 
             if (lockTrigger || !m_ChaDic[m_CurCharacter.ani.globalID])
             {
+                bool wasVisible = m_VisibleHint;
                 DisableHint(false);
+                if (!lockTrigger && wasVisible && priority > 0)
+                {
+                    if (InteractiveEachOtherField.Get())
+                    {
+                        InteractiveEachOtherField.Get().CompleteHint();
+                    }
+                    if (SceneController.Get().GetCharacterByID(1) && SceneController.Get().GetCharacterByID(1).jumpCtrl)
+                    {
+                        SceneController.Get().GetCharacterByID(1).jumpCtrl.CompleteHint(1);
+                    }
+                    if (SceneController.Get().GetCharacterByID(2) && SceneController.Get().GetCharacterByID(2).jumpCtrl)
+                    {
+                        SceneController.Get().GetCharacterByID(2).jumpCtrl.CompleteHint(2);
+                    }
+                    foreach (InteractiveFieldTest field in SceneController.Get().GetInteractiveFieldDic().Values)
+                    {
+                        if (field.priority < priority && field.whetherItem)
+                        {
+                            field.CompleteHint();
+                        }
+                    }
+                }
             }
             else
             {
@@ -238,6 +261,8 @@ public class InteractiveFieldTest : MonoBehaviour
         {
             m_ChaDic[1] = false;
             m_ChaDic[2] = false;
+            m_ChaDic[20] = false;
+            m_ChaDic[30] = false;
 
             if (!lockTrigger)
             {
