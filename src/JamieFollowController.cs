@@ -53,6 +53,7 @@ public class JamieFollowController : MonoBehaviour
     private bool m_CheckFinalFlip, m_FinalFlip, m_CompleteMove, m_FollowWhenComplete;
     private float m_SpeedMult;
     private string onHeadAnimation = "jamie_sit";
+    private int? m_PendingStayTime;
 
     void Awake()
     {
@@ -309,7 +310,8 @@ public class JamieFollowController : MonoBehaviour
                     }
                     m_rigid.velocity = Vector3.zero;
                     follow = false;
-                    StartCoroutine(ReFollow(Random.Range(reFollowMinTime, reFollowMaxTime)));
+                    StartCoroutine(ReFollow(m_PendingStayTime ?? Random.Range(reFollowMinTime, reFollowMaxTime)));
+                    m_PendingStayTime = null;
                 }
             }
             if (m_CurState == State.Idle)
@@ -444,14 +446,12 @@ public class JamieFollowController : MonoBehaviour
         }
         else if (m_CurState == State.RunToHead2 || m_CurState == State.RunToHead1)
         {
-            reFollowMaxTime = time;
-            reFollowMinTime = time;
+            m_PendingStayTime = time;
         }
         else
         {
             m_CurState = State.RunToHead1;
-            reFollowMaxTime = time;
-            reFollowMinTime = time;
+            m_PendingStayTime = time;
         }
     }
     public void SleepOnDD(int time)
