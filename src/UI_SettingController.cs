@@ -43,6 +43,21 @@ public class UI_SettingController : MonoBehaviour
 	private bool m_StartScreenShot;
 	private bool m_SaveScreenShot;
 	private bool m_ShareScreenShot;
+	private bool m_InEndOfFrame;
+
+	private IEnumerator EndOfFramePermissionResult(string param)
+	{
+		yield return new WaitForEndOfFrame();
+		m_InEndOfFrame = true;
+		try
+		{
+			OnCheckExternalStoragePermissionResult(param);
+		}
+		finally
+		{
+			m_InEndOfFrame = false;
+		}
+	}
 
 	[DllImport("__Internal", EntryPoint = "_SavePhoto")]
 	private static extern void _SavePhoto(string readAddr);
@@ -462,6 +477,11 @@ public class UI_SettingController : MonoBehaviour
 
     void OnCheckExternalStoragePermissionResult(string param)
     {
+        if (!m_InEndOfFrame)
+        {
+            StartCoroutine(EndOfFramePermissionResult(param));
+            return;
+        }
         int language = SceneController.Get().language;
         JObject jo = JsonConvert.DeserializeObject<JObject>(param);
         bool granted = jo.Value<int>("code")==0;
