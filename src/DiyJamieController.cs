@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Spine;
+using AnimationState = Spine.AnimationState;
 public sealed class DiyJamieController : AnimationStateListener {
     public int process;
     public bool hasRevive;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Spine;
+using AnimationState = Spine.AnimationState;
 public sealed class JamieScreenController_AnimationStateListener : AnimationStateListener {
     public int stage;
     protected override void HandleComplete(AnimationState state, int trackIndex, int loopCount) {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Spine;
+using AnimationState = Spine.AnimationState;
 public sealed class JamieScreen_AnimationStateListener : AnimationStateListener {
     public int stage;
     bool talkDialogue1, talkDialogue2;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Spine;
+using AnimationState = Spine.AnimationState;
 public sealed class Jamie_AnimationStateListener : AnimationStateListener {
     protected override void HandleComplete(AnimationState state, int trackIndex, int loopCount) {
         base.HandleComplete(state, trackIndex, loopCount);
