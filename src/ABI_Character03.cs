@@ -77,7 +77,7 @@ public sealed class ABI_Character03 : Character
 				tinyObject.gameObject.SetActive(enableTinyObject);
 				if (!enableTinyObject)
 				{
-					SceneTrigger[] triggers = tinyObject.GetComponentsInChildren<SceneTrigger>();
+					SceneTrigger[] triggers = tinyObject.GetComponentsInChildren<SceneTrigger>(true);
 					for (int i = 0, max = triggers.Length; i < max; ++i)
 					{
 						triggers[i].RemoveConnetObjectAll();

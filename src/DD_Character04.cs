@@ -82,7 +82,7 @@ public sealed class DD_Character04 : Character
 
                 if (b == false)
                 {
-                    SceneTrigger[] triggers = tinyObject.GetComponentsInChildren<SceneTrigger>();
+                    SceneTrigger[] triggers = tinyObject.GetComponentsInChildren<SceneTrigger>(true);
                     for (int i = 0, count = triggers.Length; i < count; ++i)
                     {
                         triggers[i].RemoveConnetObjectAll();
