@@ -1078,8 +1078,11 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				"Sound2"
 			})))
 			{
-				AudioController.Stop("ABI_move", 0.1f);
-				AudioController.Play("ABI_move_metal", this.m_Cha.transform);
+				if (!AudioController.IsPlaying("ABI_move_metal"))
+				{
+					AudioController.Stop("ABI_move", 0.1f);
+					AudioController.Play("ABI_move_metal", this.m_Cha.transform);
+				}
 			}
 			else if (this.curState == "ABI_walk1" && AudioController.IsPlaying("ABI_move_metal"))
 			{
