@@ -289,25 +289,25 @@ public sealed class DD_AnimationStateListener07 : AnimationStateListener
 			break;
 		}
 		case "A_DD_pushbuttons":
-			if ((bool)SceneController.Get().GetTriggerByID(4) && SceneController.Get().GetTriggerByID(4).GetConnetObjectByID(2))
+			if (SceneController.Get().GetTriggerByID(4) && SceneController.Get().GetTriggerByID(4).GetConnetObjectByID(2))
 			{
 				SceneController.Get().PlayAnimation(9, "push", run: false, fixTime: true);
 				AudioController.Play("DD_pushbutton", base.transform.position);
 				break;
 			}
-			if ((bool)SceneController.Get().GetTriggerByID(39) && SceneController.Get().GetTriggerByID(39).GetConnetObjectByID(2))
+			if (SceneController.Get().GetTriggerByID(39) && SceneController.Get().GetTriggerByID(39).GetConnetObjectByID(2))
 			{
 				SceneController.Get().PlayAnimation(18, "buttonshopfirstfloor_open", run: false, fixTime: true);
 				AudioController.Play("DD_handle", base.transform.position);
 				break;
 			}
-			if ((bool)SceneController.Get().GetTriggerByID(37) && SceneController.Get().GetTriggerByID(37).GetConnetObjectByID(2))
+			if (SceneController.Get().GetTriggerByID(37) && SceneController.Get().GetTriggerByID(37).GetConnetObjectByID(2))
 			{
 				SceneController.Get().PlayAnimation(16, "happyrobothome_click", run: false, fixTime: true);
 				AudioController.Play("abi_button", base.transform.position);
 				break;
 			}
-			if ((bool)SceneController.Get().GetTriggerByID(63) && SceneController.Get().GetTriggerByID(63).GetConnetObjectByID(2))
+			if (SceneController.Get().GetTriggerByID(63) && SceneController.Get().GetTriggerByID(63).GetConnetObjectByID(2))
 			{
 				SceneController.Get().PlayAnimation(19, "buttonshopfinaldoor_press", run: false, fixTime: true);
 				SceneController.Get().PlayAnimation(20, "door_open", run: false, fixTime: true);

@@ -206,11 +206,11 @@ public sealed class DD_Character07 : Character
 		}
 		if (!IsOnBridge())
 		{
-			if (!ani.skeleton.flipX && (bool)SceneController.Get().GetTriggerByID(7207) && SceneController.Get().GetTriggerByID(7207).GetConnetObjectByID(2) && bridge1.index != 1 && bridge2.index != 1)
+			if (!ani.skeleton.flipX && SceneController.Get().GetTriggerByID(7207) && SceneController.Get().GetTriggerByID(7207).GetConnetObjectByID(2) && bridge1.index != 1 && bridge2.index != 1)
 			{
 				return true;
 			}
-			if (ani.skeleton.flipX && (bool)SceneController.Get().GetTriggerByID(7208) && SceneController.Get().GetTriggerByID(7208).GetConnetObjectByID(2) && bridge1.index != 5 && bridge2.index != 5)
+			if (ani.skeleton.flipX && SceneController.Get().GetTriggerByID(7208) && SceneController.Get().GetTriggerByID(7208).GetConnetObjectByID(2) && bridge1.index != 5 && bridge2.index != 5)
 			{
 				return true;
 			}

@@ -70,7 +70,7 @@ public class DrawBezierTube : MonoBehaviour
 
 	private Vector3 GetSecondControlPoint()
 	{
-		if ((bool)secondControlPoint)
+		if (secondControlPoint)
 		{
 			return secondControlPoint.position;
 		}
@@ -83,7 +83,7 @@ public class DrawBezierTube : MonoBehaviour
 
 	private Vector3 GetFirstControlPoint()
 	{
-		if ((bool)firstControlPoint)
+		if (firstControlPoint)
 		{
 			return firstControlPoint.position;
 		}

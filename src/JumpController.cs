@@ -37,10 +37,10 @@ public class JumpController : MonoBehaviour
 
 	public void JudgeVisible(int characterID)
 	{
-		if (!lockTrigger && (bool)SceneController.Get().curCharacter && SceneController.Get().curCharacter.ani.globalID == characterID)
+		if (!lockTrigger && SceneController.Get().curCharacter && SceneController.Get().curCharacter.ani.globalID == characterID)
 		{
 			JumpFieldTest jumpFieldTest = SceneController.Get().IntheJumpField(characterID, m_Cha.ani.Skeleton.FlipX);
-			if ((bool)jumpFieldTest)
+			if (jumpFieldTest)
 			{
 				if (characterID == 1 && !jumpFieldTest.ignoreZ && SceneController.Get().GetTriggerByID(2).GetConnetObjectByID(1))
 				{
@@ -74,7 +74,7 @@ public class JumpController : MonoBehaviour
 		if (m_VisibleHint)
 		{
 			m_VisibleHint = false;
-			if ((bool)m_SpawnTrans)
+			if (m_SpawnTrans)
 			{
 				m_SpawnTrans.GetComponent<UI_Interactive>().Remove(resetEButton);
 			}

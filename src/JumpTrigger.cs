@@ -8,7 +8,7 @@ public class JumpTrigger : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		Character characterByID = ((!isDD) ? SceneController.Get().GetCharacterByID(1) : SceneController.Get().GetCharacterByID(2));
-		if (other.name == "Collider" && (bool)other.GetComponentInParent<SkeletonAnimation>() && other.GetComponentInParent<SkeletonAnimation>().globalID == characterByID.ani.globalID)
+		if (other.name == "Collider" && other.GetComponentInParent<SkeletonAnimation>() && other.GetComponentInParent<SkeletonAnimation>().globalID == characterByID.ani.globalID)
 		{
 			IOSMoveController.Get().SetMoving(false);
 			InputController.Get().jump = true;

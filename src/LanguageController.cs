@@ -29,7 +29,7 @@ public class LanguageController : MonoBehaviour
 		component.PlayForward();
 		SceneController.Get().language = (int)type.type;
 		Active(false);
-		if ((bool)UIController.Instance)
+		if (UIController.Instance)
 		{
 			UIController.Instance.settingControl.closeLanguage();
 		}
