@@ -539,8 +539,7 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					SceneController.Get().SetInteractiveFieldByID(19, false);
 					SceneController.Get().SetInteractiveFieldByID(24, false);
 				}
-				bool flag = this.m_Cha.CheckPipelineComplete(17) && this.m_Cha.CheckPipelineComplete(18) && this.m_Cha.CheckPipelineComplete(19);
-				if (flag)
+				if (this.m_Cha.CheckPipelineComplete(17) && this.m_Cha.CheckPipelineComplete(18) && this.m_Cha.CheckPipelineComplete(19))
 				{
 					SceneController.Get().SetInteractiveFieldByID(6205, true);
 					SceneController.Get().SetTriggerByID(6208, true);

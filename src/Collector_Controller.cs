@@ -82,15 +82,15 @@ public class Collector_Controller : MonoBehaviour
 			}
 			else if (this.m_Period == 1)
 			{
-				float num = Mathf.Clamp(SceneController.Get().curCharacter.transform.position.x - 5.5f, 184.5f, 206.5f);
-				if (Mathf.Abs(base.transform.position.x - num) < 0.1f)
+				float targetX = Mathf.Clamp(SceneController.Get().curCharacter.transform.position.x - 5.5f, 184.5f, 206.5f);
+				if (Mathf.Abs(base.transform.position.x - targetX) < 0.1f)
 				{
 					this.m_AniStateListener.ChangeToState("collector_upstay", 0, true);
 				}
 				else
 				{
 					this.m_AniStateListener.ChangeToState("collector_upwalk", 0, true);
-					Vector3 target = new Vector3(num, base.transform.position.y, base.transform.position.z);
+					Vector3 target = new Vector3(targetX, base.transform.position.y, base.transform.position.z);
 					base.transform.position = Vector3.SmoothDamp(base.transform.position, target, ref this.m_Velocity, 0.2f, 5.5f);
 				}
 			}
@@ -112,9 +112,9 @@ public class Collector_Controller : MonoBehaviour
 		}
 		else if (this.attackMove)
 		{
-			float num2 = Mathf.Clamp(SceneController.Get().curCharacter.transform.position.x - 5.5f, 184.5f, 206.5f);
-			Vector3 target2 = new Vector3(num2, base.transform.position.y, base.transform.position.z);
-			base.transform.position = Vector3.SmoothDamp(base.transform.position, target2, ref this.m_Velocity, 0.2f, 5.5f);
+			float targetX = Mathf.Clamp(SceneController.Get().curCharacter.transform.position.x - 5.5f, 184.5f, 206.5f);
+			Vector3 target = new Vector3(targetX, base.transform.position.y, base.transform.position.z);
+			base.transform.position = Vector3.SmoothDamp(base.transform.position, target, ref this.m_Velocity, 0.2f, 5.5f);
 		}
 	}
 

@@ -102,11 +102,11 @@ public class LazerController : MonoBehaviour
 	{
 		if (destroyLazer)
 		{
-			float num = length / 4f;
-			if (lazer.localScale.x - num > 0.001f)
+			float step = length / 4f;
+			if (lazer.localScale.x - step > 0.001f)
 			{
-				lazer.localScale = new Vector3(lazer.localScale.x - num, 1f, 1f);
-				lazer.localPosition += Vector3.right * num;
+				lazer.localScale = new Vector3(lazer.localScale.x - step, 1f, 1f);
+				lazer.localPosition += Vector3.right * step;
 			}
 			else
 			{

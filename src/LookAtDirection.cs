@@ -37,12 +37,12 @@ public class LookAtDirection : MonoBehaviour
 
 	public void LookAt()
 	{
-		bool flag = Check();
+		bool canLook = Check();
 		if (m_CustomCheck != null)
 		{
-			flag &= m_CustomCheck();
+			canLook &= m_CustomCheck();
 		}
-		if (flag)
+		if (canLook)
 		{
 			SceneController.Get().GetSkeletonAnimationByID(id).skeleton.flipX = flipx;
 		}

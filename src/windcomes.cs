@@ -56,8 +56,8 @@ public sealed class windcomes : windcontrol
     {
         if (blow)
         {
-            windforce = Mathf.Sin(num) - 0.4f;
-            num += 0.15f;
+            windforce = Mathf.Sin(phase) - 0.4f;
+            phase += 0.15f;
             if (windland)
             {
                 windland.gravityModifier = windforce /2* force;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class windcontrol : MonoBehaviour {
     protected float windforce;
-    protected float num;
+    protected float phase;
     protected List<ParticleSystem> liziList = new List<ParticleSystem>();
     protected List<float> timeList = new List<float>();
 

@@ -17,12 +17,12 @@ namespace BehaviorDesigner.Runtime.Tasks.Custom
 
             if (PlayerPrefs.HasKey("SavePoint"))
             {
-                int num = PlayerPrefs.GetInt("SavePoint");
-                if (num == 0)
+                int savePoint = PlayerPrefs.GetInt("SavePoint");
+                if (savePoint == 0)
                 {
                     return TaskStatus.Success;
                 }
-                for (int i = 1; i < num; ++i)
+                for (int i = 1; i < savePoint; ++i)
                 {
                     SceneController.Get().SetTaskComplete(i, true);
                 }
