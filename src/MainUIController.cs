@@ -276,10 +276,10 @@ public class MainUIController : MonoBehaviour
 	{
 		if (PlayerPrefs.HasKey("CompleteScene"))
 		{
-			int @int = PlayerPrefs.GetInt("CompleteScene");
-			for (int i = 0; i < @int; i++)
+			int completeScene = PlayerPrefs.GetInt("CompleteScene");
+			for (int i = 0; i < completeScene; i++)
 			{
-				chapterList[i].transform.localPosition = new Vector3(0f, 160f * (((float)@int - 1f) * 0.5f - (float)i) - 10f, 0f);
+				chapterList[i].transform.localPosition = new Vector3(0f, 160f * ((completeScene - 1f) * 0.5f - i) - 10f, 0f);
 				chapterList[i].SetActive(true);
 			}
 		}
