@@ -7,8 +7,8 @@ public class JumpTrigger : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		Character characterByID = ((!isDD) ? SceneController.Get().GetCharacterByID(1) : SceneController.Get().GetCharacterByID(2));
-		if (other.name == "Collider" && other.GetComponentInParent<SkeletonAnimation>() && other.GetComponentInParent<SkeletonAnimation>().globalID == characterByID.ani.globalID)
+		Character character = ((!isDD) ? SceneController.Get().GetCharacterByID(1) : SceneController.Get().GetCharacterByID(2));
+		if (other.name == "Collider" && other.GetComponentInParent<SkeletonAnimation>() && other.GetComponentInParent<SkeletonAnimation>().globalID == character.ani.globalID)
 		{
 			IOSMoveController.Get().SetMoving(false);
 			InputController.Get().jump = true;
