@@ -42,19 +42,19 @@ public class JumpFieldTest : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		Character componentInParent = other.GetComponentInParent<Character>();
-		if (componentInParent != null && other.name == "Collider" && ((ABICanJump && componentInParent.ani.globalID == 1) || (DDCanJump && componentInParent.ani.globalID == 2)))
+		Character character = other.GetComponentInParent<Character>();
+		if (character != null && other.name == "Collider" && ((ABICanJump && character.ani.globalID == 1) || (DDCanJump && character.ani.globalID == 2)))
 		{
-			chaDic[componentInParent.ani.globalID] = true;
+			chaDic[character.ani.globalID] = true;
 		}
 	}
 
 	private void OnTriggerExit(Collider other)
 	{
-		Character componentInParent = other.GetComponentInParent<Character>();
-		if (componentInParent != null && other.name == "Collider")
+		Character character = other.GetComponentInParent<Character>();
+		if (character != null && other.name == "Collider")
 		{
-			chaDic[componentInParent.ani.globalID] = false;
+			chaDic[character.ani.globalID] = false;
 		}
 	}
 }
