@@ -15,10 +15,10 @@ public sealed class Trash_Trigger : AnimationStateListener
 
 	private void OnTriggerEnter(Collider other)
 	{
-		SkeletonAnimation componentInParent = other.GetComponentInParent<SkeletonAnimation>();
-		if (componentInParent != null && other.name == "Collider")
+		SkeletonAnimation passer = other.GetComponentInParent<SkeletonAnimation>();
+		if (passer != null && other.name == "Collider")
 		{
-			if (componentInParent.transform.position.x > transform.position.x)
+			if (passer.transform.position.x > transform.position.x)
 			{
 				ChangeToState(rightToLeftAni, 0, false);
 			}
