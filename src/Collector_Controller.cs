@@ -208,9 +208,9 @@ public class Collector_Controller : MonoBehaviour
 					}
 				}
 				int index = UnityEngine.Random.Range(0, this.bulletPrefabList1.Count);
-				Transform transform2 = this.m_BulletPool.Spawn(this.bulletPrefabList1[index]);
-				transform2.position = bulletAppearPos;
-				transform2.GetComponent<Bullet_Controller>().Init(bulletPos, bulletAppearPos, this.bullet1Speed, this, alarm_Controller, true, restrictX);
+				Transform bullet = this.m_BulletPool.Spawn(this.bulletPrefabList1[index]);
+				bullet.position = bulletAppearPos;
+				bullet.GetComponent<Bullet_Controller>().Init(bulletPos, bulletAppearPos, this.bullet1Speed, this, alarm_Controller, true, restrictX);
 				break;
 			}
 			case 1:
@@ -251,9 +251,9 @@ public class Collector_Controller : MonoBehaviour
 					}
 				}
 				int index2 = UnityEngine.Random.Range(0, this.bulletPrefabList2.Count);
-				Transform transform3 = this.m_BulletPool.Spawn(this.bulletPrefabList2[index2]);
-				transform3.position = bulletAppearPos;
-				transform3.GetComponent<Bullet_Controller>().Init(bulletPos, bulletAppearPos, this.bullet2Speed, this, alarm_Controller, false, new Vector2(alarm_Controller.transform.position.x - 2.75f, alarm_Controller.transform.position.x + 2.75f));
+				Transform bullet = this.m_BulletPool.Spawn(this.bulletPrefabList2[index2]);
+				bullet.position = bulletAppearPos;
+				bullet.GetComponent<Bullet_Controller>().Init(bulletPos, bulletAppearPos, this.bullet2Speed, this, alarm_Controller, false, new Vector2(alarm_Controller.transform.position.x - 2.75f, alarm_Controller.transform.position.x + 2.75f));
 				break;
 			}
 		}
@@ -301,12 +301,12 @@ public class Collector_Controller : MonoBehaviour
 				break;
 			}
 		}
-		Transform transform2 = this.m_AlarmPool.Spawn(this.alarmPrefab);
-		transform2.position = appearPos;
-		transform2.rotation = identity;
-		Alarm_Controller component = transform2.GetComponent<Alarm_Controller>();
-		component.Init(this.m_Period);
-		this.m_AlarmList.Add(component);
+		Transform alarmTrans = this.m_AlarmPool.Spawn(this.alarmPrefab);
+		alarmTrans.position = appearPos;
+		alarmTrans.rotation = identity;
+		Alarm_Controller alarm = alarmTrans.GetComponent<Alarm_Controller>();
+		alarm.Init(this.m_Period);
+		this.m_AlarmList.Add(alarm);
 	}
 
 	public void DestroyBullet(Transform bulletTrans, Transform alarmTrans)
