@@ -73,10 +73,10 @@ public sealed class Collector_AnimationStateListener : AnimationStateListener
 			case "collector_awesomehit1":
 			case "collector_awesomehit2":
 			{
-				Collector_Controller2 component = base.GetComponent<Collector_Controller2>();
-				if (component.state != Collector_Controller2.CollectorState.Animator)
+				Collector_Controller2 controller = base.GetComponent<Collector_Controller2>();
+				if (controller.state != Collector_Controller2.CollectorState.Animator)
 				{
-					component.startUp = true;
+					controller.startUp = true;
 				}
 				this.ChangeToState("collector_awesomestay_up", trackIndex, true);
 				break;
@@ -124,12 +124,12 @@ public sealed class Collector_AnimationStateListener : AnimationStateListener
 				SceneController.Get().PlayAnimation(1, "ABI_turtlefall", false, true, 1f, 0);
 				SceneController.Get().PlayAnimation(20, "jamie_turtlefall", false, true, 1f, 0);
 				SceneController.Get().PlayAnimation(30, "goingdown", false, true, 1f, 0);
-				SkeletonAnimation skeletonAnimationByID = SceneController.Get().GetSkeletonAnimationByID(1);
-				skeletonAnimationByID.GetComponent<BoneFollower>().enabled = false;
-				skeletonAnimationByID.transform.rotation = Quaternion.identity;
-				skeletonAnimationByID = SceneController.Get().GetSkeletonAnimationByID(20);
-				skeletonAnimationByID.GetComponent<BoneFollower>().enabled = false;
-				skeletonAnimationByID.transform.rotation = Quaternion.identity;
+				SkeletonAnimation faller = SceneController.Get().GetSkeletonAnimationByID(1);
+				faller.GetComponent<BoneFollower>().enabled = false;
+				faller.transform.rotation = Quaternion.identity;
+				faller = SceneController.Get().GetSkeletonAnimationByID(20);
+				faller.GetComponent<BoneFollower>().enabled = false;
+				faller.transform.rotation = Quaternion.identity;
 				break;
 			}
 			case "A_collector_getturtle2":
@@ -232,9 +232,9 @@ public sealed class Collector_AnimationStateListener : AnimationStateListener
 			}
 			case "A_collector_realenter":
 			{
-				SkeletonAnimation skeletonAnimationByID2 = SceneController.Get().GetSkeletonAnimationByID(40);
-				skeletonAnimationByID2.transform.position = base.transform.position + new Vector3(9.3938f, 1.0104f, -0.02f);
-				skeletonAnimationByID2.gameObject.SetActive(true);
+				SkeletonAnimation realCollector = SceneController.Get().GetSkeletonAnimationByID(40);
+				realCollector.transform.position = base.transform.position + new Vector3(9.3938f, 1.0104f, -0.02f);
+				realCollector.gameObject.SetActive(true);
 				SceneController.Get().PlayAnimation(40, "realcollector_fnl1", false, true, 1f, 0);
 				break;
 			}
