@@ -158,8 +158,8 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 			int pickUpItemTriggerID = this.m_Cha.pickUpItemTriggerID;
 			if (pickUpItemTriggerID == 6407 || pickUpItemTriggerID == 6408 || pickUpItemTriggerID == 6409)
 			{
-				NapkinListener component = SceneController.Get().GetSkeletonAnimationByID(this.m_Cha.pickUpItemTriggerID).GetComponent<NapkinListener>();
-				component.GrabByABI();
+				NapkinListener napkin = SceneController.Get().GetSkeletonAnimationByID(this.m_Cha.pickUpItemTriggerID).GetComponent<NapkinListener>();
+				napkin.GrabByABI();
 				AudioController.Play("ABIPickUpTissue", base.transform.position, null);
 			}
 			else if (pickUpItemTriggerID == 6401)
@@ -332,10 +332,10 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 			break;
 		case "ABI_memoryscene_climbout3":
 		{
-			Transform transform2 = SceneController.Get().GetCharacterByID(1).transform;
-			Vector3 position = transform2.position;
+			Transform abi = SceneController.Get().GetCharacterByID(1).transform;
+			Vector3 position = abi.position;
 			position.y = 45.74209f;
-			transform2.position = position;
+			abi.position = position;
 			base.ForceChangeToState("ABI_stay1", trackIndex, false);
 			break;
 		}
@@ -347,11 +347,11 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 		case "ABI_getthenapkin":
 			if (!this.m_Cha.holdTinyObject)
 			{
-				SceneTrigger triggerByID = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
+				SceneTrigger itemTrigger = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
 				int triggerID = this.m_Cha.pickUpItemTriggerID;
 				if (triggerID == 6403 || triggerID == 6405 || triggerID == 6407 || triggerID == 6408 || triggerID == 6409)
 				{
-					Transform parent = triggerByID.transform.parent;
+					Transform parent = itemTrigger.transform.parent;
 					parent.SetParent(this.m_Cha.tinyObject);
 					BoneFollower boneFollower = parent.GetComponent<BoneFollower>();
 					if (!boneFollower)
@@ -366,30 +366,30 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					boneFollower.flipX = this.m_Cha.ani.Skeleton.FlipX;
 					parent.localPosition = new Vector3(parent.localPosition.x, parent.localPosition.y, 0.01f);
 					boneFollower.enabled = true;
-					if (triggerByID.triggerID == 6403)
+					if (itemTrigger.triggerID == 6403)
 					{
 						boneFollower.offset = new Vector3(-0.2f, -0.2f, 0f);
 					}
-					else if (triggerByID.triggerID == 6405)
+					else if (itemTrigger.triggerID == 6405)
 					{
 						SceneController.Get().PlayAnimation(6405, "stay", true, true, 1f, 0);
 						boneFollower.offset = new Vector3(-0.12f, 0f, 0f);
 					}
-					else if (triggerByID.triggerID == 6407 || triggerByID.triggerID == 6408 || triggerByID.triggerID == 6409)
+					else if (itemTrigger.triggerID == 6407 || itemTrigger.triggerID == 6408 || itemTrigger.triggerID == 6409)
 					{
 						parent.localPosition = new Vector3(parent.localPosition.x, parent.localPosition.y, 0.02f);
 					}
-					triggerByID.GetComponentInParent<Rigidbody>().isKinematic = true;
+					itemTrigger.GetComponentInParent<Rigidbody>().isKinematic = true;
 					this.m_Cha.holdTinyObject = true;
-					SceneController.Get().SetInteractiveFieldByID(triggerByID.triggerID, false);
-					SceneController.Get().GetInteractiveFieldByID(triggerByID.triggerID).hasTaken = true;
+					SceneController.Get().SetInteractiveFieldByID(itemTrigger.triggerID, false);
+					SceneController.Get().GetInteractiveFieldByID(itemTrigger.triggerID).hasTaken = true;
 				}
 			}
 			break;
 		case "ABI_whaleshipfirstdoor_seeDD":
 		{
-			JamieFollowController component = SceneController.Get().GetSkeletonAnimationByID(20).GetComponent<JamieFollowController>();
-			component.canChangeState = true;
+			JamieFollowController jamie = SceneController.Get().GetSkeletonAnimationByID(20).GetComponent<JamieFollowController>();
+			jamie.canChangeState = true;
 			break;
 		}
 		case "ABI_pushtheshipbutton3":
@@ -401,10 +401,10 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 		case "ABI_electricroom_pullDDout2":
 		{
 			Spine.Bone bone = base.GetAnimation().skeleton.FindBone("ABIbone");
-			Vector3 position2 = base.transform.TransformPoint(new Vector3(bone.WorldX, bone.WorldY, 0f));
-			position2.z = -0.1f;
-			position2.y = 25.84f;
-			base.transform.position = position2;
+			Vector3 bonePosition = base.transform.TransformPoint(new Vector3(bone.WorldX, bone.WorldY, 0f));
+			bonePosition.z = -0.1f;
+			bonePosition.y = 25.84f;
+			base.transform.position = bonePosition;
 			base.ChangeToState("ABI_stay1", 0, false);
 			break;
 		}
@@ -441,86 +441,86 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 		case "A_Abi_magnetized":
 		{
 			GameObject gameObject = GameObject.Find("MemoryPipe");
-			BoneFollower component = gameObject.GetComponent<BoneFollower>();
-			if (component)
+			BoneFollower follower = gameObject.GetComponent<BoneFollower>();
+			if (follower)
 			{
-				UnityEngine.Object.Destroy(component);
+				UnityEngine.Object.Destroy(follower);
 			}
 			this.m_Cha.holdTinyObject = false;
 			gameObject.transform.parent = GameObject.Find("Scene/DynamicObjects/Items").transform;
 			this.m_Cha.transform.parent = gameObject.transform;
-			TweenPosition component2 = gameObject.transform.GetComponent<TweenPosition>();
-			component2.from = gameObject.transform.position;
-			component2.to = new Vector3(104.291f, 56.09f, -0.1f);
-			component2.PlayForward();
-			TweenPosition component3 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object02").transform.GetComponent<TweenPosition>();
-			component3.from = component3.transform.position;
-			component3.to = new Vector3(104.583f, 56.366f, -0.1f);
-			component3.PlayForward();
-			component3.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, -5.3f));
-			TweenPosition component4 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object03").transform.GetComponent<TweenPosition>();
-			component4.from = component4.transform.position;
-			component4.to = new Vector3(104.722f, 56.525f, -0.1f);
-			component4.PlayForward();
-			component4.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, -55f));
-			TweenPosition component5 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object04").transform.GetComponent<TweenPosition>();
-			component5.from = component5.transform.position;
-			component5.to = new Vector3(104.649f, 56.568f, -0.1f);
-			component5.PlayForward();
-			component5.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, -174.6f));
-			TweenPosition component6 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/MemorysceneKey").transform.GetComponent<TweenPosition>();
-			component6.from = component6.transform.position;
-			component6.to = new Vector3(104.669f, 56.339f, -0.1f);
-			component6.PlayForward();
+			TweenPosition memoryPipeTween = gameObject.transform.GetComponent<TweenPosition>();
+			memoryPipeTween.from = gameObject.transform.position;
+			memoryPipeTween.to = new Vector3(104.291f, 56.09f, -0.1f);
+			memoryPipeTween.PlayForward();
+			TweenPosition object02Tween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object02").transform.GetComponent<TweenPosition>();
+			object02Tween.from = object02Tween.transform.position;
+			object02Tween.to = new Vector3(104.583f, 56.366f, -0.1f);
+			object02Tween.PlayForward();
+			object02Tween.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, -5.3f));
+			TweenPosition object03Tween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object03").transform.GetComponent<TweenPosition>();
+			object03Tween.from = object03Tween.transform.position;
+			object03Tween.to = new Vector3(104.722f, 56.525f, -0.1f);
+			object03Tween.PlayForward();
+			object03Tween.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, -55f));
+			TweenPosition object04Tween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object04").transform.GetComponent<TweenPosition>();
+			object04Tween.from = object04Tween.transform.position;
+			object04Tween.to = new Vector3(104.649f, 56.568f, -0.1f);
+			object04Tween.PlayForward();
+			object04Tween.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, -174.6f));
+			TweenPosition keyTween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/MemorysceneKey").transform.GetComponent<TweenPosition>();
+			keyTween.from = keyTween.transform.position;
+			keyTween.to = new Vector3(104.669f, 56.339f, -0.1f);
+			keyTween.PlayForward();
 			SceneController.Get().PlayAnimation(6314, "hit", false, true, 1f, 0);
-			TweenPosition component7 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/Radiobot").transform.GetComponent<TweenPosition>();
-			component7.from = component7.transform.position;
-			component7.to = new Vector3(104.678f, 56.376f, -0.05f);
-			component7.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 64.16f));
-			component7.PlayForward();
+			TweenPosition radiobotTween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/Radiobot").transform.GetComponent<TweenPosition>();
+			radiobotTween.from = radiobotTween.transform.position;
+			radiobotTween.to = new Vector3(104.678f, 56.376f, -0.05f);
+			radiobotTween.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 64.16f));
+			radiobotTween.PlayForward();
 			SceneController.Get().PlayAnimation(6313, "stay_random", true, true, 1f, 0);
 			UIController.Instance.throwCtrl.ABIPickUp = false;
 			break;
 		}
 		case "A_Abi_magnetized_stop":
 		{
-			TweenPosition component8 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object02").transform.GetComponent<TweenPosition>();
-			TweenPosition component9 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object03").transform.GetComponent<TweenPosition>();
-			TweenPosition component10 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object04").transform.GetComponent<TweenPosition>();
-			TweenPosition component11 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/MemorysceneKey").transform.GetComponent<TweenPosition>();
-			TweenPosition component12 = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/Radiobot").transform.GetComponent<TweenPosition>();
+			TweenPosition object02Tween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object02").transform.GetComponent<TweenPosition>();
+			TweenPosition object03Tween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object03").transform.GetComponent<TweenPosition>();
+			TweenPosition object04Tween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object04").transform.GetComponent<TweenPosition>();
+			TweenPosition keyTween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/MemorysceneKey").transform.GetComponent<TweenPosition>();
+			TweenPosition radiobotTween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/Radiobot").transform.GetComponent<TweenPosition>();
 			Transform transform = SceneController.Get().GetSkeletonAnimationByID(6301).transform.Find("SkeletonUtility-Root/root/bone/bone2/bone37");
-			GameObject gameObject2 = GameObject.Find("MemoryPipe");
-			gameObject2.transform.parent = transform;
-			component12.transform.parent = transform;
-			component11.transform.parent = transform;
-			component10.transform.parent = transform;
-			component9.transform.parent = transform;
-			component8.transform.parent = transform;
+			GameObject memoryPipe = GameObject.Find("MemoryPipe");
+			memoryPipe.transform.parent = transform;
+			radiobotTween.transform.parent = transform;
+			keyTween.transform.parent = transform;
+			object04Tween.transform.parent = transform;
+			object03Tween.transform.parent = transform;
+			object02Tween.transform.parent = transform;
 			SceneController.Get().PlayAnimation(2, "DD_rescueABI3", false, true, 1f, 0);
 			SceneController.Get().PlayAnimation(6301, "rescueABI3", false, true, 1f, 0);
 			break;
 		}
 		case "A_Abi_throwtube":
 		{
-			SceneTrigger triggerByID = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
-			Transform transform3 = GameObject.Find("Pipeline" + triggerByID.triggerID).transform;
-			triggerByID.transform.parent.SetParent(transform3);
-			triggerByID.GetComponentInParent<BoneFollower>().enabled = false;
-			Rigidbody componentInParent = triggerByID.GetComponentInParent<Rigidbody>();
-			componentInParent.isKinematic = false;
+			SceneTrigger pipeTrigger = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
+			Transform pipeline = GameObject.Find("Pipeline" + pipeTrigger.triggerID).transform;
+			pipeTrigger.transform.parent.SetParent(pipeline);
+			pipeTrigger.GetComponentInParent<BoneFollower>().enabled = false;
+			Rigidbody body = pipeTrigger.GetComponentInParent<Rigidbody>();
+			body.isKinematic = false;
 			this.m_Cha.holdTinyObject = false;
 			if ((this.m_Cha.pickUpItemTriggerID == 17 && SceneController.Get().GetTriggerByID(22) && SceneController.Get().GetTriggerByID(22).GetConnetObjectByID(1)) || (this.m_Cha.pickUpItemTriggerID == 18 && SceneController.Get().GetTriggerByID(21) && SceneController.Get().GetTriggerByID(21).GetConnetObjectByID(1)) || (this.m_Cha.pickUpItemTriggerID == 19 && SceneController.Get().GetTriggerByID(20) && SceneController.Get().GetTriggerByID(20).GetConnetObjectByID(1)))
 			{
-				triggerByID.transform.parent.GetComponent<SpriteRenderer>().sortingOrder = 4;
-				Transform transform4 = GameObject.Find("Puzzles/Puzzle-2/Interactions/Pipeline" + triggerByID.triggerID).transform.Find("Content");
-				for (int i = 0; i < transform4.childCount; i++)
+				pipeTrigger.transform.parent.GetComponent<SpriteRenderer>().sortingOrder = 4;
+				Transform pipelineContent = GameObject.Find("Puzzles/Puzzle-2/Interactions/Pipeline" + pipeTrigger.triggerID).transform.Find("Content");
+				for (int i = 0; i < pipelineContent.childCount; i++)
 				{
-					transform4.GetChild(i).GetComponent<SpriteRenderer>().sortingOrder = 3;
+					pipelineContent.GetChild(i).GetComponent<SpriteRenderer>().sortingOrder = 3;
 				}
-				triggerByID.transform.parent.localPosition = transform3.Find("Installed").transform.localPosition;
+				pipeTrigger.transform.parent.localPosition = pipeline.Find("Installed").transform.localPosition;
 				this.m_Cha.InstallPipeline(this.m_Cha.pickUpItemTriggerID);
-				triggerByID.transform.parent.rotation = Quaternion.Euler(0f, 0f, 4.75f);
+				pipeTrigger.transform.parent.rotation = Quaternion.Euler(0f, 0f, 4.75f);
 				if (this.m_Cha.pickUpItemTriggerID == 17)
 				{
 					SceneController.Get().SetInteractiveFieldByID(16, false);
@@ -548,24 +548,24 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 			}
 			else
 			{
-				triggerByID.transform.parent.rotation = Quaternion.Euler(0f, 0f, 0f);
+				pipeTrigger.transform.parent.rotation = Quaternion.Euler(0f, 0f, 0f);
 			}
 			break;
 		}
 		case "A_Abi_pickup":
 			if (!this.m_Cha.holdTinyObject)
 			{
-				SceneTrigger triggerByID2 = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
+				SceneTrigger itemTrigger = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
 				switch (this.m_Cha.pickUpItemTriggerID)
 				{
 				case 6102:
 				{
-					Transform transform5 = triggerByID2.transform.parent;
-					transform5.SetParent(this.m_Cha.tinyObject);
-					BoneFollower boneFollower = transform5.GetComponent<BoneFollower>();
+					Transform doorBar = itemTrigger.transform.parent;
+					doorBar.SetParent(this.m_Cha.tinyObject);
+					BoneFollower boneFollower = doorBar.GetComponent<BoneFollower>();
 					if (!boneFollower)
 					{
-						boneFollower = transform5.gameObject.AddComponent<BoneFollower>();
+						boneFollower = doorBar.gameObject.AddComponent<BoneFollower>();
 					}
 					boneFollower.SkeletonRenderer = this.m_Cha.ani;
 					boneFollower.boneName = "left_hand";
@@ -573,9 +573,9 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					boneFollower.followZPosition = false;
 					boneFollower.followFlip = true;
 					boneFollower.flipX = this.m_Cha.ani.Skeleton.FlipX;
-					transform5.localPosition = new Vector3(transform5.localPosition.x, transform5.localPosition.y, 0.015f);
+					doorBar.localPosition = new Vector3(doorBar.localPosition.x, doorBar.localPosition.y, 0.015f);
 					boneFollower.enabled = true;
-					triggerByID2.GetComponentInParent<Rigidbody>().isKinematic = true;
+					itemTrigger.GetComponentInParent<Rigidbody>().isKinematic = true;
 					this.m_Cha.holdTinyObject = true;
 					SceneController.Get().SetInteractiveFieldByID(6102, false);
 					SceneController.Get().GetInteractiveFieldByID(6102).hasTaken = true;
@@ -584,12 +584,12 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				}
 				case 32:
 				{
-					Transform transform10 = triggerByID2.transform.parent;
-					transform10.SetParent(this.m_Cha.tinyObject);
-					BoneFollower boneFollower2 = transform10.GetComponent<BoneFollower>();
+					Transform item = itemTrigger.transform.parent;
+					item.SetParent(this.m_Cha.tinyObject);
+					BoneFollower boneFollower2 = item.GetComponent<BoneFollower>();
 					if (!boneFollower2)
 					{
-						boneFollower2 = transform10.gameObject.AddComponent<BoneFollower>();
+						boneFollower2 = item.gameObject.AddComponent<BoneFollower>();
 					}
 					boneFollower2.SkeletonRenderer = this.m_Cha.ani;
 					boneFollower2.boneName = "left_hand";
@@ -597,9 +597,9 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					boneFollower2.followZPosition = false;
 					boneFollower2.followFlip = true;
 					boneFollower2.flipX = this.m_Cha.ani.Skeleton.FlipX;
-					transform10.localPosition = new Vector3(transform10.localPosition.x, transform10.localPosition.y, 0.01f);
+					item.localPosition = new Vector3(item.localPosition.x, item.localPosition.y, 0.01f);
 					boneFollower2.enabled = true;
-					triggerByID2.GetComponentInParent<Rigidbody>().isKinematic = true;
+					itemTrigger.GetComponentInParent<Rigidbody>().isKinematic = true;
 					this.m_Cha.holdTinyObject = true;
 					SceneController.Get().SetInteractiveFieldByID(32, false);
 					SceneController.Get().GetInteractiveFieldByID(32).hasTaken = true;
@@ -608,12 +608,12 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				}
 				case 6301:
 				{
-					Transform transform6 = triggerByID2.transform.parent;
-					transform6.SetParent(this.m_Cha.tinyObject);
-					BoneFollower boneFollower = transform6.GetComponent<BoneFollower>();
+					Transform box = itemTrigger.transform.parent;
+					box.SetParent(this.m_Cha.tinyObject);
+					BoneFollower boneFollower = box.GetComponent<BoneFollower>();
 					if (!boneFollower)
 					{
-						boneFollower = transform6.gameObject.AddComponent<BoneFollower>();
+						boneFollower = box.gameObject.AddComponent<BoneFollower>();
 					}
 					boneFollower.SkeletonRenderer = this.m_Cha.ani;
 					boneFollower.boneName = "left_hand";
@@ -622,12 +622,12 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					boneFollower.followFlip = true;
 					boneFollower.flipX = this.m_Cha.ani.Skeleton.FlipX;
 					boneFollower.initRotation = Vector3.zero;
-					transform6.localPosition = new Vector3(transform6.localPosition.x, transform6.localPosition.y, 0.01f);
+					box.localPosition = new Vector3(box.localPosition.x, box.localPosition.y, 0.01f);
 					boneFollower.enabled = true;
-					triggerByID2.GetComponentInParent<Rigidbody>().isKinematic = true;
+					itemTrigger.GetComponentInParent<Rigidbody>().isKinematic = true;
 					this.m_Cha.holdTinyObject = true;
-					SceneController.Get().SetInteractiveFieldByID(triggerByID2.triggerID, false);
-					SceneController.Get().GetInteractiveFieldByID(triggerByID2.triggerID).hasTaken = true;
+					SceneController.Get().SetInteractiveFieldByID(itemTrigger.triggerID, false);
+					SceneController.Get().GetInteractiveFieldByID(itemTrigger.triggerID).hasTaken = true;
 					AudioController.Play("ABIPickUpBox", base.transform.position, null);
 					break;
 				}
@@ -649,12 +649,12 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					}
 					else
 					{
-						Transform transform7 = triggerByID2.transform.parent;
-						transform7.SetParent(this.m_Cha.tinyObject);
-						BoneFollower boneFollower = transform7.GetComponent<BoneFollower>();
+						Transform pipe = itemTrigger.transform.parent;
+						pipe.SetParent(this.m_Cha.tinyObject);
+						BoneFollower boneFollower = pipe.GetComponent<BoneFollower>();
 						if (!boneFollower)
 						{
-							boneFollower = transform7.gameObject.AddComponent<BoneFollower>();
+							boneFollower = pipe.gameObject.AddComponent<BoneFollower>();
 						}
 						boneFollower.SkeletonRenderer = this.m_Cha.ani;
 						boneFollower.boneName = "left_hand";
@@ -663,19 +663,19 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 						boneFollower.followFlip = true;
 						boneFollower.flipX = this.m_Cha.ani.Skeleton.FlipX;
 						boneFollower.offset = new Vector3(0f, 0.5f, 0f);
-						transform7.localPosition = new Vector3(transform7.localPosition.x, transform7.localPosition.y, 0.01f);
+						pipe.localPosition = new Vector3(pipe.localPosition.x, pipe.localPosition.y, 0.01f);
 						boneFollower.enabled = true;
-						triggerByID2.GetComponentInParent<Rigidbody>().isKinematic = true;
+						itemTrigger.GetComponentInParent<Rigidbody>().isKinematic = true;
 						this.m_Cha.holdTinyObject = true;
-						SceneController.Get().SetInteractiveFieldByID(triggerByID2.triggerID, false);
-						SceneController.Get().GetInteractiveFieldByID(triggerByID2.triggerID).hasTaken = true;
+						SceneController.Get().SetInteractiveFieldByID(itemTrigger.triggerID, false);
+						SceneController.Get().GetInteractiveFieldByID(itemTrigger.triggerID).hasTaken = true;
 						AudioController.Play("ABI_pickup_doorbar", base.transform.position, null);
 					}
 					break;
 				}
 				case 6304:
 				{
-					Transform transform8 = triggerByID2.transform.parent;
+					Transform pipe = itemTrigger.transform.parent;
 					if (!this.m_Cha.hasPickedShortPipe)
 					{
 						DialogueMgr.Get().AddDialogue(1, 63023, false, 0, 0f, string.Empty, false, DialogueMgr.LocationType.None, false);
@@ -686,11 +686,11 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 						AudioController.Play("ABI_pickup_doorbar", base.transform.position, null);
 					}
 					this.m_Cha.hasPickedShortPipe = true;
-					transform8.SetParent(this.m_Cha.tinyObject);
-					BoneFollower boneFollower = transform8.GetComponent<BoneFollower>();
+					pipe.SetParent(this.m_Cha.tinyObject);
+					BoneFollower boneFollower = pipe.GetComponent<BoneFollower>();
 					if (!boneFollower)
 					{
-						boneFollower = transform8.gameObject.AddComponent<BoneFollower>();
+						boneFollower = pipe.gameObject.AddComponent<BoneFollower>();
 					}
 					boneFollower.SkeletonRenderer = this.m_Cha.ani;
 					boneFollower.boneName = "left_hand";
@@ -700,12 +700,12 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					boneFollower.offset = new Vector3(-0.2f, 0.4f, 0f);
 					boneFollower.flipX = this.m_Cha.ani.Skeleton.FlipX;
 					boneFollower.initRotation = new Vector3(0f, 0f, 60f);
-					transform8.localPosition = new Vector3(transform8.localPosition.x, transform8.localPosition.y, 0.01f);
+					pipe.localPosition = new Vector3(pipe.localPosition.x, pipe.localPosition.y, 0.01f);
 					boneFollower.enabled = true;
-					triggerByID2.GetComponentInParent<Rigidbody>().isKinematic = true;
+					itemTrigger.GetComponentInParent<Rigidbody>().isKinematic = true;
 					this.m_Cha.holdTinyObject = true;
-					SceneController.Get().SetInteractiveFieldByID(triggerByID2.triggerID, false);
-					SceneController.Get().GetInteractiveFieldByID(triggerByID2.triggerID).hasTaken = true;
+					SceneController.Get().SetInteractiveFieldByID(itemTrigger.triggerID, false);
+					SceneController.Get().GetInteractiveFieldByID(itemTrigger.triggerID).hasTaken = true;
 					break;
 				}
 				case 6401:
@@ -722,12 +722,12 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				case 6703:
 				case 6704:
 				{
-					Transform transform9 = triggerByID2.transform.parent;
-					transform9.SetParent(this.m_Cha.tinyObject);
-					BoneFollower boneFollower = transform9.GetComponent<BoneFollower>();
+					Transform item = itemTrigger.transform.parent;
+					item.SetParent(this.m_Cha.tinyObject);
+					BoneFollower boneFollower = item.GetComponent<BoneFollower>();
 					if (!boneFollower)
 					{
-						boneFollower = transform9.gameObject.AddComponent<BoneFollower>();
+						boneFollower = item.gameObject.AddComponent<BoneFollower>();
 					}
 					boneFollower.SkeletonRenderer = this.m_Cha.ani;
 					boneFollower.boneName = "left_hand";
@@ -736,25 +736,25 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					boneFollower.followFlip = true;
 					boneFollower.flipX = this.m_Cha.ani.Skeleton.FlipX;
 					boneFollower.initRotation = Vector3.zero;
-					transform9.localPosition = new Vector3(transform9.localPosition.x, transform9.localPosition.y, 0.02f);
+					item.localPosition = new Vector3(item.localPosition.x, item.localPosition.y, 0.02f);
 					boneFollower.enabled = true;
-					if (triggerByID2.triggerID == 6402)
+					if (itemTrigger.triggerID == 6402)
 					{
 						boneFollower.offset = new Vector3(-0.25f, 0.2f, 0f);
 					}
-					else if (triggerByID2.triggerID == 6403)
+					else if (itemTrigger.triggerID == 6403)
 					{
 						boneFollower.offset = new Vector3(-0.2f, -0.2f, 0f);
 					}
-					else if (triggerByID2.triggerID == 6404)
+					else if (itemTrigger.triggerID == 6404)
 					{
 						boneFollower.offset = new Vector3(0f, 0.2f, 0f);
 					}
-					else if (triggerByID2.triggerID == 6405)
+					else if (itemTrigger.triggerID == 6405)
 					{
 						boneFollower.offset = new Vector3(-0.12f, 0f, 0f);
 					}
-					else if (triggerByID2.triggerID == 6413)
+					else if (itemTrigger.triggerID == 6413)
 					{
 						boneFollower.offset = new Vector3(-0.1f, 0.2f, 0f);
 						GameObject gameObject = GameObject.Find("Scene/Puzzles/Puzzle-4/Behaviours/TriggerDialogReceipt");
@@ -763,11 +763,11 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 							gameObject.GetComponent<BehaviorTree>().EnableBehavior();
 						}
 					}
-					else if (triggerByID2.triggerID == 6407 || triggerByID2.triggerID == 6408 || triggerByID2.triggerID == 6409)
+					else if (itemTrigger.triggerID == 6407 || itemTrigger.triggerID == 6408 || itemTrigger.triggerID == 6409)
 					{
-						transform9.localPosition = new Vector3(transform9.localPosition.x, transform9.localPosition.y, 0.02f);
+						item.localPosition = new Vector3(item.localPosition.x, item.localPosition.y, 0.02f);
 					}
-					else if (triggerByID2.triggerID == 6702)
+					else if (itemTrigger.triggerID == 6702)
 					{
 						AudioController.Play("ABIPickUpHat", base.transform.position, null);
 						if (!SceneController.Get().GetTaskComplete(67021))
@@ -785,22 +785,22 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 							DialogueMgr.Get().AddDialogue(1, 65011, false, 0, 0f, string.Empty, false, DialogueMgr.LocationType.None, false);
 						}
 					}
-					else if (triggerByID2.triggerID == 6703)
+					else if (itemTrigger.triggerID == 6703)
 					{
 						AudioController.Play("ABIPickUpKey", base.transform.position, null);
 					}
-					else if (triggerByID2.triggerID == 6704)
+					else if (itemTrigger.triggerID == 6704)
 					{
 						AudioController.Play("ABIPickUpCard", base.transform.position, null);
 					}
-					else if (triggerByID2.triggerID != 6411 && triggerByID2.triggerID != 6401)
+					else if (itemTrigger.triggerID != 6411 && itemTrigger.triggerID != 6401)
 					{
 						AudioController.Play("ABI_pickup", base.transform.position, null);
 					}
-					triggerByID2.GetComponentInParent<Rigidbody>().isKinematic = true;
+					itemTrigger.GetComponentInParent<Rigidbody>().isKinematic = true;
 					this.m_Cha.holdTinyObject = true;
-					SceneController.Get().SetInteractiveFieldByID(triggerByID2.triggerID, false);
-					SceneController.Get().GetInteractiveFieldByID(triggerByID2.triggerID).hasTaken = true;
+					SceneController.Get().SetInteractiveFieldByID(itemTrigger.triggerID, false);
+					SceneController.Get().GetInteractiveFieldByID(itemTrigger.triggerID).hasTaken = true;
 					break;
 				}
 				}
@@ -814,10 +814,10 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				{
 					componentInChildren.transform.parent.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
 					componentInChildren.GetComponentInParent<BoneFollower>().enabled = false;
-					Rigidbody componentInParent2 = componentInChildren.GetComponentInParent<Rigidbody>();
-					componentInParent2.isKinematic = false;
-					componentInParent2.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
-					componentInParent2.AddTorque(Vector3.forward * 100f);
+					Rigidbody body = componentInChildren.GetComponentInParent<Rigidbody>();
+					body.isKinematic = false;
+					body.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
+					body.AddTorque(Vector3.forward * 100f);
 					this.m_Cha.holdTinyObject = false;
 					SceneController.Get().SetInteractiveFieldByID(6102, true);
 					SceneController.Get().GetInteractiveFieldByID(6102).hasTaken = false;
@@ -827,10 +827,10 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				{
 					componentInChildren.transform.parent.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
 					componentInChildren.GetComponentInParent<BoneFollower>().enabled = false;
-					Rigidbody componentInParent3 = componentInChildren.GetComponentInParent<Rigidbody>();
-					componentInParent3.isKinematic = false;
-					componentInParent3.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
-					componentInParent3.AddTorque(Vector3.forward * 100f);
+					Rigidbody body = componentInChildren.GetComponentInParent<Rigidbody>();
+					body.isKinematic = false;
+					body.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
+					body.AddTorque(Vector3.forward * 100f);
 					this.m_Cha.holdTinyObject = false;
 					SceneController.Get().SetInteractiveFieldByID(32, true);
 					SceneController.Get().GetInteractiveFieldByID(32).hasTaken = false;
@@ -839,8 +839,8 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				{
 					componentInChildren.transform.parent.SetParent(GameObject.Find("Pipeline" + componentInChildren.triggerID).transform);
 					componentInChildren.GetComponentInParent<BoneFollower>().enabled = false;
-					Rigidbody componentInParent4 = componentInChildren.GetComponentInParent<Rigidbody>();
-					componentInParent4.isKinematic = false;
+					Rigidbody body = componentInChildren.GetComponentInParent<Rigidbody>();
+					body.isKinematic = false;
 					this.m_Cha.holdTinyObject = false;
 					AudioController.Play("ABIInstallPipeFail", base.transform.position, null);
 				}
@@ -848,26 +848,26 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				{
 					if (this.m_Cha.pickUpItemTriggerID == 6304)
 					{
-						SceneTrigger triggerByID3 = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
-						BoneFollower component15 = componentInChildren.GetComponentInParent<BoneFollower>();
-						UnityEngine.Object.Destroy(component15);
-						Rigidbody componentInParent13 = componentInChildren.GetComponentInParent<Rigidbody>();
-						UnityEngine.Object.Destroy(componentInParent13);
-						BoxCollider componentInParent14 = componentInChildren.GetComponentInParent<BoxCollider>();
-						componentInParent14.enabled = false;
-						componentInChildren.transform.parent.SetParent(triggerByID3.transform.parent);
+						SceneTrigger otherPipe = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
+						BoneFollower follower = componentInChildren.GetComponentInParent<BoneFollower>();
+						UnityEngine.Object.Destroy(follower);
+						Rigidbody body = componentInChildren.GetComponentInParent<Rigidbody>();
+						UnityEngine.Object.Destroy(body);
+						BoxCollider boxCollider = componentInChildren.GetComponentInParent<BoxCollider>();
+						boxCollider.enabled = false;
+						componentInChildren.transform.parent.SetParent(otherPipe.transform.parent);
 						componentInChildren.transform.parent.localScale = new Vector3(-1f, 1f, 1f);
 						componentInChildren.transform.parent.localPosition = new Vector3(1.5f, 0.17f, 0f);
-						componentInChildren.transform.parent.eulerAngles = triggerByID3.transform.parent.eulerAngles;
+						componentInChildren.transform.parent.eulerAngles = otherPipe.transform.parent.eulerAngles;
 						AudioController.Play("TheaterPipeConnect", base.transform.position, null);
 					}
 					else
 					{
 						componentInChildren.transform.parent.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
 						componentInChildren.GetComponentInParent<BoneFollower>().enabled = false;
-						Rigidbody componentInParent5 = componentInChildren.GetComponentInParent<Rigidbody>();
-						componentInParent5.isKinematic = false;
-						componentInParent5.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
+						Rigidbody body = componentInChildren.GetComponentInParent<Rigidbody>();
+						body.isKinematic = false;
+						body.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
 						SceneController.Get().SetInteractiveFieldByID(componentInChildren.triggerID, true);
 						SceneController.Get().GetInteractiveFieldByID(componentInChildren.triggerID).hasTaken = false;
 					}
@@ -877,20 +877,20 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				{
 					if (this.m_Cha.pickUpItemTriggerID == 6303)
 					{
-						SceneTrigger triggerByID4 = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
-						BoneFollower component13 = triggerByID4.GetComponentInParent<BoneFollower>();
-						if (component13)
+						SceneTrigger otherPipe = SceneController.Get().GetTriggerByID(this.m_Cha.pickUpItemTriggerID);
+						BoneFollower follower = otherPipe.GetComponentInParent<BoneFollower>();
+						if (follower)
 						{
-							UnityEngine.Object.Destroy(component13);
+							UnityEngine.Object.Destroy(follower);
 						}
-						Rigidbody componentInParent6 = triggerByID4.GetComponentInParent<Rigidbody>();
-						UnityEngine.Object.Destroy(componentInParent6);
-						BoxCollider componentInParent7 = triggerByID4.GetComponentInParent<BoxCollider>();
-						componentInParent7.enabled = false;
-						triggerByID4.transform.parent.SetParent(componentInChildren.transform.parent);
-						triggerByID4.transform.parent.localScale = new Vector3(-1f, 1f, 1f);
-						triggerByID4.transform.parent.localPosition = new Vector3(1.5f, 0.17f, 0f);
-						triggerByID4.transform.parent.eulerAngles = componentInChildren.transform.parent.eulerAngles;
+						Rigidbody body = otherPipe.GetComponentInParent<Rigidbody>();
+						UnityEngine.Object.Destroy(body);
+						BoxCollider boxCollider = otherPipe.GetComponentInParent<BoxCollider>();
+						boxCollider.enabled = false;
+						otherPipe.transform.parent.SetParent(componentInChildren.transform.parent);
+						otherPipe.transform.parent.localScale = new Vector3(-1f, 1f, 1f);
+						otherPipe.transform.parent.localPosition = new Vector3(1.5f, 0.17f, 0f);
+						otherPipe.transform.parent.eulerAngles = componentInChildren.transform.parent.eulerAngles;
 						SceneController.Get().SetInteractiveFieldByID(this.m_Cha.pickUpItemTriggerID, false);
 						SceneController.Get().GetInteractiveFieldByID(componentInChildren.triggerID).hasTaken = false;
 						AudioController.Play("TheaterPipeConnect", base.transform.position, null);
@@ -899,10 +899,10 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					{
 						componentInChildren.transform.parent.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
 						componentInChildren.GetComponentInParent<BoneFollower>().enabled = false;
-						Rigidbody componentInParent8 = componentInChildren.GetComponentInParent<Rigidbody>();
-						componentInParent8.isKinematic = false;
-						componentInParent8.useGravity = true;
-						componentInParent8.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
+						Rigidbody body = componentInChildren.GetComponentInParent<Rigidbody>();
+						body.isKinematic = false;
+						body.useGravity = true;
+						body.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
 						this.m_Cha.holdTinyObject = false;
 						SceneController.Get().SetInteractiveFieldByID(componentInChildren.triggerID, true);
 						SceneController.Get().GetInteractiveFieldByID(componentInChildren.triggerID).hasTaken = false;
@@ -913,9 +913,9 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				{
 					componentInChildren.transform.parent.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
 					GameObject.Destroy(componentInChildren.transform.parent.GetComponent<BoneFollower>());
-					Rigidbody componentInParent9 = componentInChildren.GetComponentInParent<Rigidbody>();
-					componentInParent9.isKinematic = false;
-					componentInParent9.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 30 : -30), 0f, 0f));
+					Rigidbody body = componentInChildren.GetComponentInParent<Rigidbody>();
+					body.isKinematic = false;
+					body.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 30 : -30), 0f, 0f));
 					this.m_Cha.holdTinyObject = false;
 					SceneController.Get().SetInteractiveFieldByID(componentInChildren.triggerID, true);
 					SceneController.Get().GetInteractiveFieldByID(componentInChildren.triggerID).hasTaken = false;
@@ -924,9 +924,9 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				{
 					componentInChildren.transform.parent.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
 					componentInChildren.GetComponentInParent<BoneFollower>().enabled = false;
-					Rigidbody componentInParent10 = componentInChildren.GetComponentInParent<Rigidbody>();
-					componentInParent10.isKinematic = false;
-					componentInParent10.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
+					Rigidbody body = componentInChildren.GetComponentInParent<Rigidbody>();
+					body.isKinematic = false;
+					body.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
 					this.m_Cha.holdTinyObject = false;
 					SceneController.Get().SetInteractiveFieldByID(componentInChildren.triggerID, true);
 					SceneController.Get().GetInteractiveFieldByID(componentInChildren.triggerID).hasTaken = false;
@@ -937,15 +937,15 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 			if (this.m_Cha.holdTinyObject)
 			{
 				SceneTrigger componentInChildren2 = this.m_Cha.tinyObject.GetComponentInChildren<SceneTrigger>();
-				Transform transform11 = componentInChildren2.transform.parent;
+				Transform heldItem = componentInChildren2.transform.parent;
 				if (componentInChildren2.triggerID == 6301)
 				{
-					transform11.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
-					transform11.localPosition = new Vector3(transform11.localPosition.x, transform11.localPosition.y, 0f);
+					heldItem.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
+					heldItem.localPosition = new Vector3(heldItem.localPosition.x, heldItem.localPosition.y, 0f);
 					componentInChildren2.GetComponentInParent<BoneFollower>().enabled = false;
-					Rigidbody componentInParent11 = componentInChildren2.GetComponentInParent<Rigidbody>();
-					componentInParent11.isKinematic = false;
-					componentInParent11.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
+					Rigidbody body = componentInChildren2.GetComponentInParent<Rigidbody>();
+					body.isKinematic = false;
+					body.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 50 : -50), 0f, 0f));
 					this.m_Cha.holdTinyObject = false;
 					SceneController.Get().SetInteractiveFieldByID(6301, true);
 					SceneController.Get().GetInteractiveFieldByID(6301).hasTaken = false;
@@ -955,9 +955,9 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 				{
 					componentInChildren2.transform.parent.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
 					GameObject.Destroy(componentInChildren2.transform.parent.GetComponent<BoneFollower>());
-					Rigidbody componentInParent12 = componentInChildren2.GetComponentInParent<Rigidbody>();
-					componentInParent12.isKinematic = false;
-					componentInParent12.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 30 : -30), 0f, 0f));
+					Rigidbody body = componentInChildren2.GetComponentInParent<Rigidbody>();
+					body.isKinematic = false;
+					body.AddForce(new Vector3((float)((!this.m_Cha.ani.Skeleton.FlipX) ? 30 : -30), 0f, 0f));
 					this.m_Cha.holdTinyObject = false;
 					SceneController.Get().SetInteractiveFieldByID(componentInChildren2.triggerID, true);
 					SceneController.Get().GetInteractiveFieldByID(componentInChildren2.triggerID).hasTaken = false;
@@ -967,11 +967,11 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 		case "A_Abi_whaleshipseconddoor":
 		{
 			this.m_Cha.holdTinyObject = false;
-			SceneTrigger triggerByID5 = SceneController.Get().GetTriggerByID(6102);
-			Transform transform13 = triggerByID5.transform.parent;
-			UnityEngine.Object.Destroy(transform13.GetComponent<BoneFollower>());
-			transform13.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
-			transform13.GetComponent<Rigidbody>().isKinematic = true;
+			SceneTrigger doorBarTrigger = SceneController.Get().GetTriggerByID(6102);
+			Transform doorBar = doorBarTrigger.transform.parent;
+			UnityEngine.Object.Destroy(doorBar.GetComponent<BoneFollower>());
+			doorBar.SetParent(GameObject.Find("Scene/DynamicObjects/Items").transform);
+			doorBar.GetComponent<Rigidbody>().isKinematic = true;
 			break;
 		}
 		case "A_Abi_climbup":
@@ -1005,8 +1005,8 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 			break;
 		case "D_Jamie_00001":
 		{
-			JamieFollowController component14 = SceneController.Get().GetSkeletonAnimationByID(20).GetComponent<JamieFollowController>();
-			component14.canChangeState = false;
+			JamieFollowController jamie = SceneController.Get().GetSkeletonAnimationByID(20).GetComponent<JamieFollowController>();
+			jamie.canChangeState = false;
 			SceneController.Get().PlayAnimation(20, "jamie_flytalk3", true, false, 1f, 0);
 			DialogueMgr.Get().AddDialogue(20, 61004, false, 0, 0f, "bone5", false, DialogueMgr.LocationType.LeftTop, true);
 			break;
