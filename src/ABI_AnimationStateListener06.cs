@@ -58,16 +58,16 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 
 	public void AddLadder(string ladderName)
 	{
-		GameObject gameObject = GameObject.Find(ladderName);
-		if (gameObject != null)
+		GameObject ladder = GameObject.Find(ladderName);
+		if (ladder != null)
 		{
-			int childCount = gameObject.transform.childCount;
+			int childCount = ladder.transform.childCount;
 			if (childCount > 0)
 			{
 				List<Transform> list = new List<Transform>();
 				for (int i = 0; i < childCount; i++)
 				{
-					list.Add(gameObject.transform.GetChild(i));
+					list.Add(ladder.transform.GetChild(i));
 				}
 				this.ladderDic.Add(ladderName, list);
 			}
@@ -108,8 +108,8 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 			{
 				AudioController.Play("ABI_jump_sand", base.transform.position, null);
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_Cha.jumpEffect);
-			gameObject.transform.position = this.m_Cha.transform.position;
+			GameObject jumpEffect = UnityEngine.Object.Instantiate<GameObject>(this.m_Cha.jumpEffect);
+			jumpEffect.transform.position = this.m_Cha.transform.position;
 			break;
 		case "ABI_toohighwontjump":
 			AudioController.Play("ABI_fear", base.transform.position, null);
@@ -440,17 +440,17 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 		{
 		case "A_Abi_magnetized":
 		{
-			GameObject gameObject = GameObject.Find("MemoryPipe");
-			BoneFollower follower = gameObject.GetComponent<BoneFollower>();
+			GameObject memoryPipe = GameObject.Find("MemoryPipe");
+			BoneFollower follower = memoryPipe.GetComponent<BoneFollower>();
 			if (follower)
 			{
 				UnityEngine.Object.Destroy(follower);
 			}
 			this.m_Cha.holdTinyObject = false;
-			gameObject.transform.parent = GameObject.Find("Scene/DynamicObjects/Items").transform;
-			this.m_Cha.transform.parent = gameObject.transform;
-			TweenPosition memoryPipeTween = gameObject.transform.GetComponent<TweenPosition>();
-			memoryPipeTween.from = gameObject.transform.position;
+			memoryPipe.transform.parent = GameObject.Find("Scene/DynamicObjects/Items").transform;
+			this.m_Cha.transform.parent = memoryPipe.transform;
+			TweenPosition memoryPipeTween = memoryPipe.transform.GetComponent<TweenPosition>();
+			memoryPipeTween.from = memoryPipe.transform.position;
 			memoryPipeTween.to = new Vector3(104.291f, 56.09f, -0.1f);
 			memoryPipeTween.PlayForward();
 			TweenPosition object02Tween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object02").transform.GetComponent<TweenPosition>();
@@ -489,14 +489,14 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 			TweenPosition object04Tween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/object04").transform.GetComponent<TweenPosition>();
 			TweenPosition keyTween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/MemorysceneKey").transform.GetComponent<TweenPosition>();
 			TweenPosition radiobotTween = GameObject.Find("Scene/Puzzles/Puzzle-3/Interactions/Radiobot").transform.GetComponent<TweenPosition>();
-			Transform transform = SceneController.Get().GetSkeletonAnimationByID(6301).transform.Find("SkeletonUtility-Root/root/bone/bone2/bone37");
+			Transform bone37 = SceneController.Get().GetSkeletonAnimationByID(6301).transform.Find("SkeletonUtility-Root/root/bone/bone2/bone37");
 			GameObject memoryPipe = GameObject.Find("MemoryPipe");
-			memoryPipe.transform.parent = transform;
-			radiobotTween.transform.parent = transform;
-			keyTween.transform.parent = transform;
-			object04Tween.transform.parent = transform;
-			object03Tween.transform.parent = transform;
-			object02Tween.transform.parent = transform;
+			memoryPipe.transform.parent = bone37;
+			radiobotTween.transform.parent = bone37;
+			keyTween.transform.parent = bone37;
+			object04Tween.transform.parent = bone37;
+			object03Tween.transform.parent = bone37;
+			object02Tween.transform.parent = bone37;
 			SceneController.Get().PlayAnimation(2, "DD_rescueABI3", false, true, 1f, 0);
 			SceneController.Get().PlayAnimation(6301, "rescueABI3", false, true, 1f, 0);
 			break;
@@ -757,10 +757,10 @@ public sealed class ABI_AnimationStateListener06 : AnimationStateListener
 					else if (itemTrigger.triggerID == 6413)
 					{
 						boneFollower.offset = new Vector3(-0.1f, 0.2f, 0f);
-						GameObject gameObject = GameObject.Find("Scene/Puzzles/Puzzle-4/Behaviours/TriggerDialogReceipt");
-						if (gameObject != null && gameObject.activeSelf)
+						GameObject dialogReceipt = GameObject.Find("Scene/Puzzles/Puzzle-4/Behaviours/TriggerDialogReceipt");
+						if (dialogReceipt != null && dialogReceipt.activeSelf)
 						{
-							gameObject.GetComponent<BehaviorTree>().EnableBehavior();
+							dialogReceipt.GetComponent<BehaviorTree>().EnableBehavior();
 						}
 					}
 					else if (itemTrigger.triggerID == 6407 || itemTrigger.triggerID == 6408 || itemTrigger.triggerID == 6409)

@@ -39,10 +39,10 @@ public class DrawBezierTube : MonoBehaviour
 		point = BezierUtil.BezierCurve(m_startPoint.position, GetFirstControlPoint(), GetSecondControlPoint(), m_endPoint.position, t);
 		if (i < content.childCount)
 		{
-			GameObject gameObject = content.GetChild(i).gameObject;
-			gameObject.SetActive(value: true);
-			gameObject.transform.position = point;
-			gameObject.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+			GameObject child = content.GetChild(i).gameObject;
+			child.SetActive(value: true);
+			child.transform.position = point;
+			child.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 			return content.GetChild(i).gameObject;
 		}
 		GameObject prefab = elementPrefab;

@@ -45,25 +45,25 @@ public class LoadAsynObject : MonoBehaviour
 		{
 			yield return null;
 		}
-		GameObject gameObject = Object.Instantiate(request.asset as GameObject);
+		GameObject loaded = Object.Instantiate(request.asset as GameObject);
 		if (string.IsNullOrEmpty(parent))
 		{
-			gameObject.transform.parent = GameObject.Find("Instances").transform;
+			loaded.transform.parent = GameObject.Find("Instances").transform;
 		}
 		else
 		{
-			gameObject.transform.parent = GameObject.Find(parent).transform;
+			loaded.transform.parent = GameObject.Find(parent).transform;
 		}
 		if (!string.IsNullOrEmpty(rename))
 		{
-			gameObject.name = rename;
+			loaded.name = rename;
 		}
-		gameObject.transform.position = pos;
-		if (gameObject.GetComponent<SkeletonAnimation>() != null)
+		loaded.transform.position = pos;
+		if (loaded.GetComponent<SkeletonAnimation>() != null)
 		{
-			gameObject.GetComponent<SkeletonAnimation>().skeleton.FlipX = flip;
+			loaded.GetComponent<SkeletonAnimation>().skeleton.FlipX = flip;
 		}
-		gameObject.SetActive(active);
+		loaded.SetActive(active);
 		if (callBack != null)
 		{
 			callBack();
