@@ -2,19 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class ElectricButtonState : MonoBehaviour
-{
-    public bool state;
-
-    void Start()
-    {
-    }
-
-    void Update()
-    {
-    }
-}
-
 public class ElectricButtonsController : MonoBehaviour
 {
     public List<ElectricButtonState> buttonList;
